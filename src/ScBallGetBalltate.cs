@@ -1,0 +1,25 @@
+using System;
+/// <summary>
+/// Holds the box token that SengBall_openBall later sends back to the server.
+/// </summary>
+public class ScBallGetBalltate : BasedProtoMsg
+{
+    private Int32 _stateCode;
+    private Int32 _redPacketType;
+    private String _redPacketToken;
+
+    public Int32 stateCode
+    {
+        set { _stateCode = value; }
+        get { return _stateCode; }
+    }
+    public Int32 redPacketType
+	{
+		set { _redPacketType = value; }
+		get { return _redPacketType; }
+	}
+    public String redPacketToken {
+		set { _redPacketToken = value; }
+		get { return _redPacketToken; }
+	}
+}
