@@ -5,8 +5,8 @@ public class BuffTypeEnum
     /// <summary>
     /// 0 is the no-buff value; the other types must stay distinct non-zero values.
     /// </summary>
-    public static int noBuff = 0;
+    public const int noBuff = 0;
 
-    public static int weightBuffType = 1;
-    public static int randomBuffType = 2;
+    public const int weightBuffType = 1;
+    public const int randomBuffType = 2;
 }

@@ -75,6 +75,26 @@ public static class CollectionUtils
     }
 
     /// <summary>
+    /// A null input gives null. Each element is passed to the transformer in order.
+    /// </summary>
+    public static IList<T> Collect<K,T>(IEnumerable<K> c, TransformerFunc<K, T> transformer)
+    {
+        if (c == null)
+        {
+            return null;
+        }
+
+        IList<T> result = new List<T>();
+
+        foreach (K k in c)
+        {
+            result.Add(transformer(k));
+        }
+
+        return result;
+    }
+
+    /// <summary>
     /// IDictionary To String
     /// </summary>
     /// <param name="dict"></param>

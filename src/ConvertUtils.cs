@@ -38,7 +38,7 @@ public class ConvertUtils
     /// <summary>
     /// Only int, string and double arrays are supported; any other array type gives null.
     /// </summary>
-    private static object ToArray(Object value, Type type)
+    private static object ToArray(object value, Type type)
     {
         Type elementType;
         if (type == typeof(int[]))

@@ -446,7 +446,7 @@ public class GameDefManager
 	{
 		// Missions are parsed from raw JSON rather than the typed lib, because start balls are
 		// spread across numbered keys.
-		nMissionDefs = CollectionUtils.Collect(
+		nMissionDefs = CollectionUtils.Collect<LitJson.JsonData, MissionDef>(
 			metadata,
 			ParseRawMissionDef);
 	}

@@ -1,4 +1,4 @@
-using UnityEngine;using System;using System.Collections;using System.Collections.Generic;using System.IO;using System.Threading;using strange.extensions.context.api;using strange.extensions.dispatcher.eventdispatcher.api;using UnityEngine.Networking;using LitJson;using System.Text;using Uzi.Unitoys.Networking;using System.Net;
+using UnityEngine;using System;using System.Collections;using System.Collections.Generic;using System.IO;using System.Threading;using strange.extensions.context.api;using strange.extensions.dispatcher.eventdispatcher.api;using UnityEngine.Networking;using LitJson;using System.Text;using Uzi.Unitoys.Networking;using System.Net;using System.Linq;
 /// <summary>
 /// Same message flow as GameHttpService on HttpWebRequest callbacks, which run off the Unity main
 /// thread.

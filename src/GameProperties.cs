@@ -18,6 +18,15 @@ public class GameProperties
 		}
 	}
 	/// <summary>
+	/// The game server's URL when set; null leaves the choice to NetworkConfiguration.
+	/// </summary>
+	public string ServerUrl
+	{
+		get	{
+			return properties.ContainsKey("ServerUrl") ? Get<string>("ServerUrl") : null;
+		}
+	}
+	/// <summary>
 	/// Supports only string, int and long; any other T leaves rst null, which throws for value
 	/// types and yields null for reference types.
 	/// </summary>

@@ -35,7 +35,7 @@ public class GameView : View
 	/// 生成目标球
 	/// </summary>
 	/// <param name="index">Index.</param>
-	internal void CreateTargetBall(int index)
+	internal void SetMissionVal(int index)
 	{
         // The target ball and the three camera lights are looked up again on every call, because
         // DestroyTargetBall destroys the ball at the end of each victory.
@@ -56,14 +56,14 @@ public class GameView : View
         //光照角度
         targetBallLight();
 
-        roteateLight();
+        OpenLight();
     }
 
     /// <summary>
     /// Entry i holds the colour of ball def i + 1, to match the 1-based lookups in
-    /// CreateTargetBall.
+    /// SetMissionVal.
     /// </summary>
-    internal void InitBallColor()
+    internal void TestView()
     {
         this.ballColors = new List<Color>();
         for (int i = 0; i < this.GameDefManager.GetBallDefList().Count; i++)
@@ -78,9 +78,9 @@ public class GameView : View
 
     /// <summary>
     /// A skinIndex of -1 means the target ball keeps its current look; any other value is 1-based
-    /// like the index in CreateTargetBall.
+    /// like the index in SetMissionVal.
     /// </summary>
-    internal void FuseBall(GameObject ball, int skinIndex = -1)
+    internal void SetBallView(GameObject ball, int skinIndex = -1)
     {
         if (skinIndex != -1)
         {
@@ -133,7 +133,7 @@ public class GameView : View
             float _x = targetBall.transform.localPosition.x - (_ball.transform.Find("Ball_Gem_0")).transform.localPosition.x * _ball.transform.localScale.x;
             float _y = targetBall.transform.localPosition.y - (_ball.transform.Find("Ball_Gem_0")).transform.localPosition.y * _ball.transform.localScale.y;
             float _z = (targetBall.transform.localPosition.z) - (_ball.transform.Find("Ball_Gem_0")).transform.localPosition.z * _ball.transform.localScale.z;
-            // The end point here sits 100 further back in z than the one FuseBall used to set the
+            // The end point here sits 100 further back in z than the one SetBallView used to set the
             // speed.
             _z = _z - 100;
             Vector3 _targetPos = new Vector3(_x, _y, (_z - _ball.transform.localScale.z));
@@ -215,27 +215,27 @@ public class GameView : View
     {
         Destroy(targetBall);
     }
-    internal void InitScaleConMyAdaptation()
+    internal void TestScale1()
     {
         for (int i = 0; i < scaleAdaptationList.Count; i++)
         {
         }
     }
-    internal void ScaleBC_Height()
+    internal void TestScale2()
     {
         for (int i = 0; i < scaleAdaptation_Height_List.Count; i++)
         {
             ScreenManager.Instance.ScaleCon_Height(scaleAdaptation_Height_List[i]);
         }
     }
-    internal void ScaleBC_X()
+    internal void TestScale3()
     {
         for (int i = 0; i < scaleAdaptation_X_List.Count; i++)
         {
             ScreenManager.Instance.ScaleCon_x(scaleAdaptation_X_List[i]);
         }
     }
-    internal void ScaleBC_Y_Height()
+    internal void TestScale4()
     {
         for (int i = 0; i < scaleAdaptation_Y_List.Count; i++)
         {
@@ -285,21 +285,21 @@ public class GameView : View
         string[] rotationSet = def.lightRotation1.Split(',');
         GameObject l1 = GameObject.FindGameObjectWithTag("GameCamera").transform.Find("TargetLightCon").Find("ForwardLight").gameObject;
         l1.GetComponent<Transform>().rotation = Quaternion.Euler(Convert.ToSingle(rotationSet[0]), Convert.ToSingle(rotationSet[1]), Convert.ToSingle(rotationSet[2]));
-        l1.GetComponent<Light>().intensity = def.lightIntensity1;
+        l1.GetComponent<Light>().intensity = (float)def.lightIntensity1;
 
         rotationSet = def.lightRotation2.Split(',');
         GameObject l2 = GameObject.FindGameObjectWithTag("GameCamera").transform.Find("TargetLightCon").Find("LeftUpLight").gameObject;
         l2.GetComponent<Transform>().rotation = Quaternion.Euler(Convert.ToSingle(rotationSet[0]), Convert.ToSingle(rotationSet[1]), Convert.ToSingle(rotationSet[2]));
-        l2.GetComponent<Light>().intensity = def.lightIntensity2;
+        l2.GetComponent<Light>().intensity = (float)def.lightIntensity2;
 
         rotationSet = def.lightRotation3.Split(',');
         GameObject l3 = GameObject.FindGameObjectWithTag("GameCamera").transform.Find("TargetLightCon").Find("RightDownLight").gameObject;
         l3.GetComponent<Transform>().rotation = Quaternion.Euler(Convert.ToSingle(rotationSet[0]), Convert.ToSingle(rotationSet[1]), Convert.ToSingle(rotationSet[2]));
-        l3.GetComponent<Light>().intensity = def.lightIntensity3;
+        l3.GetComponent<Light>().intensity = (float)def.lightIntensity3;
     }
 
 
-    internal void roteateLight()
+    internal void OpenLight()
     {
 
         // This uses the skin chosen in Model, while targetBallLight uses
@@ -308,14 +308,14 @@ public class GameView : View
 
         string[] rotationSet = def.lightRotation1.Split(',');
         lightTar1.GetComponent<Transform>().rotation = Quaternion.Euler(Convert.ToSingle(rotationSet[0]), Convert.ToSingle(rotationSet[1]), Convert.ToSingle(rotationSet[2]));
-        lightTar1.GetComponent<Light>().intensity = def.lightIntensity1;
+        lightTar1.GetComponent<Light>().intensity = (float)def.lightIntensity1;
 
         rotationSet = def.lightRotation2.Split(',');
         lightTar2.GetComponent<Transform>().rotation = Quaternion.Euler(Convert.ToSingle(rotationSet[0]), Convert.ToSingle(rotationSet[1]), Convert.ToSingle(rotationSet[2]));
-        lightTar2.GetComponent<Light>().intensity = def.lightIntensity2;
+        lightTar2.GetComponent<Light>().intensity = (float)def.lightIntensity2;
 
         rotationSet = def.lightRotation3.Split(',');
         lightTar3.GetComponent<Transform>().rotation = Quaternion.Euler(Convert.ToSingle(rotationSet[0]), Convert.ToSingle(rotationSet[1]), Convert.ToSingle(rotationSet[2]));
-        lightTar3.GetComponent<Light>().intensity = def.lightIntensity3;
+        lightTar3.GetComponent<Light>().intensity = (float)def.lightIntensity3;
     }
 }

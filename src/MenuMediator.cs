@@ -25,7 +25,7 @@ public class MenuMediator : EventMediator//  mediator这里需要使用带Event�
         view.UpdateLevelShow(model.GetLevel());
         // Initial bar fill, e.g. 30 exp of 120 gives 0.25; curLevelMaxExp of 0 would give infinity
         // or NaN. Mathf.Clamp returns a value, so this call does not limit f.
-        float f = (float)model.GetCurExp() / model.curLevelMaxExp;
+        float f = (float)(model.GetCurExp() / model.curLevelMaxExp);
         Mathf.Clamp(f, 0, 1);
         view.UpdateExpNumSize(f);
 
@@ -82,7 +82,7 @@ public class MenuMediator : EventMediator//  mediator这里需要使用带Event�
             if (Time.time - timeDt > levN)
             {
                 timeDt = Time.time;
-                float f = (float)model.GetCurExp() / model.curLevelMaxExp;
+                float f = (float)(model.GetCurExp() / model.curLevelMaxExp);
                 Mathf.Clamp(f, 0, 1);
                 float curDt = view.getExpNumSize() + 0.02f;
                 if (curDt > f)
@@ -97,7 +97,7 @@ public class MenuMediator : EventMediator//  mediator这里需要使用带Event�
             if (Time.time - timeDt > levM)
             {
                 timeDt = Time.time;
-                float f = (float)model.GetCurExp() / model.curLevelMaxExp;
+                float f = (float)(model.GetCurExp() / model.curLevelMaxExp);
                 Mathf.Clamp(f, 0, 1);
                 float curDt = view.getExpNumSize() - 0.05f;
                 if (curDt < f)

@@ -188,7 +188,7 @@ public class MenuView : View
     /// Shows the current level number and the next one, e.g. 9 and 10, then shrinks each label to
     /// fit its digit count.
     /// </summary>
-    internal void ShowNowScore(int lastnum)
+    internal void UpdateLevelShow(int lastnum)
     {
         // Level text objects are looked up lazily, so this can be called before or after Init.
         if (lastLevelInt == null)
@@ -216,7 +216,7 @@ public class MenuView : View
     /// <summary>
     /// Score text is also found lazily; Util.NumToString formats the displayed number.
     /// </summary>
-    internal void ShowMyScore(int mynum)
+    internal void UpdateCurScore(int mynum)
     {
         if (curScoreInt == null)
         {
@@ -224,7 +224,7 @@ public class MenuView : View
         }
         curScoreInt.GetComponent<Text>().text = Util.NumToString(mynum);
     }
-    internal void ShowBestScore(int bestnum)
+    internal void UpdateBestScore(int bestnum)
     {
         if (bestScoreInt == null)
         {
@@ -240,12 +240,12 @@ public class MenuView : View
     /// Mathf.Clamp returns a new value and its result is not stored, so the fill amount receives
     /// the score as passed in; Image.fillAmount itself is kept within 0 to 1 by Unity.
     /// </summary>
-    internal void UpDateScore(float score)
+    internal void UpdateExpNumSize(float score)
     {
         Mathf.Clamp(score, 0, 1);
         ExpProBar.GetComponent<Image>().fillAmount = score;
     }
-    internal float GetCurScore()
+    internal float getExpNumSize()
     {
         return ExpProBar.GetComponent<Image>().fillAmount;
     }
@@ -280,7 +280,7 @@ public class MenuView : View
     /// button, turn button and rank icon; false shows the bomb, random-ball and box-icon buttons
     /// instead.
     /// </summary>
-    internal void SterpChange(bool isshow)
+    internal void ShowTipsUI(bool isshow)
     {
         TipsHand.SetActive(isshow);
         if (UnityEngine.Application.platform == RuntimePlatform.IPhonePlayer && GameSignalManager.getInstance().isIosShowBox)
@@ -314,7 +314,7 @@ public class MenuView : View
         }
     }
 
-    internal void ShowBombTips(int num)
+    internal void UpdateBombNum(int num)
     {
         if (num > 0)
         {
@@ -328,7 +328,7 @@ public class MenuView : View
             BombBtn.transform.Find("BombBtnTipsAd").gameObject.SetActive(true);
         }
     }
-    internal void ShowRandomTips(int num)
+    internal void UpdateRandomBallNum(int num)
     {
         if (num > 0)
         {
@@ -347,7 +347,7 @@ public class MenuView : View
     /// between two spots on each appearance, -588 with the low path clip and -250 with the upper
     /// one.
     /// </summary>
-    internal void ShowBoxRedPoint(bool IsOpenRedPoint)
+    internal void ShowRedGiftAdBtn(bool IsOpenRedPoint)
     {
         if (IsOpenRedPoint)
         {
@@ -398,7 +398,7 @@ public class MenuView : View
     /// Both coin labels show the same wallet balance; model.myEat and its wallet must not be null
     /// here.
     /// </summary>
-    internal void SciocheckRank(Model model)
+    internal void Menu_ResetNowCoinText(Model model)
     {
         nowCoinText.SetActive(true);
         nowCoinText2.SetActive(true);
@@ -437,7 +437,7 @@ public class MenuView : View
         dispatcher.Dispatch(Event_OnClickFullLevelIconBtn);
     }
 
-    internal void WindWarningShowCon(bool isShow)
+    internal void Menu_ShowKeyBoxIcon(bool isShow)
     {
         showKeyBoxIcon.gameObject.SetActive(isShow);
     }
@@ -446,7 +446,7 @@ public class MenuView : View
     /// On iPhone with the box feature on, re-derives the box, rank and turn buttons from whether
     /// the random-ball button is active, keeping them in step with the play state.
     /// </summary>
-    internal void CheckWarmInfo()
+    internal void CheckLORRARAAdPanel()
     {
         if (UnityEngine.Application.platform == RuntimePlatform.IPhonePlayer && GameSignalManager.getInstance().isIosShowBox)
         {

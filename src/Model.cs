@@ -335,6 +335,11 @@ public class Model
         PlayerLevelChangeInfo();
     }
 
+    public void AddLevel()
+    {
+        AddLevel(1);
+    }
+
     public int GetLevel(string flag = "")
     {
         return baseInfo.Level;
@@ -409,9 +414,29 @@ public class Model
         baseInfo.Mission = mission;
     }
 
+    /// <summary>
+    /// Mission changes dispatch "Player_MissionLevelChanged" carrying the whole baseInfo object,
+    /// as level changes do.
+    /// </summary>
     public void AddMission(int mission, string flag = "")
     {
         baseInfo.Mission += mission;
+
+        //刷新玩家关卡
+        PlayerMissionChangeInfo();
+    }
+
+    public void AddMission()
+    {
+        AddMission(1);
+    }
+
+    /// <summary>
+    /// 刷新玩家关卡 发出关卡变化信号
+    /// </summary>
+    private void PlayerMissionChangeInfo()
+    {
+        ContextDispatcher.Dispatch("Player_MissionLevelChanged", baseInfo);
     }
 
     public int GetMission(string flag = "")

@@ -40,7 +40,7 @@ public class OverUIMediator : EventMediator
         if (model.myEat != null && model.myEat.wallet != null)
         {
             // -999 is passed when no wallet data is loaded.
-            view.ShowcurNum(model.GetScore(""), model.GetHighestScore(""), model.myEat.wallet.moreXWithdrawalAmount);
+            view.ShowcurNum(model.GetScore(""), model.GetHighestScore(""), (float)model.myEat.wallet.moreXWithdrawalAmount);
         }
         else
         {

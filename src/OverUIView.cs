@@ -133,7 +133,7 @@ public class OverUIView : View {
     /// Only a == 1 opens the confirm panel and close button; every other value, such as 2, returns
     /// to the main panel.
     /// </summary>
-    internal void SwitchSureUI(int a)
+    internal void ka(int a)
     {
         if (a == 1)
         {
@@ -156,7 +156,7 @@ public class OverUIView : View {
     /// </summary>
     private void ClickSureAdAgain()
     {
-        SwitchSureUI(2);
+        ka(2);
     }
 
     private void OnClickCloseBtn()

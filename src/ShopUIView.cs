@@ -16,9 +16,9 @@ using Random = UnityEngine.Random;
 public class ShopUIView : View
 {
     internal const string CloseShopUI = "CloseShopUI";
-    internal const string ChangeBallPage = "OnClickBallsBtn";
-    internal const string ChangeBgPage = "OnClickBackgroundBtn";
-    internal const string Event_InitBallContent = "Event_BallContent";
+    internal const string OnClickBallsBtn = "OnClickBallsBtn";
+    internal const string OnClickBackgroundBtn = "OnClickBackgroundBtn";
+    internal const string Event_BallContent = "Event_BallContent";
     internal const string Event_InitBgContent = "Event_InitBgContent";
     internal const string Event_OnClickBuyBtn = "Event_OnClickBuyBtn";
     internal const string Event_OnClickADBtn = "Event_OnClickADBtn";
@@ -117,8 +117,8 @@ public class ShopUIView : View
         // Buttons are added here instead of in the prefab, so calling Init a second time would add
         // duplicate Button components and listeners.
         closeBtn.AddComponent<Button>().onClick.AddListener(CloseShopUIClick);
-        ballsBtn.AddComponent<Button>().onClick.AddListener(OnClickBallsBtn);
-        bgBtn.AddComponent<Button>().onClick.AddListener(OnClickBackgroundBtn);
+        ballsBtn.AddComponent<Button>().onClick.AddListener(ChangeBallPage);
+        bgBtn.AddComponent<Button>().onClick.AddListener(ChangeBgPage);
         leftShowNowCoin.AddComponent<Button>().onClick.AddListener(OnClickLeftBuyBtn);
         rightShowNowCoin.AddComponent<Button>().onClick.AddListener(OnClickRightADBtn);
 
@@ -133,7 +133,7 @@ public class ShopUIView : View
     {
         base.ShowVisible(visible);
         // The preview balls get their textures only on the first show. Later shows keep whatever
-        // ChangeUpShow last set.
+        // UpdateNewSkinItem last set.
         if (visible && isFirstInit)
         {
             isFirstInit = false;
@@ -142,7 +142,7 @@ public class ShopUIView : View
 
         // This runs on both show and hide, so the screen always comes back on the ball tab and any
         // running random animation is cancelled.
-        OnClickBallBtn();
+        ShowBallContent();
         if (!visible)
         {
             ToponAdManager.Instance.reshowBannerAd();
@@ -173,7 +173,7 @@ public class ShopUIView : View
         }
     }
     /// <summary>
-    /// Shifts a button left when the screen is narrower than the 750x1334 design aspect. On a
+    /// Shifts a button left when the screen is wider than the 750x1334 design aspect. On a
     /// taller screen the top block is also moved down by 3.5% of the screen height, once for each
     /// call.
     /// </summary>
@@ -210,21 +210,21 @@ public class ShopUIView : View
         dispatcher.Dispatch(CloseShopUI);
     }
 
-    private void OnClickBallsBtn()
+    private void ChangeBallPage()
     {
-        dispatcher.Dispatch(ChangeBallPage);
+        dispatcher.Dispatch(OnClickBallsBtn);
     }
 
-    private void OnClickBackgroundBtn()
+    private void ChangeBgPage()
     {
-        dispatcher.Dispatch(ChangeBgPage);
+        dispatcher.Dispatch(OnClickBackgroundBtn);
     }
 
     /// <summary>
     /// Uses btnBgList[0] as the currently selected tab. The sprites are swapped only when the tab
     /// actually changes, and the item states are refreshed every time.
     /// </summary>
-    internal void OnClickBallBtn()
+    internal void ShowBallContent()
     {
         // Stops any pending StartRandomEffect so a running pick animation cannot keep firing after
         // a tab change.
@@ -233,7 +233,7 @@ public class ShopUIView : View
         // The content is built only once, on the first visit to this tab, while it is still empty.
         if (ballContent.transform.childCount == 0)
         {
-            dispatcher.Dispatch(Event_InitBallContent);
+            dispatcher.Dispatch(Event_BallContent);
         }
 
         // On the first call the list gets the ball button, so the swap below is skipped and the
@@ -263,9 +263,9 @@ public class ShopUIView : View
         updateBallItemStateState();
     }
 
-    internal void OnClickBgBtn()
+    internal void ShowBgContent()
     {
-        // Same flow as OnClickBallBtn, but for the background tab.
+        // Same flow as ShowBallContent, but for the background tab.
         base.CancelInvoke();
         dispatcher.Dispatch(Event_UpdatePriceLabel, "bg");
         if (bgContent.transform.childCount == 0)
@@ -413,7 +413,7 @@ public class ShopUIView : View
     /// The text "-1" hides the buy button and centres the ad button at x=0. Otherwise the ad button
     /// sits at x=149, and a disabled buy button is shown at 30% alpha.
     /// </summary>
-    internal void setLeftCoinItemsState(string text, bool enabled)
+    internal void UpdatePrice(string text, bool enabled)
     {
         if (text == "-1")
         {
@@ -457,7 +457,7 @@ public class ShopUIView : View
     /// Picks the winner first (index), dispatches the purchase, and marks the winner as owned. The
     /// border animation then only reveals the result.
     /// </summary>
-    internal void OnClickRandomBtn(string type)
+    internal void BuyUnLockSucc(string type)
     {
         base.CancelInvoke();
         curRandomType = type;
@@ -513,11 +513,11 @@ public class ShopUIView : View
         {
             if (type == "ball")
             {
-                OnClickBallBtn();
+                ShowBallContent();
             }
             else if (type == "bg")
             {
-                OnClickBgBtn();
+                ShowBgContent();
             }
 
             isCanClick(true);
@@ -568,11 +568,11 @@ public class ShopUIView : View
                 {
                     if (curRandomType == "ball")
                     {
-                        OnClickBallBtn();
+                        ShowBallContent();
                     }
                     else if (curRandomType == "bg")
                     {
-                        OnClickBgBtn();
+                        ShowBgContent();
                     }
 
                     dispatcher.Dispatch(Event_ChangeShopShowImg, curRandomType);
@@ -611,14 +611,14 @@ public class ShopUIView : View
         }
     }
 
-    internal string GetShowType()
+    internal string GetWillBuyContentNameFile()
     {
         return curRandomType;
     }
     /// <summary>
     /// Returns null when no item has that skin ID.
     /// </summary>
-    internal GameObject GetBallObjFromSkinID(int SkinID)
+    internal GameObject FindBallItem(int SkinID)
     {
         for (int i = 0; i < ballContent.transform.childCount; i++)
         {
@@ -631,7 +631,7 @@ public class ShopUIView : View
         return null;
     }
 
-    internal GameObject GetBgObjFromSkinID(int SkinID)
+    internal GameObject FindBgItem(int SkinID)
     {
         for (int i = 0; i < bgContent.transform.childCount; i++)
         {
@@ -675,7 +675,7 @@ public class ShopUIView : View
     /// Finds the ball and bg entries by ID. A missing ID leaves that preview unchanged, and the
     /// break stops at the first match.
     /// </summary>
-    internal void ChangeUpShow(int ballId, int bgId, Model model)
+    internal void UpdateNewSkinItem(int ballId, int bgId, Model model)
     {
         for (int i = 0; i < model.skinData.buyBallSkinArr.Count; i++)
         {
@@ -714,7 +714,7 @@ public class ShopUIView : View
         }
     }
 
-    internal void ChangeUpShowByType(string type, GameObject item, Model model)
+    internal void ChangeShowImg(string type, GameObject item, Model model)
     {
         if (type == "ball")
         {
@@ -745,7 +745,7 @@ public class ShopUIView : View
         }
     }
 
-    internal Vector3 getCoinObjPosition()
+    internal Vector3 GetAdBtnPos()
     {
         return rightShowNowCoin.transform.Find("ShowNowCoinIcon").position;
     }
@@ -754,7 +754,7 @@ public class ShopUIView : View
     /// Reads the selected tab from which button holds the selected sprite. Returns an empty string
     /// when neither does.
     /// </summary>
-    internal string getBtnBgListColor()
+    internal string GetCurContent()
     {
         if (ballsBtn.transform.Find("BtnBg").gameObject.GetComponent<Image>().sprite == bluBtnBG)
         {

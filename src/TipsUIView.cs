@@ -35,7 +35,7 @@ public class TipsUIView : View
     }//Init
 
 
-    internal void DoTips(string value)
+    internal void ScreenTips(string value)
     {
         // Each tip is a fresh instance under TipsCon; it lives only until the move tween finishes
         // and TipsOver destroys it.

@@ -24,7 +24,7 @@ public class TurnUIView:View
 	float timer ;
 	int turnCount = 0;//转动次数
 	/// <summary>
-	/// DrawEndTurn overwrites this before a spin starts, so it never shapes a real draw.
+	/// PlayAnimationTurn overwrites this before a spin starts, so it never shapes a real draw.
 	/// </summary>
 	float initAngle = Mathf.Sqrt(1980.0001f) - 0.15f;//初始速度
 	bool isDraw = false;	
@@ -59,7 +59,7 @@ public class TurnUIView:View
 		// carry one.
 		clickBtnObj.AddComponent<Button> ().onClick.AddListener (OnClickDrawButton);
 		this.giftBtnObj.GetComponent<Button> ().onClick.AddListener (OnGiftClickBtn);
-		// Starts the counter text at the full box count; SetGiftCount later replaces it with the
+		// Starts the counter text at the full box count; SetGiftBoxImg later replaces it with the
 		// number of spins still needed.
 		this.turnTimesTextObj.GetComponent<I18nedText>().SetParams(GameOptions.Turn_GiftBoxMaxTimes);
 		closeBtn.AddComponent<Button> ().onClick.AddListener (OnClickCloseBtn);
@@ -115,9 +115,9 @@ public class TurnUIView:View
 		}
 	}
 	///初始化转盘文字
-	internal void InitTurnItemValue()
+	internal void PlayAnimationIn()
 	{
-		// Items take ids 1 to 6 and child indexes 0 to 5, 60 degrees apart. GetTurnItemPosByIndex
+		// Items take ids 1 to 6 and child indexes 0 to 5, 60 degrees apart. GetTurnItemPos
 		// relies on the container holding only these children, in this order.
 		int count = 6; 
 		for (int i = 0; i < count; i++) 
@@ -146,7 +146,7 @@ public class TurnUIView:View
 	}
 	#region  领取次数礼物
 	///领取礼盒次数
-	internal void SetGiftCount(int count)
+	internal void SetGiftBoxImg(int count)
 	{
 
 		// Example: 3 of 10 spins gives a 0.3 fill and shows 7 remaining. Counts above the maximum
@@ -199,11 +199,11 @@ public class TurnUIView:View
 		}
 	}
 	///设置转动结果
-	internal void DrawEndTurn(int result)
+	internal void PlayAnimationTurn(int result)
 	{
 		Debug.Log ("当前转盘转到的ID:"+result);
 		// Result runs from 1 to 6. The wheel stops at z = (result - 1) * 60, the same angle
-		// InitTurnItemValue gives that item.
+		// PlayAnimationIn gives that item.
 		initAngle = GetNeedSpeed((result - 1) * 60);
 		isDraw = true;
 	}
@@ -216,18 +216,18 @@ public class TurnUIView:View
 		return Mathf.Sqrt(360*6 + (360 - (needAngle - currAngle)) * acceSpeed*2) - acceSpeed / 2;
 	}
 	///获取特定转盘结果的坐标  id 1 -6
-	internal Vector3 GetTurnItemPosByIndex(int idOrder)
+	internal Vector3 GetTurnItemPos(int idOrder)
 	{
 		return turnValueConObj.transform.GetChild (idOrder-1).Find ("ItemIcon").position;
 	}
 	///获取礼品盒坐标
-	internal Vector3 GetTurnGiftBtnPos()
+	internal Vector3 GetGiftBoxPos()
 	{
 		return this.turnGiftIconObj.transform.position;
 	}
 	#region  每日抽奖次数
 	///设置按钮状态
-	internal void SetBtnState(int clickTimes)
+	internal void SetYetTimesTxt(int clickTimes)
 	{
 		// Strictly greater, so the button stays enabled when the count equals Turn_DailyTimes.
 		if(clickTimes > this.GameOptions.Turn_DailyTimes)

@@ -1,0 +1,14 @@
+// Replacement for StrangeIoC's context startup flags, written from the game's calls.
+namespace strange.extensions.context.api
+{
+	using System;
+
+	[Flags]
+	public enum ContextStartupFlags
+	{
+		AUTOMATIC = 0,
+
+		/// <summary>START is not dispatched until Launch is called.</summary>
+		MANUAL_LAUNCH = 1,
+	}
+}
