@@ -224,15 +224,22 @@ namespace UnityEngine
         public void MovePosition(Vector3 position) { transform.position = position; }
     }
 
-    // Reached only when Application.platform is Android: every call returns default.
+    // Reached only when Application.platform is Android, with no Java side: a call asking for an object gets a blank one, for a
+    // string an empty one (no such metadata), others default.
     public class AndroidJavaObject : IDisposable
     {
         internal AndroidJavaObject() { }
 
-        public T Call<T>(string methodName, params object[] args) { return default(T); }
-        public T GetStatic<T>(string fieldName) { return default(T); }
+        public T Call<T>(string methodName, params object[] args) { return Blank<T>(); }
+        public T GetStatic<T>(string fieldName) { return Blank<T>(); }
         public void CallStatic(string methodName, params object[] args) { }
-        public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+        public T CallStatic<T>(string methodName, params object[] args) { return Blank<T>(); }
+
+        private static T Blank<T>()
+        {
+            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject();
+            return typeof(T) == typeof(string) ? (T)(object)"" : default(T);
+        }
         public void Dispose() { }
     }
 

@@ -1,0 +1,194 @@
+// The host's part of the Unity player: the scene skeleton, prefabs and inspector lists that the game's scripts expect, built in code.
+using System;
+using System.Collections.Generic;
+using strange.examples.signals;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Scene
+{
+    // Screens under CanvasUI, each on an object named as the code finds it; those not in Shown start hidden.
+    private static readonly (string name, Type view)[] Screens =
+    {
+        ("MenuUI", typeof(MenuView)), ("TopUI", typeof(TopUIView)), ("OverUI", typeof(OverUIView)),
+        ("ShopUI", typeof(ShopUIView)), ("TurnUI", typeof(TurnUIView)), ("RedGiftAdUI", typeof(BoxGiftAdUIView)),
+        ("BoxTxUI", typeof(BoxTxUIView)), ("LevelUpUI", typeof(LevelUpUIView)),
+        ("BoxFullLevelNowCoinUI", typeof(BoxFullLevelNowCoinUIView)), ("TipsUI", typeof(TipsUIView)),
+        ("KeyBoxUI", typeof(KeyBoxUIView)), ("SystemUI", typeof(SystemUIView)),
+    };
+
+    private static readonly string[] Shown = { "MenuUI", "TopUI", "TipsUI", "SystemUI" };
+
+    // The I18nedText components that the scene's objects carry, with the message codes set on them.
+    private static readonly (string path, string code)[] Texts =
+    {
+        ("BoxFullLevelNowCoinUI/ScreenAdaption_FullLevelNowCoinUI_Center/NowCoinText", "TriangleUI_TriangleLevel"),
+        ("RedGiftAdUI/ScreenAdaption_RedGiftUI_Center/Center/GetCon/NowCoinExplainText", "TriangleUI_TriangleLevel"),
+        ("BoxTxUI/ScreenAdaption_Triangle_Center/TriangleNumCon/CurTriangleNumText", "TriangleUI_TriangleLevel"),
+        ("BoxTxUI/ScreenAdaption_Triangle_Center/InfoCon/Name", "TriangleUI_TriangleLevel"),
+        ("TurnUI/ScreenAdaption_TurnUI_Center/TurnLightBg/TurnTimesBar/TimesText", null),
+    };
+
+    /// <summary>Builds the game scene and runs its first frame.</summary>
+    public static void Build()
+    {
+        RegisterPrefabs();
+        var root = Tagged("ContextView", null);
+        root.AddComponent<SignalsRoot>();
+        Instantiate("MyPrefabs/CanvasBgPrefabs", "CanvasBg", root);
+        Instantiate("MyPrefabs/CanvasGamePrefabs", "CanvasGame", root);
+        Tagged("UnderLeft", root);
+        Tagged("UnderRight", root);
+        Tagged("LockRing", Tagged("LockRingCon", root));
+        var camera = Tagged("MainCamera", root);
+        camera.AddComponent<Camera>();
+        camera.AddComponent<AudioSource>();
+
+        var canvas = Tagged("CanvasUI", root);
+        foreach (var (name, view) in Screens) Child(canvas, name);
+        foreach (var (path, code) in Texts)
+        {
+            var text = Child(canvas, path).AddComponent<I18nedText>();
+            text.MessageCode = code;
+            text.isParamText = true;
+        }
+        Child(canvas, "TurnUI/ScreenAdaption_TurnUI_Center/TurnLightBg/ReceiveBtn/TurnBtnBg").AddComponent<Button>();
+        for (int i = 0; i < 3; i++)
+            Child(canvas, "KeyBoxUI/ScreenAdaption_OverUI_Center/BtnCon/ChoiceCon/KeyListCon/Key" + i);
+        Child(canvas, "MenuUI/ScreenAdaption_Menu_Center/CircleCon/CircleBtn/ArmatureCircle").AddComponent<DragonBones.UnityArmatureComponent>();
+        foreach (var (name, view) in Screens) canvas.transform.Find(name).gameObject.AddComponent(view);
+        canvas.AddComponent<NewMenuView>();
+
+        // Made inactive so that the inspector lists are filled before GameView wakes.
+        var scripts = Tagged("ScriptsController", root);
+        scripts.SetActive(false);
+        FillInspectorLists(scripts.AddComponent<GameView>());
+        scripts.AddComponent<VictoryFall>();
+        scripts.SetActive(true);
+
+        var logger = Child(new GameObject("Engine"), "Logger");
+        logger.AddComponent<DebugLogView>();
+        // The log window's GM field shows once its ShowLog toggle is ticked.
+        GUI.QueueClick("ShowLog");
+        UnityRuntime.RunFrames(1);
+        foreach (var (name, _) in Screens)
+            if (Array.IndexOf(Shown, name) < 0) canvas.transform.Find(name).gameObject.SetActive(false);
+    }
+
+    // What the inspector fills on GameView: ball textures and colours, one per ball mesh image (metadata balls.meshImg is 1-based).
+    private static void FillInspectorLists(GameView game)
+    {
+        game.ballSkins = new List<Texture2D>();
+        game.ballColorMeshSkins = new List<Texture2D>();
+        game.buffBallSkins = new List<Texture2D>();
+        game.ballColors = new List<Color>();
+        for (int i = 1; i <= 12; i++)
+        {
+            game.ballSkins.Add(new Texture2D(1, 1, TextureFormat.ARGB32, false) { name = "ballSkin" + i });
+            game.ballColorMeshSkins.Add(new Texture2D(1, 1, TextureFormat.ARGB32, false) { name = "ballColorMesh" + i });
+            game.buffBallSkins.Add(new Texture2D(1, 1, TextureFormat.ARGB32, false) { name = "buffBall" + i });
+            game.ballColors.Add(Color.white);
+        }
+        game.scaleAdaptationList = new List<GameObject>();
+        game.scaleAdaptation_Height_List = new List<GameObject>();
+        game.scaleAdaptation_X_List = new List<GameObject>();
+        game.scaleAdaptation_Y_List = new List<GameObject>();
+    }
+
+    // The prefabs that the code instantiates, with the game scripts it looks up on them.
+    private static void RegisterPrefabs()
+    {
+        Resources.RegisterPrefab("MyPrefabs/Ball/Ball", () =>
+        {
+            var ball = new GameObject("Ball");
+            var gem = Child(ball, "Ball_Gem_0");
+            gem.tag = "Ball";
+            gem.AddComponent<Ball>();
+            Child(gem, "LightCon");
+            return ball;
+        });
+        Resources.RegisterPrefab("MyPrefabs/CanvasBgPrefabs", () => Tagged("CanvasBg", null));
+        Resources.RegisterPrefab("MyPrefabs/CanvasGamePrefabs", () =>
+        {
+            var canvasGame = Tagged("CanvasGame", null);
+            Tagged("GameSpart", canvasGame);
+            var checkLayer = Tagged("CheckLayer", canvasGame);
+            for (int i = 0; i < 3; i++) Child(checkLayer, "CheckPoint" + i).AddComponent<CheckPointScript>();
+            return canvasGame;
+        });
+        Resources.RegisterPrefab("Effect/BallEffect", () =>
+        {
+            var effect = new GameObject("BallEffect");
+            effect.AddComponent<BallEffect>();
+            return effect;
+        });
+        Resources.RegisterPrefab("MyPrefabs/TopUI/TipsText", () =>
+        {
+            var tips = new GameObject("TipsText");
+            tips.AddComponent<I18nedText>();
+            return tips;
+        });
+        Resources.RegisterPrefab("MyPrefabs/TriangleUI/TriangleItem", () =>
+        {
+            var item = new GameObject("TriangleItem");
+            Child(item, "TriangleLevelText").AddComponent<I18nedText>().MessageCode = "TriangleUI_TriangleLevel";
+            return item;
+        });
+        Resources.RegisterPrefab("MyPrefabs/TriangleUI/TriangleHistoryItem", () =>
+        {
+            var item = new GameObject("TriangleHistoryItem");
+            Child(item, "BgUp/OrderNumText").AddComponent<I18nedText>();
+            Child(item, "BgDown/DateText").AddComponent<I18nedText>();
+            Child(item, "BgDown/NowCoinNumText").AddComponent<I18nedText>().MessageCode = "TriangleUI_TriangleLevel";
+            return item;
+        });
+        // Sprites that the code takes from a prefab's SpriteRenderer: coin icons and the turntable's icons (metadata turnTable.showImg).
+        foreach (var name in new[] { "CoinIcon1", "CoinIcon2", "CoinIcon3", "CoinIcon4", "TurnUI_ColorBall", "TurnUI_Bomb", "TurnUI_Coin", "TurnUI_RedGift" })
+            Resources.RegisterPrefab("Sprite/" + name, () =>
+            {
+                var icon = new GameObject(name);
+                icon.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Sprite/Sprite/" + name);
+                return icon;
+            });
+    }
+
+    private static GameObject Instantiate(string prefab, string name, GameObject parent)
+    {
+        var made = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(prefab));
+        made.name = name;
+        made.transform.SetParent(parent.transform);
+        return made;
+    }
+
+    private static GameObject Tagged(string tag, GameObject parent)
+    {
+        var made = new GameObject(tag) { tag = tag };
+        if (parent != null) made.transform.SetParent(parent.transform);
+        return made;
+    }
+
+    // The object at a path below parent; Find makes the missing ones, as the scene would hold them.
+    private static GameObject Child(GameObject parent, string path)
+    {
+        return parent.transform.Find(path).gameObject;
+    }
+
+    /// <summary>Clicks the Button at an object path, as a touch on it would; false when nothing there can be clicked.</summary>
+    public static bool Click(string path)
+    {
+        var target = GameObject.Find(path);
+        var button = target == null ? null : target.GetComponent<Button>();
+        if (button == null || !button.enabled) return false;
+        button.onClick.Invoke();
+        return true;
+    }
+
+    /// <summary>Types a line into DebugLogView's GM field and sends it.</summary>
+    public static void Type(string line)
+    {
+        GUI.QueueText(line);
+        UnityRuntime.RunFrames(1);
+        GUI.QueueClick("Send");
+        UnityRuntime.RunFrames(1);
+    }
+}
