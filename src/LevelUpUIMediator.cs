@@ -19,6 +19,8 @@ public class LevelUpUIMediator : EventMediator//  mediator这里需要使用带E
         // Dictionary.Add throws if the key already exists, so this mediator must register at most
         // once per model.
         model.UI_View_Dic.Add(UIName.LevleUPUI, view);
+
+        dispatcher.Dispatch("LevelUpUI_Command");
     }
 
     public override void OnRemove()

@@ -19,6 +19,8 @@ public class MenuMediator : EventMediator//  mediator这里需要使用带Event�
     public override void OnRegister()
     {
         //一定要注意，我们定义的View是从strange.extensions.mediation.Impl下面的，一定不要选择错了
+        view.dispatcher.AddListener("Event_ResetBombData", ResetBombData);
+        view.dispatcher.AddListener("Event_ResetRandomBallData", ResetRandomBallData);
         view.Init();
         view.UpdateCurScore(model.GetScore());
         view.UpdateBestScore(model.GetHighestScore());
@@ -37,8 +39,6 @@ public class MenuMediator : EventMediator//  mediator这里需要使用带Event�
         view.dispatcher.AddListener("Event_Click_BombBtn", OnClickBombBtn);
         view.dispatcher.AddListener("Event_Click_RandomBallBtn", OnClickRandomBallBtn);
         view.dispatcher.AddListener("Event_Click_TurnBtn", OnClickTurnBtn);
-        view.dispatcher.AddListener("Event_ResetBombData", ResetBombData);
-        view.dispatcher.AddListener("Event_ResetRandomBallData", ResetRandomBallData);
 
         view.dispatcher.AddListener("Event_OnClickBoxAdBtn", OnClickBoxAdBtn);
         view.dispatcher.AddListener("Event_CheckBoxAdBtnShowTime", CheckBoxAdBtnShowTime);

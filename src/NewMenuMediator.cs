@@ -29,9 +29,6 @@ public class NewMenuMediator : EventMediator
         view.dispatcher.AddListener(NewMenuView.Event_CheckLevelConAndBoxCon, Event_CheckLevelConAndBoxCon);
         dispatcher.AddListener("Box_SuccBackSingle", Box_SuccBackSingle);
         dispatcher.AddListener("Check_Level_Box_Con_Visible", Event_CheckLevelConAndBoxCon);
-
-        // Dispatched only after all listeners above are registered, so replies to it are not lost.
-        dispatcher.Dispatch("Meun_Command");
     }
 
 

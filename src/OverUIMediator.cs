@@ -23,6 +23,8 @@ public class OverUIMediator : EventMediator
         // Registers the view under OverUI; Dictionary.Add throws if this mediator registers a
         // second time without the entry being removed.
         model.UI_View_Dic.Add(UIName.OverUI, view);
+
+        dispatcher.Dispatch("OverUI_Command");
     }
 
     /// <summary>

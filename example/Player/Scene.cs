@@ -19,7 +19,7 @@ public static class Scene
 
     private static readonly string[] Shown = { "MenuUI", "TopUI", "TipsUI", "SystemUI" };
 
-    // The I18nedText components that the scene's objects carry, with the message codes set on them.
+    // The Texts with I18nedText components that the scene's objects carry, and the message codes set on them.
     private static readonly (string path, string code)[] Texts =
     {
         ("BoxFullLevelNowCoinUI/ScreenAdaption_FullLevelNowCoinUI_Center/NowCoinText", "TriangleUI_TriangleLevel"),
@@ -48,6 +48,7 @@ public static class Scene
         foreach (var (name, view) in Screens) Child(canvas, name);
         foreach (var (path, code) in Texts)
         {
+            Child(canvas, path).AddComponent<Text>();
             var text = Child(canvas, path).AddComponent<I18nedText>();
             text.MessageCode = code;
             text.isParamText = true;
@@ -112,6 +113,8 @@ public static class Scene
         {
             var canvasGame = Tagged("CanvasGame", null);
             Tagged("GameSpart", canvasGame);
+            // The goal ball shown above the board, where a merged goal ball flies to.
+            Child(canvasGame, "TargetBallCon/TargetBall").transform.localPosition = new Vector3(0, 500, 0);
             var checkLayer = Tagged("CheckLayer", canvasGame);
             for (int i = 0; i < 3; i++) Child(checkLayer, "CheckPoint" + i).AddComponent<CheckPointScript>();
             return canvasGame;
