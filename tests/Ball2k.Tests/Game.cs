@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -80,4 +81,56 @@ public static class Game
     }
 
     public static void Type(string line) { Scene.Type(line); }
+
+    /// <summary>Starts on a saved game: the progress that save sets through the model (which saves it), and a board of
+    /// landed balls of the given powers, 3 apart on the floor.</summary>
+    public static void Resume(Action<Model> save, params int[] board)
+    {
+        StartSignedIn();
+        Model.SetCurBallsInfo(string.Concat(board.Select((power, i) => 3 * i + ":0:0:" + power + ":0:0:0:;")));
+        if (save != null) save(Model);
+        StartSignedIn(false);
+    }
+
+    /// <summary>The balls on the board; the one waiting to drop is the one not fired.</summary>
+    public static List<Ball> Balls()
+    {
+        var spart = GameObject.FindGameObjectWithTag("GameSpart").transform;
+        var balls = new List<Ball>();
+        for (int i = 0; i < spart.childCount; i++)
+        {
+            var ball = spart.GetChild(i).Find("Ball_Gem_0").GetComponent<Ball>();
+            if (ball != null) balls.Add(ball);
+        }
+        return balls;
+    }
+
+    public static Ball Waiting { get { return Balls().Find(b => !b.isFire); } }
+
+    /// <summary>Presses the mouse, drags it dx to aim the waiting ball, and releases it.</summary>
+    public static Ball Drop(float dx)
+    {
+        var ball = Waiting;
+        Input.mousePosition = Vector3.zero;
+        Input.PressMouse(0);
+        UnityRuntime.Tick();
+        Input.mousePosition = new Vector3(dx, 0, 0);
+        UnityRuntime.Tick();
+        Input.ReleaseMouse(0);
+        UnityRuntime.Tick();
+        return ball;
+    }
+
+    private static int landed;
+
+    /// <summary>As physics would: brings the ball to rest beside the other one (or on the floor, apart from the others,
+    /// when other is null), delivers the collision to both, and runs half a second.</summary>
+    public static void Land(Ball ball, Ball other)
+    {
+        var floor = Find("Floor") ?? new GameObject("Floor");
+        ball.transform.position = other != null ? other.transform.position + new Vector3(0.5f, 0, 0) : new Vector3(-3 * ++landed, 0, 0);
+        UnityRuntime.DeliverCollision(ball.gameObject, other != null ? other.gameObject : floor);
+        if (other != null) UnityRuntime.DeliverCollision(other.gameObject, ball.gameObject);
+        UnityRuntime.RunSeconds(0.5f);
+    }
 }

@@ -19,6 +19,7 @@ public class SettingManagerTests : IDisposable
     {
         UnityRuntime.Reset();
         PlayerPrefs.DeleteAll();
+        ApplicationCmd.ifDisPatchSaveData = false;
         Context.firstContext = null;
         ContextView contextView = new GameObject("ContextView").AddComponent<ContextView>();
         MVCSContext context = new MVCSContext(contextView);

@@ -232,6 +232,7 @@ public class StrangeTests
     public void SignalsRootBuildsTheGameContextAndMediatesItsViews()
     {
         UnityRuntime.Reset();
+        ApplicationCmd.ifDisPatchSaveData = false;
         var root = new GameObject("ContextView") { tag = "ContextView" };
         root.AddComponent<SignalsRoot>();
         var viewGo = new GameObject("SystemUI");

@@ -1,0 +1,277 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// J4-J9 and J22, the main game, from the program's start on player input; collisions and triggers come from the host, as
+// the physics engine would send them. Then the rules these jobs rest on.
+public class GameJobsTests
+{
+    private const string Menu = "CanvasUI/MenuUI/";
+    private const string Up = Menu + "ScreenAdaption_Menu_Up/";
+    private const string Bomb = Menu + "ScreenAdaption_Menu_DownRight/BombBtn";
+    private const string Random = Menu + "ScreenAdaption_Menu_DownLeft/RandomBallBtn";
+    private const string Over = "CanvasUI/OverUI/ScreenAdaption_OverUI_Center/Viewport/";
+    private const string LevelUp = "CanvasUI/LevelUpUI/ScreenAdaption_LevelUpUI_Center/Viewport/";
+    private const string Full = "CanvasUI/BoxFullLevelNowCoinUI/ScreenAdaption_FullLevelNowCoinUI_Center/";
+
+    private static GameMediator Mediator { get { return GameObject.FindGameObjectWithTag("ScriptsController").GetComponent<GameMediator>(); } }
+
+    private static BallDef Def(int power) { return GameDefManager.INSTANCE.GetBallDef(power); }
+
+    private static int[] Fired() { return Game.Balls().Where(b => b.isFire).Select(b => b.powerNum).OrderBy(p => p).ToArray(); }
+
+    private static float ExpBar() { return Game.Find(Up + "ExpProBar/ExpBarValue").GetComponent<Image>().fillAmount; }
+
+    [Fact]
+    public void MenuAndTopBarShowTheProgressAndFollowIt()
+    {
+        Game.Resume(m => { m.SetLevel(3); m.SetScore(120); m.SetHighestScore(1234); m.SetCurExp(75); m.SetCoin(250);
+            m.SetPropBall_Bomb(1); m.SetPropBall_Fuse(0); }, 2, 2);
+        UnityRuntime.RunFrames(30);
+        Assert.Equal("3", Game.Text(Up + "LastLevel/LastLevelText"));
+        Assert.Equal("4", Game.Text(Up + "NextLevel/NextLevelText"));
+        Assert.Equal("120", Game.Text(Up + "CurScore/CurScoreText"));
+        Assert.Equal("1.2K", Game.Text(Up + "BestScore/BestScoreText"));
+        Assert.Equal(0.5f, ExpBar(), 3);
+        Assert.Equal("250", Game.Text("CanvasUI/TopUI/ScreenAdaption_TopUI_RightUp/CoinCon/CoinConText"));
+        Assert.Equal("X1", Game.Text(Bomb + "/BombBtnTipsBg/BombBtnTipsText"));
+        Assert.NotNull(Game.Find(Random + "/RandomBallTipsAd"));
+        Assert.Null(Game.Find(Random + "/RandomBallTipsBg"));
+
+        // The first touch on the board turns the menu to its playing state.
+        Game.Land(Game.Drop(0), null);
+        Assert.Null(Game.Find(Menu + "ScreenAdaption_Menu_Center/Center/TipsHand"));
+
+        var board = Game.Balls().Where(b => b.isFire && b.powerNum == 2).ToList();
+        Game.Land(board[0], board[1]);
+        UnityRuntime.RunFrames(30);
+        Assert.Equal((120 + Def(2).RewardScore).ToString(), Game.Text(Up + "CurScore/CurScoreText"));
+        Assert.Equal("1.2K", Game.Text(Up + "BestScore/BestScoreText"));
+        Assert.Equal((75f + Def(2).RewardExp) / 150, ExpBar(), 3);
+    }
+
+    [Fact]
+    public void AimingAndReleasingDropsABallThatMergesWithItsEqual()
+    {
+        Game.Resume(null, 1, 2, 3, 4);
+        var ball = Game.Waiting;
+        Assert.False(ball.isFire);
+
+        Assert.Same(ball, Game.Drop(5f));
+        Assert.True(ball.isFire);
+        Assert.Equal(1.9f, ball.transform.position.x, 3);
+        Assert.True(ball.GetComponent<Rigidbody>().useGravity);
+
+        int power = ball.powerNum;
+        var partner = Game.Balls().Find(b => b != ball && b.powerNum == power);
+        Game.Land(ball, partner);
+        UnityRuntime.RunSeconds(1f);
+        Assert.True(ball == null);
+        Assert.Equal(power + 1, partner.powerNum);
+        Assert.Equal(Def(power).RewardScore, Game.Model.GetScore());
+        Assert.Equal(Def(power).RewardExp, Game.Model.GetCurExp());
+        Assert.Equal(Game.Model.GetScore(), Game.Model.GetHighestScore());
+        Assert.Equal(Game.Model.GetScore().ToString(), Game.Text(Up + "BestScore/BestScoreText"));
+        // The saved board: the four balls left, the merged one with its new power.
+        var saved = Game.Model.GetCurBallsInfo().Split(';', System.StringSplitOptions.RemoveEmptyEntries);
+        Assert.Equal(Fired(), saved.Select(s => int.Parse(s.Split(':')[3])).OrderBy(p => p).ToArray());
+        Assert.Equal(4, saved.Length);
+        Assert.False(Game.Waiting.isFire);
+    }
+
+    [Fact]
+    public void ExpOverTheThresholdLevelsUpAndOpensTheLevelUpScreen()
+    {
+        int nativeAds = 0;
+        Game.Resume(m => m.SetCurExp(49), 1, 1);
+        StrangeIocUtils.GetContextDispatcher().AddListener("Ads_CommonEvent",
+            e => { if (((AdsEvent)e.data).EventSource is EventSource s && s == EventSource.SuccNative) nativeAds++; });
+        var board = Game.Balls().Where(b => b.isFire).ToList();
+        Game.Land(board[0], board[1]);
+
+        Assert.Equal(2, Game.Model.GetLevel());
+        Assert.Equal(0, Game.Model.GetCurExp());
+        Assert.Equal(100, Game.Model.curLevelMaxExp);
+        Assert.Equal("2", Game.Text(Up + "LastLevel/LastLevelText"));
+        Assert.True(Game.Shown("LevelUpUI"));
+        Assert.Equal("Lv.2", Game.Text(LevelUp + "LevelTipsText"));
+        // Opened once, with one native ad over it.
+        Assert.Equal(1, nativeAds);
+
+        Game.Click(LevelUp + "closeBtn");
+        Assert.False(Game.Shown("LevelUpUI"));
+        Assert.True(Game.Shown("MenuUI"));
+    }
+
+    [Fact]
+    public void MergingTheGoalBallAdvancesTheMission()
+    {
+        Game.Resume(null, 6, 6, 1, 3);
+        var oldCanvas = Game.Find("ContextView/CanvasGame");
+        var oldTarget = Game.Find("ContextView/CanvasGame/TargetBallCon/TargetBall");
+        var board = Game.Balls().Where(b => b.isFire).ToList();
+        Game.Land(board[0], board[1]);
+        Assert.Equal(2, Game.Model.GetMission());
+        Assert.Equal(8, Game.Model.GetTargetPow());
+        // The smallest balls go at once; the goal ball flies to the target.
+        Assert.Equal(new[] { 3, 7 }, Fired());
+        Assert.Equal(Def(6).RewardScore + Def(1).RewardScore, Game.Model.GetScore());
+
+        // The victory fall: a new level drops in with the board and a new target, then the next ball.
+        Game.Until(() => oldCanvas == null && Mediator.isCanVictoryFall);
+        Assert.Equal(new[] { 3 }, Fired());
+        Assert.NotNull(Game.Waiting);
+        var target = Game.Find("ContextView/CanvasGame/TargetBallCon/TargetBall");
+        Assert.True(oldTarget == null);
+        Assert.Same(Game.Find("ScriptsController").GetComponent<GameView>().ballSkins[7],
+            target.transform.Find("Ball_CorrectUvs_0").GetComponent<MeshRenderer>().materials[1].mainTexture);
+        Assert.Equal(1, Game.Model.GetKeyBoxLevelNumCount());
+    }
+
+    [Fact]
+    public void AFullBoardEndsTheGameThenContinueByAdOrRestart()
+    {
+        Game.Resume(null, 1, 2, 6);
+        var ball = Game.Drop(0);
+        var checkLayer = GameObject.FindGameObjectWithTag("CheckLayer").transform;
+        for (int i = 0; i < checkLayer.childCount; i++) UnityRuntime.DeliverTrigger(checkLayer.GetChild(i).gameObject, ball.gameObject);
+        Game.Land(ball, null);
+        Assert.True(Game.Shown("OverUI"));
+        Assert.NotNull(Game.Find(Over + "OverUI"));
+        Assert.Null(Game.Find(Over + "SureUI"));
+        Assert.Equal("0", Game.Text(Over + "OverUI/UpCon/Numtext"));
+        Assert.Equal("20", Game.Text(Over + "OverUI/UpCon/huodeTxt"));
+
+        // Continue by ad: the balls no bigger than the mission's largest new ball go, one by one.
+        Game.Click(Over + "OverUI/Btn");
+        Assert.False(Game.Shown("OverUI"));
+        UnityRuntime.RunSeconds(2f);
+        Assert.Equal(new[] { 6 }, Fired());
+        Assert.True(Game.Model.GetScore() >= Def(1).RewardScore + Def(2).RewardScore);
+
+        // Restart from the menu: confirm, then restart.
+        Game.Click(Menu + "ScreenAdaption_Menu_RightUp/RestartButton");
+        Assert.NotNull(Game.Find(Over + "SureUI"));
+        Game.Click(Over + "SureUI/SureBtn");
+        Game.Click(Over + "OverUI/restBtn");
+        Assert.False(Game.Shown("OverUI"));
+        Assert.Empty(Fired());
+        Assert.False(Game.Waiting.isFire);
+        Assert.Equal(0, Game.Model.GetScore());
+        Assert.Equal("0", Game.Text(Up + "CurScore/CurScoreText"));
+        Assert.Equal("", Game.Model.GetCurBallsInfo());
+        Assert.Equal(1, Game.Model.GetMission());
+    }
+
+    [Fact]
+    public void PropButtonsSpawnTheBuffBallAndAdsRefillThemAtZero()
+    {
+        Game.Resume(m => { m.SetPropBall_Bomb(1); m.SetPropBall_Fuse(1); }, 3, 5);
+        var board = Game.Balls().Where(b => b.isFire).ToList();
+
+        // The bomb clears itself on the ball it hits.
+        Game.Click(Bomb);
+        var bomb = Game.Drop(0);
+        Assert.Equal(BuffTypeEnum.weightBuffType, bomb.buffType);
+        Assert.Equal(0, Game.Model.GetPropBall_Bomb());
+        Assert.NotNull(Game.Find(Bomb + "/BombBtnTipsAd"));
+        Game.Land(bomb, board[0]);
+        Assert.True(bomb == null);
+        Assert.Equal(new[] { 3, 5 }, Fired());
+
+        // The random ball takes the power of the ball it hits, and they merge.
+        Game.Click(Random);
+        var random = Game.Drop(0);
+        Assert.Equal(BuffTypeEnum.randomBuffType, random.buffType);
+        Assert.Equal(0, Game.Model.GetPropBall_Fuse());
+        Game.Land(random, board[1]);
+        Assert.Equal(new[] { 3, 6 }, Fired());
+        Assert.Equal(Def(5).RewardScore, Game.Model.GetScore());
+
+        Game.Click(Bomb);
+        Game.Click(Random);
+        Assert.Equal("X2", Game.Text(Bomb + "/BombBtnTipsBg/BombBtnTipsText"));
+        Assert.Equal("X2", Game.Text(Random + "/RandomBallTipsBg/RandomBallTipsText"));
+        Assert.Equal(BuffTypeEnum.noBuff, Game.Waiting.buffType);
+    }
+
+    [Fact]
+    public void FullLevelScreenShowsItsRewardAndATipsToast()
+    {
+        Game.StartSignedIn();
+        Game.Click(Menu + "ScreenAdaption_Menu_LeftUPFull/FullLevelIconBtn");
+        Assert.True(Game.Shown("BoxFullLevelNowCoinUI"));
+        Assert.Equal("1000元", Game.Text(Full + "NowCoinText"));
+
+        // The toast rises and goes: the tween stand-in ends at once, so it lives until the end of the frame.
+        Assert.True(Scene.Click(Full + "GetBtn"));
+        var tips = Game.Find("CanvasUI/TipsUI/ScreenAdaption_TipsUI_Center/TipsCon").transform;
+        Assert.Equal(1, tips.childCount);
+        Assert.Equal("TopUI_TipsNoFullLevel", tips.GetChild(0).GetComponent<I18nedText>().MessageCode);
+        UnityRuntime.RunFrames(1);
+        Assert.Equal(0, tips.childCount);
+
+        Game.Click(Full + "GoOnBtn");
+        Assert.False(Game.Shown("BoxFullLevelNowCoinUI"));
+    }
+
+    [Fact]
+    public void AMergeMakesTheNextPowerScoresTheSmallerOnesRewardAndChainsToANearEqual()
+    {
+        Game.Resume(m => m.SetHighestScore(1000), 3, 3, 4);
+        var board = Game.Balls().Where(b => b.isFire).ToList();
+        // At rest within 1.2 of where the two 3s meet.
+        board[2].transform.position = board[1].transform.position + new Vector3(0, 1f, 0);
+        Game.Land(board[0], board[1]);
+        UnityRuntime.RunSeconds(1f);
+        Assert.Equal(new[] { 5 }, Fired());
+        Assert.Equal(Def(3).RewardScore + Def(4).RewardScore, Game.Model.GetScore());
+        Assert.Equal(Def(3).RewardExp + Def(4).RewardExp, Game.Model.GetCurExp());
+        Assert.Equal(1000, Game.Model.GetHighestScore());
+    }
+
+    [Fact]
+    public void LevelsUpOnlyPastTheThresholdAndPastTheLastLevelUsesLevelOnes()
+    {
+        Game.Resume(m => m.SetLevel(5));
+        Mediator.UpdateCurExp(300);
+        Assert.Equal(5, Game.Model.GetLevel());
+        Assert.Equal(300, Game.Model.GetCurExp());
+        Mediator.UpdateCurExp(1);
+        Assert.Equal(6, Game.Model.GetLevel());
+        Assert.Equal(0, Game.Model.GetCurExp());
+        Assert.Equal(GameDefManager.INSTANCE.GetPlayerLevelDef(1).LevelUpExp, Game.Model.curLevelMaxExp);
+    }
+
+    [Fact]
+    public void TheLastMissionsGoalWrapsToMissionOneAndResetsScoreAndExp()
+    {
+        Game.Resume(m => { m.SetMission(3); m.SetScore(500); m.SetCurExp(20); }, 8, 8, 5);
+        var board = Game.Balls().Where(b => b.isFire).ToList();
+        Game.Land(board[0], board[1]);
+        Assert.Equal(1, Game.Model.GetMission());
+        Assert.Equal(7, Game.Model.GetTargetPow());
+        Game.Until(() => Mediator.isCanVictoryFall);
+        Assert.Equal(0, Game.Model.GetScore());
+        Assert.Equal(0, Game.Model.GetCurExp());
+        Assert.Equal("0", Game.Text(Up + "CurScore/CurScoreText"));
+        Assert.DoesNotContain(5, Fired());
+    }
+
+    [Fact]
+    public void APropIsSpentOnceWhenItsBallDrops()
+    {
+        Game.Resume(m => m.SetPropBall_Bomb(2));
+        Game.Click(Bomb);
+        Game.Click(Bomb);
+        Assert.Single(Game.Balls(), b => b.buffType == BuffTypeEnum.weightBuffType);
+        Assert.Equal(2, Game.Model.GetPropBall_Bomb());
+        var bomb = Game.Drop(0);
+        Game.Drop(0);
+        Assert.True(bomb.isFire);
+        Assert.Equal(1, Game.Model.GetPropBall_Bomb());
+        Assert.Equal("X1", Game.Text(Bomb + "/BombBtnTipsBg/BombBtnTipsText"));
+        Assert.Equal(3, Game.Model.GetPropBall_Fuse());
+    }
+}
