@@ -140,7 +140,7 @@ public class UICommand : EventCommand
         }
     }
     /// <summary>
-    /// 发送领取红包请求{1领取，0放弃}
+    /// 发送领取红包请求{0领取，1放弃}
     /// </summary>
     /// <param name="a"></param>
     void UIController_Send_Ball_openBall(IEvent a)
@@ -149,8 +149,8 @@ public class UICommand : EventCommand
         // sent.
         if (model.redGiftState == RedGiftState.RemoveBall)
         {
-            // Only a boxed int 1 means claim; null or any other value sends 0, which means
-            // decline.
+            // Only a boxed int 1 means give up; null or any other value sends 0, which means
+            // claim.
             if (a.data != null && (int)a.data == 1)
                 MessageSender.SengBall_openBall(model.redGiftToke_RemoveBall, 1);
             else 

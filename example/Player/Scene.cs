@@ -27,6 +27,16 @@ public static class Scene
         ("BoxTxUI/ScreenAdaption_Triangle_Center/TriangleNumCon/CurTriangleNumText", "TriangleUI_TriangleLevel"),
         ("BoxTxUI/ScreenAdaption_Triangle_Center/InfoCon/Name", "TriangleUI_TriangleLevel"),
         ("TurnUI/ScreenAdaption_TurnUI_Center/TurnLightBg/TurnTimesBar/TimesText", null),
+        ("BoxTxUI/ScreenAdaption_Triangle_Center/GetSuccCon/CenterBg/SmallNumNumText", null),
+    };
+
+    // Objects under CanvasUI that the scene holds hidden until the code shows them: the red-packet icon and reward panel,
+    // the withdrawal rules' tick, form, success panel and history.
+    private static readonly string[] Hidden =
+    {
+        "MenuUI/ScreenAdaption_Menu_Center/CircleCon/CircleBtn", "BoxGiftUI", "BoxTxUI/ScreenAdaption_Triangle_Center/UserRuleCon/RightBg/Right",
+        "BoxTxUI/ScreenAdaption_Triangle_Center/InfoCon", "BoxTxUI/ScreenAdaption_Triangle_Center/GetSuccCon",
+        "BoxTxUI/HistoryBg", "BoxTxUI/ScreenAdaption_Triangle_Center_History/HistooryCon",
     };
 
     /// <summary>Builds the game scene and runs its first frame.</summary>
@@ -48,7 +58,7 @@ public static class Scene
         foreach (var (name, view) in Screens) Child(canvas, name);
         foreach (var (path, code) in Texts)
         {
-            var text = Child(canvas, path).AddComponent<I18nedText>();
+            var text = Label(Child(canvas, path));
             text.MessageCode = code;
             text.isParamText = true;
         }
@@ -56,6 +66,7 @@ public static class Scene
         for (int i = 0; i < 3; i++)
             Child(canvas, "KeyBoxUI/ScreenAdaption_OverUI_Center/BtnCon/ChoiceCon/KeyListCon/Key" + i);
         Child(canvas, "MenuUI/ScreenAdaption_Menu_Center/CircleCon/CircleBtn/ArmatureCircle").AddComponent<DragonBones.UnityArmatureComponent>();
+        foreach (var path in Hidden) Child(canvas, path).SetActive(false);
         foreach (var (name, view) in Screens) canvas.transform.Find(name).gameObject.AddComponent(view);
         canvas.AddComponent<NewMenuView>();
 
@@ -125,21 +136,21 @@ public static class Scene
         Resources.RegisterPrefab("MyPrefabs/TopUI/TipsText", () =>
         {
             var tips = new GameObject("TipsText");
-            tips.AddComponent<I18nedText>();
+            Label(tips);
             return tips;
         });
         Resources.RegisterPrefab("MyPrefabs/TriangleUI/TriangleItem", () =>
         {
             var item = new GameObject("TriangleItem");
-            Child(item, "TriangleLevelText").AddComponent<I18nedText>().MessageCode = "TriangleUI_TriangleLevel";
+            Label(Child(item, "TriangleLevelText")).MessageCode = "TriangleUI_TriangleLevel";
             return item;
         });
         Resources.RegisterPrefab("MyPrefabs/TriangleUI/TriangleHistoryItem", () =>
         {
             var item = new GameObject("TriangleHistoryItem");
-            Child(item, "BgUp/OrderNumText").AddComponent<I18nedText>();
-            Child(item, "BgDown/DateText").AddComponent<I18nedText>();
-            Child(item, "BgDown/NowCoinNumText").AddComponent<I18nedText>().MessageCode = "TriangleUI_TriangleLevel";
+            Label(Child(item, "BgUp/OrderNumText"));
+            Label(Child(item, "BgDown/DateText"));
+            Label(Child(item, "BgDown/NowCoinNumText")).MessageCode = "TriangleUI_TriangleLevel";
             return item;
         });
         // Sprites that the code takes from a prefab's SpriteRenderer: coin icons and the turntable's icons (metadata turnTable.showImg).
@@ -171,6 +182,13 @@ public static class Scene
     private static GameObject Child(GameObject parent, string path)
     {
         return parent.transform.Find(path).gameObject;
+    }
+
+    // A label: the Text that its I18nedText writes into.
+    private static I18nedText Label(GameObject label)
+    {
+        label.AddComponent<Text>();
+        return label.AddComponent<I18nedText>();
     }
 
     /// <summary>Clicks the Button at an object path, as a touch on it would; false when nothing there can be clicked.</summary>

@@ -175,9 +175,7 @@ namespace GameServer
                 case "redHong_m103001":
                     return Envelope(type, new { wallet = Wallet(user) });
                 case "redHong_m103002":
-                    string packetToken = Guid.NewGuid().ToString("N");
-                    user.PacketTokens.Add(packetToken);
-                    return Envelope(type, new { stateCode = 0, redPacketType = Int(data, "redPacketType"), redPacketToken = packetToken });
+                    return BallState(type, user, data);
                 case "redHong_m103003":
                     return OpenBall(type, user, data);
                 case "redHong_m103004":
@@ -202,6 +200,21 @@ namespace GameServer
             string token = Guid.NewGuid().ToString("N");
             _usersByToken[token] = user;
             return Envelope(type, new { accessToken = token, userId = user.UserId });
+        }
+
+        // A timed packet (type 2) is always granted. A combo packet (type 1) is granted from the client's second combo on:
+        // redPacketParam is its combo count since its last combo packet (Model.redGift_RemoveBall_OnBatterNum: 1 = not yet
+        // entitled, 2 = packet); else stateCode 1.
+        private object BallState(string type, User user, JsonElement data)
+        {
+            int packetType = Int(data, "redPacketType");
+            if (packetType == 1 && Int(data, "redPacketParam") < 2)
+            {
+                return Envelope(type, new { stateCode = 1, redPacketType = packetType, redPacketToken = "" });
+            }
+            string packetToken = Guid.NewGuid().ToString("N");
+            user.PacketTokens.Add(packetToken);
+            return Envelope(type, new { stateCode = 0, redPacketType = packetType, redPacketToken = packetToken });
         }
 
         // giveUpFlag 1 gives the packet up; anything else claims it. Either way the token is used up.

@@ -80,4 +80,16 @@ public static class Game
     }
 
     public static void Type(string line) { Scene.Type(line); }
+
+    /// <summary>StartSignedIn as a player that the server has never seen: the server stand-in restarts empty on its port.</summary>
+    public static void StartNewPlayer()
+    {
+        if (server != null)
+        {
+            server.Stop();
+            server = new GameServer.Server(server.Port);
+            server.Start();
+        }
+        StartSignedIn();
+    }
 }

@@ -19,6 +19,8 @@ public class SettingManagerTests : IDisposable
     {
         UnityRuntime.Reset();
         PlayerPrefs.DeleteAll();
+        // A game started by an earlier test leaves saving on; a new process starts without it.
+        ApplicationCmd.ifDisPatchSaveData = false;
         Context.firstContext = null;
         ContextView contextView = new GameObject("ContextView").AddComponent<ContextView>();
         MVCSContext context = new MVCSContext(contextView);

@@ -232,6 +232,7 @@ public class StrangeTests
     public void SignalsRootBuildsTheGameContextAndMediatesItsViews()
     {
         UnityRuntime.Reset();
+        ApplicationCmd.ifDisPatchSaveData = false; // as a new process starts, whatever game an earlier test started
         var root = new GameObject("ContextView") { tag = "ContextView" };
         root.AddComponent<SignalsRoot>();
         var viewGo = new GameObject("SystemUI");
