@@ -133,4 +133,16 @@ public static class Game
         if (other != null) UnityRuntime.DeliverCollision(other.gameObject, ball.gameObject);
         UnityRuntime.RunSeconds(0.5f);
     }
+
+    /// <summary>StartSignedIn as a player that the server has never seen: the server stand-in restarts empty on its port.</summary>
+    public static void StartNewPlayer()
+    {
+        if (server != null)
+        {
+            server.Stop();
+            server = new GameServer.Server(server.Port);
+            server.Start();
+        }
+        StartSignedIn();
+    }
 }
