@@ -165,6 +165,7 @@ public class Ball2kMessageSender
         cs.value3 =         ObjectUtils.NullSafeToString(value3, false);
         cs.value4 =         ObjectUtils.NullSafeToString(value4, false);
         cs.value5 =         ObjectUtils.NullSafeToString(value5, false);
+        _httpService.SendMessage(cs);
     }
 
     /// <summary>

@@ -12,7 +12,8 @@ public class Ball2kPlayerGmCommands
     public IEventDispatcher ContextDispatcher { get; set; }
 
     /// <summary>
-    /// This property has no Inject attribute, so ads works only after something assigns it.
+    /// This property has no Inject attribute, so ads works only after something assigns it
+    /// (TestContext does).
     /// </summary>
     public GSLogReportTests GSLogReportTests { get; set; }
 

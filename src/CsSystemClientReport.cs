@@ -1,6 +1,5 @@
 /// <summary>
-/// Client event report with one key and up to five values, each already turned to text. The values
-/// are filled but SendSystemClientReport does not call SendMessage.
+/// Client event report with one key and up to five values, each already turned to text.
 /// </summary>
 public class CsSystemClientReport : BasedProtoMsg{
     private string _key;

@@ -16,6 +16,15 @@ public class SettingManager
     public IEventDispatcher ContextDispatcher { get; set; }
 
     /// <summary>
+    /// The stored locale becomes the current one when the settings start.
+    /// </summary>
+    [PostConstruct]
+    public void Initialize()
+    {
+        LocaleContextHolder.SetLocale(Model.GetLocale());
+    }
+
+    /// <summary>
     /// Dispatches "Setting_ItemValues" with every stored value, keyed by SettingItemType.
     /// </summary>
     public void SendSettingItems()

@@ -27,5 +27,7 @@ public class TestContext : SignalsContext
     protected override void postBindings()
     {
         base.postBindings();
+        // The GM command "ads" runs this context's GSLogReportTests.
+        injectionBinder.GetInstance<Ball2kPlayerGmCommands>().GSLogReportTests = injectionBinder.GetInstance<GSLogReportTests>();
     }
 }

@@ -16,7 +16,8 @@ public static class Program
             lines.CompleteAdding();
         }) { IsBackground = true }.Start();
 
-        Scene.Build();
+        // An argument ("test") starts the developer test scene instead of the game.
+        if (args.Length > 0 && args[0] == "test") Scene.BuildTest(); else Scene.Build();
         var clock = System.Diagnostics.Stopwatch.StartNew();
         double frames = 0;
         double end = double.MaxValue;

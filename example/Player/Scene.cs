@@ -19,7 +19,7 @@ public static class Scene
 
     private static readonly string[] Shown = { "MenuUI", "TopUI", "TipsUI", "SystemUI" };
 
-    // The I18nedText components that the scene's objects carry, with the message codes set on them.
+    // The I18nedText components that the scene's objects carry, beside the Text they fill, with the message codes set on them.
     private static readonly (string path, string code)[] Texts =
     {
         ("BoxFullLevelNowCoinUI/ScreenAdaption_FullLevelNowCoinUI_Center/NowCoinText", "TriangleUI_TriangleLevel"),
@@ -48,7 +48,7 @@ public static class Scene
         foreach (var (name, view) in Screens) Child(canvas, name);
         foreach (var (path, code) in Texts)
         {
-            var text = Child(canvas, path).AddComponent<I18nedText>();
+            var text = Child(canvas, path).AddComponent<Text>().gameObject.AddComponent<I18nedText>();
             text.MessageCode = code;
             text.isParamText = true;
         }
@@ -73,6 +73,21 @@ public static class Scene
         UnityRuntime.RunFrames(1);
         foreach (var (name, _) in Screens)
             if (Array.IndexOf(Shown, name) < 0) canvas.transform.Find(name).gameObject.SetActive(false);
+    }
+
+    /// <summary>Builds the developer test scene (TestRootView's TestContext, I18nFooView, GameDefManagerTest, FPSManager) and runs its first frame.</summary>
+    public static void BuildTest()
+    {
+        var root = Tagged("ContextView", null);
+        root.AddComponent<TestRootView>();
+        var foo = Child(root, "I18nFoo");
+        foreach (var name in new[] { "ExampleButton", "LoginButton", "BallButton" }) Child(foo, name).AddComponent<Button>();
+        foo.AddComponent<I18nFooView>();
+        root.AddComponent<GameDefManagerTest>();
+        root.AddComponent<FPSManager>().isShowFPS = 1;
+        Child(new GameObject("Engine"), "Logger").AddComponent<DebugLogView>();
+        GUI.QueueClick("ShowLog");
+        UnityRuntime.RunFrames(1);
     }
 
     // What the inspector fills on GameView: ball textures and colours, one per ball mesh image (metadata balls.meshImg is 1-based).

@@ -19,7 +19,10 @@ public static class Game
     public static Model Model { get { return Get<Model>(); } }
 
     /// <summary>A fresh start: a new scene, and saved progress kept unless fresh is set.</summary>
-    public static void Start(bool fresh = true)
+    public static void Start(bool fresh = true) { Start(fresh, Scene.Build); }
+
+    /// <summary>As Start, with the scene that build makes.</summary>
+    public static void Start(bool fresh, Action build)
     {
         if (server == null)
         {
@@ -44,8 +47,9 @@ public static class Game
         ApplicationCmd.ifDisPatchSaveData = false;
         AccessTokenHolder.AccessToken = null;
         GameSignalManager.instance = null;
+        LocaleContextHolder.SetLocale(Locale.SIMPLIFIED_CHINESE);
         typeof(DebugLogView).GetField("GmCommandReceived", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        Scene.Build();
+        build();
     }
 
     /// <summary>Starts and waits until the sign-in reply is handled.</summary>

@@ -19,6 +19,8 @@ public class SettingManagerTests : IDisposable
     {
         UnityRuntime.Reset();
         PlayerPrefs.DeleteAll();
+        // Saving off, as a new process starts: an earlier game's StartCommand turned it on.
+        ApplicationCmd.ifDisPatchSaveData = false;
         Context.firstContext = null;
         ContextView contextView = new GameObject("ContextView").AddComponent<ContextView>();
         MVCSContext context = new MVCSContext(contextView);

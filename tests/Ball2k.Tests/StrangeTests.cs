@@ -232,6 +232,8 @@ public class StrangeTests
     public void SignalsRootBuildsTheGameContextAndMediatesItsViews()
     {
         UnityRuntime.Reset();
+        // Saving off, as a new process starts: an earlier game's StartCommand turned it on.
+        ApplicationCmd.ifDisPatchSaveData = false;
         var root = new GameObject("ContextView") { tag = "ContextView" };
         root.AddComponent<SignalsRoot>();
         var viewGo = new GameObject("SystemUI");
