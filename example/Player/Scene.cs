@@ -86,6 +86,21 @@ public static class Scene
             if (Array.IndexOf(Shown, name) < 0) canvas.transform.Find(name).gameObject.SetActive(false);
     }
 
+    /// <summary>Builds the developer test scene (TestRootView's TestContext, I18nFooView, GameDefManagerTest, FPSManager) and runs its first frame.</summary>
+    public static void BuildTest()
+    {
+        var root = Tagged("ContextView", null);
+        root.AddComponent<TestRootView>();
+        var foo = Child(root, "I18nFoo");
+        foreach (var name in new[] { "ExampleButton", "LoginButton", "BallButton" }) Child(foo, name).AddComponent<Button>();
+        foo.AddComponent<I18nFooView>();
+        root.AddComponent<GameDefManagerTest>();
+        root.AddComponent<FPSManager>().isShowFPS = 1;
+        Child(new GameObject("Engine"), "Logger").AddComponent<DebugLogView>();
+        GUI.QueueClick("ShowLog");
+        UnityRuntime.RunFrames(1);
+    }
+
     // What the inspector fills on GameView: ball textures and colours, one per ball mesh image (metadata balls.meshImg is 1-based).
     private static void FillInspectorLists(GameView game)
     {
