@@ -717,6 +717,7 @@ public class GameMediator : EventMediator
     private void DestroyHeightestBall()
     {
         model.AddKeyBoxLevelNumCount(1);
+        dispatcher.Dispatch(MainApp.Event.Menu_ShowKeyBoxIcon, model.GetKeyBoxLevelNumCount() >= GameOptions.ShowKeyLevelMix);
 
         view.SetBallView(maxBallObj, -1);
     }

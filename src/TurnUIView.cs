@@ -229,8 +229,8 @@ public class TurnUIView:View
 	///设置按钮状态
 	internal void SetYetTimesTxt(int clickTimes)
 	{
-		// Strictly greater, so the button stays enabled when the count equals Turn_DailyTimes.
-		if(clickTimes > this.GameOptions.Turn_DailyTimes)
+		// Disabled once the count reaches Turn_DailyTimes, so a day has at most that many spins.
+		if(clickTimes >= this.GameOptions.Turn_DailyTimes)
 		{
 			this.clickBtnObj.GetComponent<Button> ().enabled = false;
 			this.clickBtnObj.transform.Find ("TurnBtnBg").GetComponent<Image> ().color = Color.gray;

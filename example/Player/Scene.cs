@@ -53,6 +53,9 @@ public static class Scene
             text.isParamText = true;
         }
         Child(canvas, "TurnUI/ScreenAdaption_TurnUI_Center/TurnLightBg/ReceiveBtn/TurnBtnBg").AddComponent<Button>();
+        // The shop opens on its ball tab, whose button shows the selected-tab sprite that ShopUIView tells the open tab by.
+        Child(canvas, "ShopUI/ScreenAdaption_ShopUI_Down/BallsSkinBtn/BtnBg").AddComponent<Image>().sprite =
+            Util.GetSpritePrefabs("ShopUI_Bg2", "MyImg/UI/ShopUI/ShopUI_Bg2");
         for (int i = 0; i < 3; i++)
             Child(canvas, "KeyBoxUI/ScreenAdaption_OverUI_Center/BtnCon/ChoiceCon/KeyListCon/Key" + i);
         Child(canvas, "MenuUI/ScreenAdaption_Menu_Center/CircleCon/CircleBtn/ArmatureCircle").AddComponent<DragonBones.UnityArmatureComponent>();
@@ -176,11 +179,28 @@ public static class Scene
     /// <summary>Clicks the Button at an object path, as a touch on it would; false when nothing there can be clicked.</summary>
     public static bool Click(string path)
     {
-        var target = GameObject.Find(path);
+        var target = Resolve(path);
         var button = target == null ? null : target.GetComponent<Button>();
         if (button == null || !button.enabled) return false;
         button.onClick.Invoke();
         return true;
+    }
+
+    // GameObject.Find, where a segment "#n" stands for the n-th child: the items that a list makes at runtime share one name.
+    private static GameObject Resolve(string path)
+    {
+        int hash = path.IndexOf("/#");
+        if (hash < 0) return GameObject.Find(path);
+        var at = GameObject.Find(path.Substring(0, hash));
+        foreach (var part in path.Substring(hash + 1).Split('/'))
+        {
+            if (at == null) return null;
+            Transform next = null;
+            for (int i = 0; i < at.transform.childCount && next == null; i++)
+                if (part == "#" + i || part == at.transform.GetChild(i).name) next = at.transform.GetChild(i);
+            at = next == null || !next.gameObject.activeInHierarchy ? null : next.gameObject;
+        }
+        return at;
     }
 
     /// <summary>Types a line into DebugLogView's GM field and sends it.</summary>

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -80,4 +82,16 @@ public static class Game
     }
 
     public static void Type(string line) { Scene.Type(line); }
+
+    /// <summary>The sources of the rewarded videos watched from now on, as the ad stand-in reports them.</summary>
+    public static List<object> RewardedAds()
+    {
+        var sources = new List<object>();
+        StrangeIocUtils.GetContextDispatcher().AddListener("Ads_CommonEvent", (IEvent evt) =>
+        {
+            var ad = (AdsEvent)evt.data;
+            if (ad.IsRewardedVideo && ad.ActionType == AdsActionType.Rewarded) sources.Add(ad.EventSource);
+        });
+        return sources;
+    }
 }

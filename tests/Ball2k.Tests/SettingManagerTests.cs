@@ -19,6 +19,8 @@ public class SettingManagerTests : IDisposable
     {
         UnityRuntime.Reset();
         PlayerPrefs.DeleteAll();
+        // A game started by an earlier test turned saving on; a new Model saving while it loads would resolve itself again.
+        ApplicationCmd.ifDisPatchSaveData = false;
         Context.firstContext = null;
         ContextView contextView = new GameObject("ContextView").AddComponent<ContextView>();
         MVCSContext context = new MVCSContext(contextView);

@@ -232,6 +232,8 @@ public class StrangeTests
     public void SignalsRootBuildsTheGameContextAndMediatesItsViews()
     {
         UnityRuntime.Reset();
+        // Saving on (an earlier game's StartCommand) would make the Model being built resolve itself again.
+        ApplicationCmd.ifDisPatchSaveData = false;
         var root = new GameObject("ContextView") { tag = "ContextView" };
         root.AddComponent<SignalsRoot>();
         var viewGo = new GameObject("SystemUI");
