@@ -3,8 +3,8 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
-/// Adapts the screens to the 750x1334 design size. ScreenXScale is the screen's aspect ratio
-/// divided by the design one: above 1 on a wider screen, below 1 on a taller one.
+/// Adapts the screens to the 750x1334 design size. ScreenXScale is the design aspect ratio divided
+/// by the screen's: above 1 on a taller (narrower) screen, below 1 on a wider one.
 /// </summary>
 public class ScreenManager
 {
@@ -29,7 +29,7 @@ public class ScreenManager
 
     public void CheckScale()
     {
-        ScreenXScale = ((float)Screen.width / Screen.height) / (PlanScreenWidth / PlanScreenHeight);
+        ScreenXScale = (PlanScreenWidth / PlanScreenHeight) / ((float)Screen.width / Screen.height);
     }
 
     /// <summary>
@@ -40,7 +40,7 @@ public class ScreenManager
     {
         canvasScaler.uiScaleMode = CanvasScaler.ScaleMode.ScaleWithScreenSize;
         canvasScaler.referenceResolution = new Vector2(PlanScreenWidth, PlanScreenHeight);
-        canvasScaler.matchWidthOrHeight = ScreenXScale >= 1 ? 1 : 0;
+        canvasScaler.matchWidthOrHeight = ScreenXScale <= 1 ? 1 : 0;
     }
 
     /// <summary>
@@ -56,10 +56,10 @@ public class ScreenManager
     /// </summary>
     public void ScaleCon_Height(GameObject go)
     {
-        if (ScreenXScale < 1)
+        if (ScreenXScale > 1)
         {
             Vector3 scale = go.transform.localScale;
-            scale.y /= ScreenXScale;
+            scale.y *= ScreenXScale;
             go.transform.localScale = scale;
         }
     }
@@ -69,10 +69,10 @@ public class ScreenManager
     /// </summary>
     public void ScaleCon_x(GameObject go)
     {
-        if (ScreenXScale > 1)
+        if (ScreenXScale < 1)
         {
             Vector3 scale = go.transform.localScale;
-            scale.x *= ScreenXScale;
+            scale.x /= ScreenXScale;
             go.transform.localScale = scale;
         }
     }
@@ -83,10 +83,10 @@ public class ScreenManager
     /// </summary>
     public void CheckX_Height(GameObject go)
     {
-        if (ScreenXScale < 1)
+        if (ScreenXScale > 1)
         {
             Vector3 position = go.transform.localPosition;
-            position.y /= ScreenXScale;
+            position.y *= ScreenXScale;
             go.transform.localPosition = position;
         }
     }

@@ -173,7 +173,7 @@ public class ShopUIView : View
         }
     }
     /// <summary>
-    /// Shifts a button left when the screen is wider than the 750x1334 design aspect. On a
+    /// Shifts a button left when the screen is narrower than the 750x1334 design aspect. On a
     /// taller screen the top block is also moved down by 3.5% of the screen height, once for each
     /// call.
     /// </summary>
