@@ -80,11 +80,7 @@ public static class Scene
         scripts.AddComponent<VictoryFall>();
         scripts.SetActive(true);
 
-        var logger = Child(new GameObject("Engine"), "Logger");
-        logger.AddComponent<DebugLogView>();
-        // The log window's GM field shows once its ShowLog toggle is ticked.
-        GUI.QueueClick("ShowLog");
-        UnityRuntime.RunFrames(1);
+        LogWindowAndFirstFrame();
         foreach (var (name, _) in Screens)
             if (Array.IndexOf(Shown, name) < 0) canvas.transform.Find(name).gameObject.SetActive(false);
     }
@@ -99,6 +95,12 @@ public static class Scene
         foo.AddComponent<I18nFooView>();
         root.AddComponent<GameDefManagerTest>();
         root.AddComponent<FPSManager>().isShowFPS = 1;
+        LogWindowAndFirstFrame();
+    }
+
+    // Engine/Logger with the log window, whose GM field shows once its ShowLog toggle is ticked; then the first frame.
+    private static void LogWindowAndFirstFrame()
+    {
         Child(new GameObject("Engine"), "Logger").AddComponent<DebugLogView>();
         GUI.QueueClick("ShowLog");
         UnityRuntime.RunFrames(1);
