@@ -1,13 +1,16 @@
-// Stand-in for the iTween tweening library: a tween applies its end value at once, then sends oncomplete by name to its target.
+// Stand-in for the iTween tweening library: a tween is a component on its object that, once its "time" has passed, applies its end value and sends oncomplete by name to its target.
 using System.Collections;
 using UnityEngine;
 
-public class iTween
+public class iTween : MonoBehaviour
 {
     public enum EaseType
     {
         easeInQuad
     }
+
+    private Hashtable args;
+    private float endTime;
 
     public static Hashtable Hash(params object[] args)
     {
@@ -24,20 +27,44 @@ public class iTween
     /// </summary>
     public static void MoveTo(GameObject target, Hashtable args)
     {
-        target.transform.position = (Vector3)args["position"];
-        Complete(target, args);
+        Launch(target, args);
     }
 
     public static void ScaleTo(GameObject target, Hashtable args)
     {
-        target.transform.localScale = (Vector3)args["scale"];
-        Complete(target, args);
+        Launch(target, args);
+    }
+
+    // iTween's default time is 1 s.
+    private static void Launch(GameObject target, Hashtable args)
+    {
+        iTween tween = target.AddComponent<iTween>();
+        tween.args = args;
+        tween.endTime = Time.time + (args.ContainsKey("time") ? (float)args["time"] : 1f);
+    }
+
+    private void Update()
+    {
+        if (Time.time < endTime)
+        {
+            return;
+        }
+        if (args.ContainsKey("position"))
+        {
+            transform.position = (Vector3)args["position"];
+        }
+        if (args.ContainsKey("scale"))
+        {
+            transform.localScale = (Vector3)args["scale"];
+        }
+        Destroy(this);
+        Complete();
     }
 
     /// <summary>
     /// "oncompletetarget" defaults to the tweened object; "oncompleteparams" is passed when given.
     /// </summary>
-    private static void Complete(GameObject target, Hashtable args)
+    private void Complete()
     {
         string method = args["oncomplete"] as string;
         if (method == null)
@@ -47,7 +74,7 @@ public class iTween
         GameObject completeTarget = args["oncompletetarget"] as GameObject;
         if (completeTarget == null)
         {
-            completeTarget = target;
+            completeTarget = gameObject;
         }
         if (args.ContainsKey("oncompleteparams"))
         {

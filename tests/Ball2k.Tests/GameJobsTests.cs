@@ -204,12 +204,12 @@ public class GameJobsTests
         Assert.True(Game.Shown("BoxFullLevelNowCoinUI"));
         Assert.Equal("1000元", Game.Text(Full + "NowCoinText"));
 
-        // The toast rises and goes: the tween stand-in ends at once, so it lives until the end of the frame.
-        Assert.True(Scene.Click(Full + "GetBtn"));
+        // The toast shows its text as it rises, and goes when its 1.2 s tween ends.
+        Game.Click(Full + "GetBtn");
         var tips = Game.Find("CanvasUI/TipsUI/ScreenAdaption_TipsUI_Center/TipsCon").transform;
         Assert.Equal(1, tips.childCount);
-        Assert.Equal("TopUI_TipsNoFullLevel", tips.GetChild(0).GetComponent<I18nedText>().MessageCode);
-        UnityRuntime.RunFrames(1);
+        Assert.Equal("还未达到满级", tips.GetChild(0).GetComponent<Text>().text);
+        UnityRuntime.RunSeconds(1.2f);
         Assert.Equal(0, tips.childCount);
 
         Game.Click(Full + "GoOnBtn");
@@ -222,7 +222,7 @@ public class GameJobsTests
         Game.Resume(m => m.SetHighestScore(1000), 3, 3, 4);
         var board = Game.Balls().Where(b => b.isFire).ToList();
         // At rest within 1.2 of where the two 3s meet.
-        board[2].transform.position = board[1].transform.position + new Vector3(0, 1f, 0);
+        board[2].transform.position = board[1].transform.position + new Vector3(0, 0.5f, 0);
         Game.Land(board[0], board[1]);
         UnityRuntime.RunSeconds(1f);
         Assert.Equal(new[] { 5 }, Fired());

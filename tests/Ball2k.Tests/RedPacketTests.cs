@@ -254,10 +254,11 @@ public class RedPacketTests
 
     private static TipWatcher Tips() { return new GameObject("TipWatcher").AddComponent<TipWatcher>(); }
 
-    // Records each tip shown on the withdrawal screen; a tip flies off within its frame (the iTween stand-in ends at once).
+    // Records each tip shown on the withdrawal screen, once; a tip rises for 1.2 s, then goes.
     private class TipWatcher : MonoBehaviour
     {
         private readonly List<string> seen = new List<string>();
+        private readonly HashSet<GameObject> known = new HashSet<GameObject>();
 
         public string[] Take() { var taken = seen.ToArray(); seen.Clear(); return taken; }
 
@@ -265,7 +266,8 @@ public class RedPacketTests
         {
             var tips = Game.Find(Tx + "TipsCon");
             for (int i = 0; tips != null && i < tips.transform.childCount; i++)
-                seen.Add(tips.transform.GetChild(i).GetComponent<I18nedText>().MessageCode);
+                if (known.Add(tips.transform.GetChild(i).gameObject))
+                    seen.Add(tips.transform.GetChild(i).GetComponent<I18nedText>().MessageCode);
         }
     }
 
