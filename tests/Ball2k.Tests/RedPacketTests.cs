@@ -276,7 +276,7 @@ public class RedPacketTests
     private static void Combo()
     {
         List<Ball[]> pairs;
-        while ((pairs = Balls().Where(b => b.isFire && !b.isMerged && !b.isEnter && b.powerNum >= 1 && b.powerNum <= 3)
+        while ((pairs = Game.Balls().Where(b => b.isFire && !b.isMerged && !b.isEnter && b.powerNum >= 1 && b.powerNum <= 3)
             .GroupBy(b => b.powerNum).SelectMany(g => g.Chunk(2)).Where(p => p.Length == 2).ToList()).Count < 2) Drop();
         foreach (var pair in pairs.Take(2)) UnityRuntime.DeliverCollision(pair[0].gameObject, pair[1].gameObject);
         UnityRuntime.RunSeconds(1.5f);
@@ -286,20 +286,7 @@ public class RedPacketTests
     // and lets go; the next ball comes at most 2 s later.
     private static void Drop()
     {
-        Game.Until(() => Balls().Any(b => !b.isFire));
-        var ball = Balls().First(b => !b.isFire);
-        Input.mousePosition = Vector3.zero;
-        Input.PressMouse(0);
-        UnityRuntime.RunFrames(1);
-        Input.mousePosition = new Vector3(1.25f * ball.powerNum - 3.15f, 0, 0);
-        UnityRuntime.RunFrames(1);
-        Input.ReleaseMouse(0);
-        UnityRuntime.RunFrames(1);
-    }
-
-    private static IEnumerable<Ball> Balls()
-    {
-        var board = GameObject.FindGameObjectWithTag("GameSpart").transform;
-        return Enumerable.Range(0, board.childCount).Select(i => board.GetChild(i).Find("Ball_Gem_0").GetComponent<Ball>());
+        Game.Until(() => Game.Waiting != null);
+        Game.Drop(1.25f * Game.Waiting.powerNum - 3.15f);
     }
 }

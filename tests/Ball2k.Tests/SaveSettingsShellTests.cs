@@ -53,23 +53,13 @@ public class SaveSettingsShellTests : IDisposable
         StrangeIocUtils.GetContextDispatcher().Dispatch("Setting_SetItemValueReq", new object[] { item, value });
     }
 
-    private static Ball[] Balls()
-    {
-        var board = GameObject.FindGameObjectWithTag("GameSpart").transform;
-        return Enumerable.Range(0, board.childCount).Select(i => board.GetChild(i).Find("Ball_Gem_0").GetComponent<Ball>()).ToArray();
-    }
-
     [Fact]
     public void J23_ProgressIsRestoredWhenTheProgramStartsAgain()
     {
         Game.StartSignedIn();
         Game.Type("coin 50");
         // A dropped ball lands: the board is saved.
-        Input.PressMouse(0);
-        UnityRuntime.RunFrames(1);
-        Input.ReleaseMouse(0);
-        UnityRuntime.RunFrames(1);
-        var dropped = Balls().Single(b => b.isFire);
+        var dropped = Game.Drop(0);
         UnityRuntime.DeliverCollision(dropped.gameObject, new GameObject("Floor"));
         UnityRuntime.RunSeconds(0.5f);
         // A skin bought and chosen, as the shop does it.
@@ -82,7 +72,7 @@ public class SaveSettingsShellTests : IDisposable
         Assert.Equal("150", Game.Text(CoinText));
         Assert.True(Game.Model.skinData.buyBallSkinArr[1].ifUnlock);
         Assert.Equal(skin.SkinDef.Image, Game.Model.curBallSkinName);
-        var restored = Balls().Single(b => b.isFire);
+        var restored = Game.Balls().Single(b => b.isFire);
         Assert.Equal(dropped.powerNum, restored.powerNum);
         Assert.Equal(dropped.transform.parent.localPosition, restored.transform.parent.localPosition);
     }

@@ -312,8 +312,7 @@ public class ShopTurnKeyBoxTests
     // The fired balls of a power (any power for 0) on the board.
     private static Ball[] Balls(int power)
     {
-        return GameObject.FindGameObjectWithTag("GameSpart").GetComponentsInChildren(typeof(Ball), false).Cast<Ball>()
-            .Where(b => power == 0 || b.powerNum == power && b.isFire).ToArray();
+        return Game.Balls().Where(b => power == 0 || b.powerNum == power && b.isFire).ToArray();
     }
 
     // Two balls of a power collide, as the physics engine reports it, and merge; returns the merged ball.
