@@ -1,6 +1,7 @@
 // The host's part of the Unity player: starts the scene, runs frames in real time, and relays standard input.
 using System;
 using System.Collections.Concurrent;
+using System.Globalization;
 using System.Threading;
 using UnityEngine;
 
@@ -25,7 +26,10 @@ public static class Program
         {
             // After the last input line, the game runs on for two seconds to finish what it started.
             if (lines.IsCompleted && end == double.MaxValue) end = clock.Elapsed.TotalSeconds + 2;
-            while (lines.TryTake(out var line)) Handle(line.Trim());
+            // One input line a frame; what it throws is logged, as the player logs an exception in a handler, and play goes on.
+            if (lines.TryTake(out var line))
+                try { Handle(line.Trim()); }
+                catch (Exception e) { Debug.LogException(e); }
             UnityRuntime.Tick();
             frames++;
             var ahead = frames * UnityRuntime.FixedStep - clock.Elapsed.TotalSeconds;
@@ -41,6 +45,8 @@ public static class Program
             var path = line.Substring(6).Trim();
             if (!Scene.Click(path)) Debug.LogWarning("Nothing to click at " + path);
         }
+        else if (line.StartsWith("drop ") && float.TryParse(line.Substring(5), NumberStyles.Float, CultureInfo.InvariantCulture, out var x))
+            Scene.Drop(x);
         else Scene.Type(line);
     }
 }

@@ -134,6 +134,8 @@ public static class Scene
             var ball = new GameObject("Ball");
             var gem = Child(ball, "Ball_Gem_0");
             gem.tag = "Ball";
+            // Radius 50 in the board's units: 0.25 to 0.5 in the world for ball sizes 0.5 to 1.
+            gem.AddComponent<SphereCollider>().radius = 50;
             gem.AddComponent<Ball>();
             Child(gem, "LightCon");
             return ball;
@@ -145,8 +147,23 @@ public static class Scene
             Tagged("GameSpart", canvasGame);
             // The goal ball shown above the board, where a merged goal ball flies to.
             Child(canvasGame, "TargetBallCon/TargetBall").transform.localPosition = new Vector3(0, 500, 0);
+            // The floor under the board, its top at world y -3.
+            var floor = Child(canvasGame, "Floor");
+            floor.transform.localPosition = new Vector3(0, -350, 0);
+            floor.AddComponent<BoxCollider>().size = new Vector3(600, 100, 100);
+            // Three trigger boxes across the top of the board, below the waiting ball: when a ball stays in each, the board is full.
             var checkLayer = Tagged("CheckLayer", canvasGame);
-            for (int i = 0; i < 3; i++) Child(checkLayer, "CheckPoint" + i).AddComponent<CheckPointScript>();
+            for (int i = 0; i < 3; i++)
+            {
+                var point = Child(checkLayer, "CheckPoint" + i);
+                point.transform.localPosition = new Vector3(150 * (i - 1), 180, 0);
+                var box = point.AddComponent<BoxCollider>();
+                box.size = new Vector3(120, 40, 100);
+                box.isTrigger = true;
+                point.AddComponent<CheckPointScript>();
+            }
+            // The board's units are hundredths of the world's: a new ball waits at (0, 305) in GameSpart, world y 3.05.
+            canvasGame.transform.localScale = Vector3.one * 0.01f;
             return canvasGame;
         });
         Resources.RegisterPrefab("Effect/BallEffect", () =>
@@ -238,6 +255,18 @@ public static class Scene
             at = next == null || !next.gameObject.activeInHierarchy ? null : next.gameObject;
         }
         return at;
+    }
+
+    /// <summary>A touch on the board: press at (0, 0), drag to (x, 0) and release, one frame each.</summary>
+    public static void Drop(float x)
+    {
+        Input.mousePosition = Vector3.zero;
+        Input.PressMouse(0);
+        UnityRuntime.Tick();
+        Input.mousePosition = new Vector3(x, 0, 0);
+        UnityRuntime.Tick();
+        Input.ReleaseMouse(0);
+        UnityRuntime.Tick();
     }
 
     /// <summary>Types a line into DebugLogView's GM field and sends it.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: rendering, audio, animation, particles, physics and Android types that only store values.
+// Stand-in for the Unity engine: rendering, audio, animation, particles and Android types that only store values.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -186,42 +186,6 @@ namespace UnityEngine
         public void Play() { }
 
         public void Stop() { }
-    }
-
-    public class Collider : Component
-    {
-        public bool isTrigger { get; set; }
-    }
-
-    public sealed class SphereCollider : Collider
-    {
-    }
-
-    public sealed class MeshCollider : Collider
-    {
-        public Mesh sharedMesh { get; set; }
-    }
-
-    public class Collision
-    {
-        internal Collision(Collider collider, GameObject gameObject) { this.collider = collider; this.gameObject = gameObject; }
-
-        public Collider collider { get; }
-
-        public GameObject gameObject { get; }
-    }
-
-    // Not simulated: values are stored; MovePosition moves the transform.
-    public sealed class Rigidbody : Component
-    {
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
-        public float mass { get; set; } = 1f;
-
-        public void AddForce(float x, float y, float z) { }
-        public void Sleep() { }
-        public void WakeUp() { }
-        public void MovePosition(Vector3 position) { transform.position = position; }
     }
 
     // Reached only when Application.platform is Android, with no Java side: a call asking for an object gets a blank one, for a

@@ -69,11 +69,12 @@ namespace UnityEngine
             Time.time = Time.deltaTime = 0f;
             Input.Reset();
             GUI.Reset();
+            Physics.Reset();
             Resources.Reset();
             PlayerPrefs.Reset();
         }
 
-        // One frame: pending Start, Update, due Invokes, coroutine steps, OnGUI, then the Destroys of the frame.
+        // One frame: pending Start, the physics step, Update, due Invokes, coroutine steps, OnGUI, then the Destroys of the frame.
         public static void Tick()
         {
             frameCount++;
@@ -84,6 +85,7 @@ namespace UnityEngine
             var snapshot = behaviours.ToArray();
             foreach (var b in snapshot)
                 if (!b.started && b.awoken && b.isActiveAndEnabled) { b.started = true; Call(b, "Start", 0, null); }
+            Physics.Step(FixedStep);
             foreach (var b in snapshot)
                 if (b.started && b.isActiveAndEnabled) Call(b, "Update", 0, null);
             RunInvokes();
@@ -118,18 +120,8 @@ namespace UnityEngine
             return done();
         }
 
-        // What the physics engine would do on contact: OnCollisionEnter(Collision) to the target's scripts.
-        public static void DeliverCollision(GameObject target, GameObject other)
-        {
-            Deliver(target, "OnCollisionEnter", new Collision(other.GetComponent<Collider>(), other));
-        }
-
-        public static void DeliverTrigger(GameObject target, GameObject other, string message = "OnTriggerEnter")
-        {
-            Deliver(target, message, other.GetComponent<Collider>());
-        }
-
-        private static void Deliver(GameObject target, string message, object arg)
+        // A physics message (OnCollisionEnter, OnTrigger...) to the scripts of a live, active object.
+        internal static void Deliver(GameObject target, string message, object arg)
         {
             if (target.destroyed || !target.activeInHierarchy) return;
             foreach (var c in target.components.ToArray())
@@ -190,6 +182,14 @@ namespace UnityEngine
             }
             foreach (var child in go.transform.children.ToArray())
                 if (child.gameObject.m_ActiveSelf) Propagate(child.gameObject, active);
+        }
+
+        // Whether the object or one of its parents is to be destroyed at the end of this frame.
+        internal static bool IsDestroying(GameObject go)
+        {
+            for (var t = go.transform; t != null; t = t.m_Parent)
+                if (pendingDestroy.Contains(t.gameObject)) return true;
+            return false;
         }
 
         internal static void QueueDestroy(Object o)

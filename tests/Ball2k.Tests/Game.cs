@@ -87,14 +87,25 @@ public static class Game
 
     public static void Type(string line) { Scene.Type(line); }
 
-    /// <summary>Starts on a saved game: the progress that save sets through the model (which saves it), and a board of
-    /// landed balls of the given powers, 3 apart on the floor.</summary>
-    public static void Resume(Action<Model> save, params int[] board)
+    /// <summary>The x of board column i (0 to 3): 1.25 apart, out of the reach (1.2) at which a merged ball pulls in its equal.</summary>
+    public static float Column(int i) { return -1.875f + 1.25f * i; }
+
+    /// <summary>Starts on a saved game: the progress that save sets through the model (which saves it), and a board whose
+    /// columns hold balls of the given powers, bottom first ("6 5" is a 5 on a 6); they wake and fall to rest.</summary>
+    public static void Resume(Action<Model> save, params string[] columns)
     {
         StartSignedIn();
-        Model.SetCurBallsInfo(string.Concat(board.Select((power, i) => 3 * i + ":0:0:" + power + ":0:0:0:;")));
+        var board = new System.Text.StringBuilder();
+        for (int i = 0; i < columns.Length; i++)
+        {
+            var powers = columns[i].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            // In GameSpart's units, hundredths of the world's: 1.1 apart upwards from just over the floor (y -3).
+            for (int j = 0; j < powers.Length; j++) board.Append(Column(i) * 100 + ":" + (110 * j - 250) + ":0:" + powers[j] + ":0:0:0:;");
+        }
+        Model.SetCurBallsInfo(board.ToString());
         if (save != null) save(Model);
         StartSignedIn(false);
+        Land();
     }
 
     /// <summary>The balls on the board; the one waiting to drop is the one not fired.</summary>
@@ -112,32 +123,16 @@ public static class Game
 
     public static Ball Waiting { get { return Balls().Find(b => !b.isFire); } }
 
-    /// <summary>Presses the mouse, drags it dx to aim the waiting ball, and releases it.</summary>
-    public static Ball Drop(float dx)
+    /// <summary>A touch on the board that drops the waiting ball at x; returns that ball.</summary>
+    public static Ball Drop(float x)
     {
         var ball = Waiting;
-        Input.mousePosition = Vector3.zero;
-        Input.PressMouse(0);
-        UnityRuntime.Tick();
-        Input.mousePosition = new Vector3(dx, 0, 0);
-        UnityRuntime.Tick();
-        Input.ReleaseMouse(0);
-        UnityRuntime.Tick();
+        Scene.Drop(x);
         return ball;
     }
 
-    private static int landed;
-
-    /// <summary>As physics would: brings the ball to rest beside the other one (or on the floor, apart from the others,
-    /// when other is null), delivers the collision to both, and runs half a second.</summary>
-    public static void Land(Ball ball, Ball other)
-    {
-        var floor = Find("Floor") ?? new GameObject("Floor");
-        ball.transform.position = other != null ? other.transform.position + new Vector3(0.5f, 0, 0) : new Vector3(-3 * ++landed, 0, 0);
-        UnityRuntime.DeliverCollision(ball.gameObject, other != null ? other.gameObject : floor);
-        if (other != null) UnityRuntime.DeliverCollision(other.gameObject, ball.gameObject);
-        UnityRuntime.RunSeconds(0.5f);
-    }
+    /// <summary>Runs two seconds: time for a dropped ball to fall from the top and merge, and for the next one to come.</summary>
+    public static void Land() { UnityRuntime.RunSeconds(2f); }
 
     /// <summary>StartSignedIn as a player that the server has never seen: the server stand-in restarts empty on its port.</summary>
     public static void StartNewPlayer()

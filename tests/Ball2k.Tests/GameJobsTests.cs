@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J4-J9 and J22, the main game, from the program's start on player input; collisions and triggers come from the host, as
-// the physics engine would send them. Then the rules these jobs rest on.
+// J4-J9 and J22, the main game, from the program's start on player input: balls dropped by a touch on the board, landed and
+// brought together by the physics stand-in. Then the rules these jobs rest on.
 public class GameJobsTests
 {
     private const string Menu = "CanvasUI/MenuUI/";
@@ -27,8 +27,7 @@ public class GameJobsTests
     public void MenuAndTopBarShowTheProgressAndFollowIt()
     {
         Game.Resume(m => { m.SetLevel(3); m.SetScore(120); m.SetHighestScore(1234); m.SetCurExp(75); m.SetCoin(250);
-            m.SetPropBall_Bomb(1); m.SetPropBall_Fuse(0); }, 2, 2);
-        UnityRuntime.RunFrames(30);
+            m.SetPropBall_Bomb(1); m.SetPropBall_Fuse(0); }, "1", "2", "3", "4");
         Assert.Equal("3", Game.Text(Up + "LastLevel/LastLevelText"));
         Assert.Equal("4", Game.Text(Up + "NextLevel/NextLevelText"));
         Assert.Equal("120", Game.Text(Up + "CurScore/CurScoreText"));
@@ -39,41 +38,39 @@ public class GameJobsTests
         Assert.NotNull(Game.Find(Random + "/RandomBallTipsAd"));
         Assert.Null(Game.Find(Random + "/RandomBallTipsBg"));
 
-        // The first touch on the board turns the menu to its playing state.
-        Game.Land(Game.Drop(0), null);
+        // The first touch on the board turns the menu to its playing state; the ball dropped on its equal merges.
+        int power = Game.Waiting.powerNum;
+        Game.Drop(Game.Column(power - 1));
         Assert.Null(Game.Find(Menu + "ScreenAdaption_Menu_Center/Center/TipsHand"));
-
-        var board = Game.Balls().Where(b => b.isFire && b.powerNum == 2).ToList();
-        Game.Land(board[0], board[1]);
-        UnityRuntime.RunFrames(30);
-        Assert.Equal((120 + Def(2).RewardScore).ToString(), Game.Text(Up + "CurScore/CurScoreText"));
+        Game.Land();
+        Assert.Equal((120 + Def(power).RewardScore).ToString(), Game.Text(Up + "CurScore/CurScoreText"));
         Assert.Equal("1.2K", Game.Text(Up + "BestScore/BestScoreText"));
-        Assert.Equal((75f + Def(2).RewardExp) / 150, ExpBar(), 3);
+        Assert.Equal((75f + Def(power).RewardExp) / 150, ExpBar(), 3);
     }
 
     [Fact]
     public void AimingAndReleasingDropsABallThatMergesWithItsEqual()
     {
-        Game.Resume(null, 1, 2, 3, 4);
+        Game.Resume(null, "1", "2", "3", "4");
         var ball = Game.Waiting;
         Assert.False(ball.isFire);
-
-        Assert.Same(ball, Game.Drop(5f));
-        Assert.True(ball.isFire);
-        Assert.Equal(1.9f, ball.transform.position.x, 3);
-        Assert.True(ball.GetComponent<Rigidbody>().useGravity);
-
         int power = ball.powerNum;
         var partner = Game.Balls().Find(b => b != ball && b.powerNum == power);
-        Game.Land(ball, partner);
-        UnityRuntime.RunSeconds(1f);
+        float top = ball.transform.position.y;
+
+        Assert.Same(ball, Game.Drop(partner.transform.position.x));
+        Assert.True(ball.isFire);
+        UnityRuntime.RunFrames(5);
+        Assert.True(ball.transform.position.y < top);
+        Game.Land();
         Assert.True(ball == null);
         Assert.Equal(power + 1, partner.powerNum);
         Assert.Equal(Def(power).RewardScore, Game.Model.GetScore());
         Assert.Equal(Def(power).RewardExp, Game.Model.GetCurExp());
         Assert.Equal(Game.Model.GetScore(), Game.Model.GetHighestScore());
         Assert.Equal(Game.Model.GetScore().ToString(), Game.Text(Up + "BestScore/BestScoreText"));
-        // The saved board: the four balls left, the merged one with its new power.
+        // The saved board, once the combo window closes 1.1 s after the merge: the four balls left, the merged one with its new power.
+        UnityRuntime.RunSeconds(1f);
         var saved = Game.Model.GetCurBallsInfo().Split(';', System.StringSplitOptions.RemoveEmptyEntries);
         Assert.Equal(Fired(), saved.Select(s => int.Parse(s.Split(':')[3])).OrderBy(p => p).ToArray());
         Assert.Equal(4, saved.Length);
@@ -84,11 +81,11 @@ public class GameJobsTests
     public void ExpOverTheThresholdLevelsUpAndOpensTheLevelUpScreen()
     {
         int nativeAds = 0;
-        Game.Resume(m => m.SetCurExp(49), 1, 1);
+        Game.Resume(m => m.SetCurExp(49), "1", "2", "3", "4");
         StrangeIocUtils.GetContextDispatcher().AddListener("Ads_CommonEvent",
             e => { if (((AdsEvent)e.data).EventSource is EventSource s && s == EventSource.SuccNative) nativeAds++; });
-        var board = Game.Balls().Where(b => b.isFire).ToList();
-        Game.Land(board[0], board[1]);
+        Game.Drop(Game.Column(Game.Waiting.powerNum - 1));
+        Game.Land();
 
         Assert.Equal(2, Game.Model.GetLevel());
         Assert.Equal(0, Game.Model.GetCurExp());
@@ -107,12 +104,14 @@ public class GameJobsTests
     [Fact]
     public void MergingTheGoalBallAdvancesTheMission()
     {
-        Game.Resume(null, 6, 6, 1, 3);
+        Game.Resume(m => m.SetPropBall_Fuse(1), "6", "1", "3");
         var oldCanvas = Game.Find("ContextView/CanvasGame");
         var oldTarget = Game.Find("ContextView/CanvasGame/TargetBallCon/TargetBall");
-        var board = Game.Balls().Where(b => b.isFire).ToList();
-        Game.Land(board[0], board[1]);
-        Assert.Equal(2, Game.Model.GetMission());
+        // The random ball takes the power of the 6 it lands on: they merge into mission 1's goal ball, 7.
+        Game.Click(Random);
+        Game.Drop(Game.Column(0));
+        Game.Until(() => Game.Model.GetMission() == 2);
+        UnityRuntime.RunSeconds(0.5f);
         Assert.Equal(8, Game.Model.GetTargetPow());
         // The smallest balls go at once; the goal ball flies to the target.
         Assert.Equal(new[] { 3, 7 }, Fired());
@@ -132,11 +131,11 @@ public class GameJobsTests
     [Fact]
     public void AFullBoardEndsTheGameThenContinueByAdOrRestart()
     {
-        Game.Resume(null, 1, 2, 6);
-        var ball = Game.Drop(0);
-        var checkLayer = GameObject.FindGameObjectWithTag("CheckLayer").transform;
-        for (int i = 0; i < checkLayer.childCount; i++) UnityRuntime.DeliverTrigger(checkLayer.GetChild(i).gameObject, ball.gameObject);
-        Game.Land(ball, null);
+        // Three columns that reach the check points at the top; a ball landing on one ends the game.
+        Game.Resume(null, "6 5 6 5 6", "5 6 5 6 5", "", "6 5 6 5 6");
+        var full = Fired();
+        int power = Game.Drop(Game.Column(0)).powerNum;
+        Game.Land();
         Assert.True(Game.Shown("OverUI"));
         Assert.NotNull(Game.Find(Over + "OverUI"));
         Assert.Null(Game.Find(Over + "SureUI"));
@@ -147,8 +146,8 @@ public class GameJobsTests
         Game.Click(Over + "OverUI/Btn");
         Assert.False(Game.Shown("OverUI"));
         UnityRuntime.RunSeconds(2f);
-        Assert.Equal(new[] { 6 }, Fired());
-        Assert.True(Game.Model.GetScore() >= Def(1).RewardScore + Def(2).RewardScore);
+        Assert.Equal(full, Fired());
+        Assert.Equal(Def(power).RewardScore, Game.Model.GetScore());
 
         // Restart from the menu: confirm, then restart.
         Game.Click(Menu + "ScreenAdaption_Menu_RightUp/RestartButton");
@@ -167,25 +166,24 @@ public class GameJobsTests
     [Fact]
     public void PropButtonsSpawnTheBuffBallAndAdsRefillThemAtZero()
     {
-        Game.Resume(m => { m.SetPropBall_Bomb(1); m.SetPropBall_Fuse(1); }, 3, 5);
-        var board = Game.Balls().Where(b => b.isFire).ToList();
+        Game.Resume(m => { m.SetPropBall_Bomb(1); m.SetPropBall_Fuse(1); }, "3", "5");
 
-        // The bomb clears itself on the ball it hits.
+        // The bomb clears itself on the ball it lands on.
         Game.Click(Bomb);
-        var bomb = Game.Drop(0);
+        var bomb = Game.Drop(Game.Column(0));
         Assert.Equal(BuffTypeEnum.weightBuffType, bomb.buffType);
         Assert.Equal(0, Game.Model.GetPropBall_Bomb());
         Assert.NotNull(Game.Find(Bomb + "/BombBtnTipsAd"));
-        Game.Land(bomb, board[0]);
+        Game.Land();
         Assert.True(bomb == null);
         Assert.Equal(new[] { 3, 5 }, Fired());
 
-        // The random ball takes the power of the ball it hits, and they merge.
+        // The random ball takes the power of the ball it lands on, and they merge.
         Game.Click(Random);
-        var random = Game.Drop(0);
+        var random = Game.Drop(Game.Column(1));
         Assert.Equal(BuffTypeEnum.randomBuffType, random.buffType);
         Assert.Equal(0, Game.Model.GetPropBall_Fuse());
-        Game.Land(random, board[1]);
+        Game.Land();
         Assert.Equal(new[] { 3, 6 }, Fired());
         Assert.Equal(Def(5).RewardScore, Game.Model.GetScore());
 
@@ -219,12 +217,11 @@ public class GameJobsTests
     [Fact]
     public void AMergeMakesTheNextPowerScoresTheSmallerOnesRewardAndChainsToANearEqual()
     {
-        Game.Resume(m => m.SetHighestScore(1000), 3, 3, 4);
-        var board = Game.Balls().Where(b => b.isFire).ToList();
-        // At rest within 1.2 of where the two 3s meet.
-        board[2].transform.position = board[1].transform.position + new Vector3(0, 0.5f, 0);
-        Game.Land(board[0], board[1]);
-        UnityRuntime.RunSeconds(1f);
+        // A random ball dropped on a 3 that lies on a 4: the new 4 lies within 1.2 of the other.
+        Game.Resume(m => { m.SetHighestScore(1000); m.SetPropBall_Fuse(1); }, "4 3");
+        Game.Click(Random);
+        Game.Drop(Game.Column(0));
+        Game.Land();
         Assert.Equal(new[] { 5 }, Fired());
         Assert.Equal(Def(3).RewardScore + Def(4).RewardScore, Game.Model.GetScore());
         Assert.Equal(Def(3).RewardExp + Def(4).RewardExp, Game.Model.GetCurExp());
@@ -247,16 +244,30 @@ public class GameJobsTests
     [Fact]
     public void TheLastMissionsGoalWrapsToMissionOneAndResetsScoreAndExp()
     {
-        Game.Resume(m => { m.SetMission(3); m.SetScore(500); m.SetCurExp(20); }, 8, 8, 5);
-        var board = Game.Balls().Where(b => b.isFire).ToList();
-        Game.Land(board[0], board[1]);
-        Assert.Equal(1, Game.Model.GetMission());
+        Game.Resume(m => { m.SetMission(3); m.SetScore(500); m.SetCurExp(20); m.SetPropBall_Fuse(1); }, "8", "5");
+        Game.Click(Random);
+        Game.Drop(Game.Column(0));
+        Game.Until(() => Game.Model.GetMission() == 1);
         Assert.Equal(7, Game.Model.GetTargetPow());
         Game.Until(() => Mediator.isCanVictoryFall);
         Assert.Equal(0, Game.Model.GetScore());
         Assert.Equal(0, Game.Model.GetCurExp());
         Assert.Equal("0", Game.Text(Up + "CurScore/CurScoreText"));
         Assert.DoesNotContain(5, Fired());
+    }
+
+    [Fact]
+    public void TheAimIsHeldInsideTheWallsAndALandedBallIsSavedAndFollowed()
+    {
+        Game.Resume(null);
+        var ball = Game.Drop(5f);
+        Assert.Equal(1.9f, ball.transform.position.x, 3);
+        Game.Land();
+        Assert.Equal(new[] { ball.powerNum }, Fired());
+        var saved = Game.Model.GetCurBallsInfo().Split(':');
+        Assert.Equal(ball.powerNum.ToString(), saved[3]);
+        Assert.Equal(190f, float.Parse(saved[4]), 2);
+        Assert.False(Game.Waiting.isFire);
     }
 
     [Fact]

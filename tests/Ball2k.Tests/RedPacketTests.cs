@@ -19,11 +19,10 @@ public class RedPacketTests
     [Fact]
     public void ComboOfMergesOpensTheComboPacket()
     {
-        Game.StartNewPlayer();
-        UnityRuntime.RunSeconds(10f); // combos ask for a packet only 10 s after the start
-        Combo();
+        StartWithCombos();
+        Combo(0);
         Assert.False(Game.Shown("RedGiftAdUI")); // the server grants from the second combo on
-        Combo();
+        Combo(2);
         Assert.True(Game.Shown("RedGiftAdUI"));
         Assert.Equal(RedGiftState.RemoveBall, Game.Model.redGiftState);
         Assert.Equal(RedGiftState.OpenState, Game.Model.redGiftUI_OpenState);
@@ -107,17 +106,16 @@ public class RedPacketTests
     [Fact]
     public void RefusedComboPacketClearsTheStaleTokenAndOpensNothing()
     {
-        Game.StartNewPlayer();
-        UnityRuntime.RunSeconds(10f);
-        Combo();
-        Combo();
+        StartWithCombos();
+        Combo(0);
+        Combo(2);
         var token = Game.Model.redGiftToke_RemoveBall;
         UnityRuntime.RunSeconds(2f);
         Game.Click(Offer + "GiveUpText");
         Assert.Equal(token, Game.Model.redGiftToke_RemoveBall);
 
         UnityRuntime.RunSeconds(10f); // the granted packet reset the combo count and its 10 s
-        Combo(); // stateCode 1
+        Combo(3); // stateCode 1
         Assert.Equal("", Game.Model.redGiftToke_RemoveBall);
         Assert.False(Game.Shown("RedGiftAdUI"));
     }
@@ -271,22 +269,21 @@ public class RedPacketTests
         }
     }
 
-    // Drops balls until two pairs of equal power (1 to 3) lie fired and unmerged, then each pair touches in one frame:
-    // two merges within one combo window, which then closes (a reply comes in the frame after the request).
-    private static void Combo()
+    // A player the server has never seen, on a board of three columns of a 2 on a 3, with random balls; combos ask for a
+    // packet only 10 s after the start.
+    private static void StartWithCombos()
     {
-        List<Ball[]> pairs;
-        while ((pairs = Game.Balls().Where(b => b.isFire && !b.isMerged && !b.isEnter && b.powerNum >= 1 && b.powerNum <= 3)
-            .GroupBy(b => b.powerNum).SelectMany(g => g.Chunk(2)).Where(p => p.Length == 2).ToList()).Count < 2) Drop();
-        foreach (var pair in pairs.Take(2)) UnityRuntime.DeliverCollision(pair[0].gameObject, pair[1].gameObject);
-        UnityRuntime.RunSeconds(1.5f);
+        Game.StartNewPlayer();
+        Game.Resume(m => m.SetPropBall_Fuse(3), "3 2", "", "3 2", "3 2");
+        UnityRuntime.RunSeconds(10f);
     }
 
-    // A touch on the board drags the waiting ball to the column of its power (1.25 apart, out of each other's merge reach)
-    // and lets go; the next ball comes at most 2 s later.
-    private static void Drop()
+    // A random ball dropped on a column's 2 takes its power and they merge; the new 3 merges with the 3 below: two merges
+    // within one combo window (1.1 s), which then closes (a reply comes in the frame after the request).
+    private static void Combo(int column)
     {
-        Game.Until(() => Game.Waiting != null);
-        Game.Drop(1.25f * Game.Waiting.powerNum - 3.15f);
+        Game.Click(Menu + "ScreenAdaption_Menu_DownLeft/RandomBallBtn");
+        Game.Drop(Game.Column(column));
+        UnityRuntime.RunSeconds(3f);
     }
 }

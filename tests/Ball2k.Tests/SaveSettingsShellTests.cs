@@ -60,8 +60,8 @@ public class SaveSettingsShellTests : IDisposable
         Game.Type("coin 50");
         // A dropped ball lands: the board is saved.
         var dropped = Game.Drop(0);
-        UnityRuntime.DeliverCollision(dropped.gameObject, new GameObject("Floor"));
-        UnityRuntime.RunSeconds(0.5f);
+        Game.Land();
+        var (power, at) = (dropped.powerNum, dropped.transform.position);
         // A skin bought and chosen, as the shop does it.
         var skin = Game.Model.skinData.buyBallSkinArr[1];
         skin.ifUnlock = true;
@@ -72,9 +72,12 @@ public class SaveSettingsShellTests : IDisposable
         Assert.Equal("150", Game.Text(CoinText));
         Assert.True(Game.Model.skinData.buyBallSkinArr[1].ifUnlock);
         Assert.Equal(skin.SkinDef.Image, Game.Model.curBallSkinName);
+        // The ball is back where it lay, at rest once it wakes.
         var restored = Game.Balls().Single(b => b.isFire);
-        Assert.Equal(dropped.powerNum, restored.powerNum);
-        Assert.Equal(dropped.transform.parent.localPosition, restored.transform.parent.localPosition);
+        Game.Land();
+        Assert.Equal(power, restored.powerNum);
+        Assert.Equal(at.x, restored.transform.position.x, 3);
+        Assert.Equal(at.y, restored.transform.position.y, 3);
     }
 
     [Fact]

@@ -126,18 +126,17 @@ public class ShopTurnKeyBoxTests
     [Fact]
     public void KeysFromMissionGoalsOpenTheKeyBoxWhereBoxesSpendKeysForRewards()
     {
-        // One key, and six balls of power 6: mission 1's goal is 7, mission 2's is 8.
-        StartWith(1, 6);
+        // One key, and two balls of power 6: mission 1's goal is 7, mission 2's is 8.
+        StartWith(1, "6", "6");
         var icon = Game.Find("CanvasUI/MenuUI/ScreenAdaption_Menu_Down").transform.Find("KeyBoxKey").gameObject;
-        var goalBall = Merge(6);
+        Merge(0);
         Assert.Equal(2, Game.Model.GetKeyBoxKeyNum());
         // The key flew in with the goal; a new one shows for the next goal.
         Assert.True(icon.activeSelf);
         Assert.False(Game.Shown("KeyBoxUI"));
 
-        Merge(6);
-        Merge(6);
-        Merge(7, goalBall);
+        Merge(1);
+        Merge(1);
         Assert.Equal(3, Game.Model.GetKeyBoxKeyNum());
         Assert.True(Game.Shown("KeyBoxUI"));
 
@@ -229,8 +228,8 @@ public class ShopTurnKeyBoxTests
         try
         {
             foreach (var r in rows) (r.weight1, r.weight2) = (0, 100);
-            StartWith(2, 2);
-            Merge(6);
+            StartWith(2, "6");
+            Merge(0);
             Assert.True(Game.Shown("KeyBoxUI"));
             int fuse = Game.Model.GetPropBall_Fuse();
             for (int box = 0; box < 9; box++)
@@ -268,8 +267,8 @@ public class ShopTurnKeyBoxTests
     // The ball skin on the board's balls and the background skin on CanvasBg.
     private static void AssertWorn(string ballImage, string bgImage)
     {
-        Assert.NotEmpty(Balls(0));
-        Assert.All(Balls(0), ball => Assert.Equal(ballImage, ball.GetComponent<MeshFilter>().mesh.name));
+        Assert.NotEmpty(Game.Balls());
+        Assert.All(Game.Balls(), ball => Assert.Equal(ballImage, ball.GetComponent<MeshFilter>().mesh.name));
         Assert.Equal(bgImage + "_LeftBgImage",
             GameObject.FindGameObjectWithTag("CanvasBg").transform.Find("BgImage/LeftBgImage").GetComponent<Image>().sprite.name);
     }
@@ -300,28 +299,19 @@ public class ShopTurnKeyBoxTests
         return id;
     }
 
-    // A start with saved keys and a board of power-6 balls.
-    private static void StartWith(int keys, int sixes)
+    // A start with saved keys, random balls and a board.
+    private static void StartWith(int keys, params string[] columns)
     {
-        Game.Start();
-        Game.Model.AddKeyBoxKeyNum(keys);
-        Game.Model.SetCurBallsInfo(string.Concat(Enumerable.Range(0, sixes).Select(i => i + ":0:0:6:0:0:0:;")));
-        Game.Start(false);
+        Game.Resume(m => { m.AddKeyBoxKeyNum(keys); m.SetPropBall_Fuse(3); }, columns);
     }
 
-    // The fired balls of a power (any power for 0) on the board.
-    private static Ball[] Balls(int power)
+    // Once a ball waits, a random ball dropped on the ball in a column takes its power, and they merge.
+    private static void Merge(int column)
     {
-        return Game.Balls().Where(b => power == 0 || b.powerNum == power && b.isFire).ToArray();
-    }
-
-    // Two balls of a power collide, as the physics engine reports it, and merge; returns the merged ball.
-    private static Ball Merge(int power, Ball except = null)
-    {
-        var pair = Balls(power).Where(b => b != except).Take(2).ToArray();
-        UnityRuntime.DeliverCollision(pair[0].gameObject, pair[1].gameObject);
-        UnityRuntime.RunSeconds(1);
-        return pair.Single(b => b != null && b.powerNum == power + 1);
+        Game.Until(() => GameObject.Find("ScriptsController").GetComponent<GameMediator>().isCanVictoryFall && Game.Waiting != null);
+        Game.Click("CanvasUI/MenuUI/ScreenAdaption_Menu_DownLeft/RandomBallBtn");
+        Game.Drop(Game.Column(column));
+        Game.Land();
     }
 
     // Taps a closed box and returns the reward it granted, as (type, number), from the model's change and the box's face.
