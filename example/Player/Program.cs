@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Globalization;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 
@@ -17,8 +18,10 @@ public static class Program
             lines.CompleteAdding();
         }) { IsBackground = true }.Start();
 
-        // An argument ("test") starts the developer test scene instead of the game.
-        if (args.Length > 0 && args[0] == "test") Scene.BuildTest(); else Scene.Build();
+        // "--platform <name>" plays as that platform (Android, IPhonePlayer, ...); "test" starts the developer test scene.
+        int platform = Array.IndexOf(args, "--platform");
+        if (platform >= 0 && platform + 1 < args.Length) Application.platform = Enum.Parse<RuntimePlatform>(args[platform + 1]);
+        if (args.Contains("test")) Scene.BuildTest(); else Scene.Build();
         var clock = System.Diagnostics.Stopwatch.StartNew();
         double frames = 0;
         double end = double.MaxValue;
@@ -40,13 +43,26 @@ public static class Program
     private static void Handle(string line)
     {
         if (line.Length == 0) return;
-        if (line.StartsWith("click "))
+        int space = line.IndexOf(' ');
+        string verb = space < 0 ? line : line.Substring(0, space), rest = space < 0 ? "" : line.Substring(space + 1).Trim();
+        int equals = rest.IndexOf('=');
+        if (verb == "click")
         {
-            var path = line.Substring(6).Trim();
-            if (!Scene.Click(path)) Debug.LogWarning("Nothing to click at " + path);
+            if (!Scene.Click(rest)) Debug.LogWarning("Nothing to click at " + rest);
         }
-        else if (line.StartsWith("drop ") && float.TryParse(line.Substring(5), NumberStyles.Float, CultureInfo.InvariantCulture, out var x))
-            Scene.Drop(x);
+        else if (verb == "drop" && float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out var x)) Scene.Drop(x);
+        else if (verb == "type" && equals > 0)
+        {
+            if (!Scene.Fill(rest.Substring(0, equals), rest.Substring(equals + 1))) Debug.LogWarning("No field to type into at " + rest.Substring(0, equals));
+        }
+        else if (verb == "gui")
+        {
+            // A button or toggle that the last frame drew is pressed in the next one.
+            if (GUI.Drawn.Any(d => d.text == rest && (d.kind == "button" || d.kind.StartsWith("toggle")))) GUI.QueueClick(rest);
+            else Debug.LogWarning("No GUI button " + rest + " on the screen");
+        }
+        else if (verb == "show" && rest == "gui") Console.WriteLine(string.Join("\n", GUI.Drawn.Select(d => "  " + d.kind + ": " + d.text).Prepend("gui:")));
+        else if (verb == "show") Console.WriteLine(Scene.Show(rest));
         else Scene.Type(line);
     }
 }

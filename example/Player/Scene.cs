@@ -1,6 +1,7 @@
 // The host's part of the Unity player: the scene skeleton, prefabs and inspector lists that the game's scripts expect, built in code.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using strange.examples.signals;
 using UnityEngine;
 using UnityEngine.UI;
@@ -27,7 +28,7 @@ public static class Scene
         ("BoxTxUI/ScreenAdaption_Triangle_Center/TriangleNumCon/CurTriangleNumText", "TriangleUI_TriangleLevel"),
         ("BoxTxUI/ScreenAdaption_Triangle_Center/InfoCon/Name", "TriangleUI_TriangleLevel"),
         ("TurnUI/ScreenAdaption_TurnUI_Center/TurnLightBg/TurnTimesBar/TimesText", null),
-        ("BoxTxUI/ScreenAdaption_Triangle_Center/GetSuccCon/CenterBg/SmallNumNumText", null),
+        ("BoxTxUI/ScreenAdaption_Triangle_Center/GetSuccCon/CenterBg/SmallNumNumText", "common_param"),
     };
 
     // Objects under CanvasUI that the scene holds hidden until the code shows them: the red-packet icon and reward panel,
@@ -187,8 +188,8 @@ public static class Scene
         Resources.RegisterPrefab("MyPrefabs/TriangleUI/TriangleHistoryItem", () =>
         {
             var item = new GameObject("TriangleHistoryItem");
-            Label(Child(item, "BgUp/OrderNumText"));
-            Label(Child(item, "BgDown/DateText"));
+            Label(Child(item, "BgUp/OrderNumText")).MessageCode = "common_param";
+            Label(Child(item, "BgDown/DateText")).MessageCode = "common_param";
             Label(Child(item, "BgDown/NowCoinNumText")).MessageCode = "TriangleUI_TriangleLevel";
             return item;
         });
@@ -230,29 +231,67 @@ public static class Scene
         return label.AddComponent<I18nedText>();
     }
 
-    /// <summary>Clicks the Button at an object path, as a touch on it would; false when nothing there can be clicked.</summary>
+    /// <summary>Clicks the Button at an object path, as a touch on it would; false when nothing shown there can be clicked.</summary>
     public static bool Click(string path)
     {
         var target = Resolve(path);
-        var button = target == null ? null : target.GetComponent<Button>();
+        var button = target == null || !target.activeInHierarchy ? null : target.GetComponent<Button>();
         if (button == null || !button.enabled) return false;
         button.onClick.Invoke();
         return true;
     }
 
-    // GameObject.Find, where a segment "#n" stands for the n-th child: the items that a list makes at runtime share one name.
+    /// <summary>Sets the text of the InputField at an object path, as typing into it would; false when no field is shown there.</summary>
+    public static bool Fill(string path, string text)
+    {
+        var target = Resolve(path);
+        if (target == null || !target.activeInHierarchy) return false;
+        target.GetComponent<InputField>().text = text;
+        return true;
+    }
+
+    /// <summary>What the screen shows at an object path: whether it is shown, then for it and its shown descendants the
+    /// Text's text, the sprite of an Image or SpriteRenderer, the mesh of a MeshFilter and a MeshRenderer's textures (a ball's
+    /// skin tells its power).</summary>
+    public static string Show(string path)
+    {
+        var target = Resolve(path);
+        if (target == null) return path + ": not found";
+        if (!target.activeInHierarchy) return path + ": hidden";
+        var shown = new System.Text.StringBuilder(path + ": shown");
+        GameObject at = null;
+        foreach (var c in target.GetComponentsInChildren(typeof(Component), false))
+        {
+            var textures = c is MeshRenderer renderer ? renderer.materials.Where(m => m.mainTexture != null).Select(m => m.mainTexture.name) : null;
+            string seen = c is Text text ? "\"" + text.text + "\"" : c is Image image && image.sprite != null ? "sprite " + image.sprite.name
+                : c is SpriteRenderer sprite && sprite.sprite != null ? "sprite " + sprite.sprite.name
+                : c is MeshFilter mesh && mesh.mesh != null ? "mesh " + mesh.mesh.name
+                : textures != null && textures.Any() ? "textures " + string.Join(" ", textures) : null;
+            if (seen == null) continue;
+            if (c.gameObject != at)
+            {
+                at = c.gameObject;
+                var name = "";
+                for (var t = at.transform; t != target.transform; t = t.parent) name = "/" + t.name + name;
+                shown.Append("\n  ." + name + ":");
+            }
+            shown.Append(" " + seen);
+        }
+        return shown.ToString();
+    }
+
+    // The object at a path, shown or hidden: GameObject.Find for the first name, then child by child, where "#n" stands for the
+    // n-th child (the items that a list makes at runtime share one name).
     private static GameObject Resolve(string path)
     {
-        int hash = path.IndexOf("/#");
-        if (hash < 0) return GameObject.Find(path);
-        var at = GameObject.Find(path.Substring(0, hash));
-        foreach (var part in path.Substring(hash + 1).Split('/'))
+        var parts = path.Split('/');
+        var at = GameObject.Find(parts[0]);
+        for (int p = 1; p < parts.Length && at != null; p++)
         {
-            if (at == null) return null;
-            Transform next = null;
+            GameObject next = null;
             for (int i = 0; i < at.transform.childCount && next == null; i++)
-                if (part == "#" + i || part == at.transform.GetChild(i).name) next = at.transform.GetChild(i);
-            at = next == null || !next.gameObject.activeInHierarchy ? null : next.gameObject;
+                if (parts[p] == "#" + i || parts[p] == at.transform.GetChild(i).name) next = at.transform.GetChild(i).gameObject;
+            at = next;
         }
         return at;
     }

@@ -166,6 +166,7 @@ namespace GameServer
                     string optionId = Str(data, "optionId");
                     string value;
                     Options.TryGetValue(optionId ?? "", out value);
+                    Console.WriteLine("[GameServer] option {0} asked by user {1}: {2}", optionId, user.UserId, value ?? "(none)");
                     return Envelope(type, new { appVersion = Str(data, "appVersion"), optionId = optionId, value = value ?? "" });
                 case "system_client_report":
                     object report = new { key = Str(data, "key"), value = Str(data, "value"), value2 = Str(data, "value2"),

@@ -93,6 +93,7 @@ namespace UnityEngine
                 if (co.owner.destroyed) co.done = true;
                 else if (co.frame < frameCount) Step(co);
             coroutines.RemoveAll(co => co.done);
+            GUI.BeginFrame();
             if (CallOnGUI)
                 foreach (var b in behaviours.ToArray())
                     if (b.started && b.isActiveAndEnabled) Call(b, "OnGUI", 0, null);

@@ -75,6 +75,7 @@ public class RedPacketTests
         Game.StartNewPlayer();
         Withdraw();
         Assert.Equal("1", Game.Text(Tx + "GetSuccCon/CenterBg/YourOderNumText"));
+        Assert.Equal("zs@example.com", Game.Text(Tx + "GetSuccCon/CenterBg/SmallNumNumText"));
         Assert.Null(Game.Find(Tx + "InfoCon"));
         Assert.Equal(0.0, Game.Model.myEat.wallet.balance);
         Assert.Equal("0", Game.Text(WalletBtn + "/NowCoinText"));
@@ -98,6 +99,8 @@ public class RedPacketTests
         Assert.Null(Game.Find(History + "NoHistoryTipsText"));
         var rows = Game.Find(History + "ValueBg/Scroll View/Viewport/Content").transform;
         Assert.Equal(1, rows.childCount);
+        Assert.Equal("1", rows.GetChild(0).Find("BgUp/OrderNumText").GetComponent<Text>().text);
+        Assert.Matches(@"^\d{4}-\d\d-\d\d \d\d:\d\d:\d\d$", rows.GetChild(0).Find("BgDown/DateText").GetComponent<Text>().text);
         Assert.Equal("0.30元", rows.GetChild(0).Find("BgDown/NowCoinNumText").GetComponent<Text>().text);
     }
 
@@ -228,13 +231,14 @@ public class RedPacketTests
         Fill("zs@example.com", "张三", "13800138000");
         Game.Click(Tx + "InfoCon/SureBtn");
         Game.Until(() => Game.Find(Tx + "GetSuccCon") != null);
+        UnityRuntime.RunFrames(1); // the panel's labels start, and show their values, in the next frame
     }
 
     private static void Fill(string account, string name, string phone)
     {
-        Game.Find(Tx + "InfoCon/DownBg/NumNum").GetComponent<InputField>().text = account;
-        Game.Find(Tx + "InfoCon/DownBg/TrueName").GetComponent<InputField>().text = name;
-        Game.Find(Tx + "InfoCon/DownBg/PhoneNum").GetComponent<InputField>().text = phone;
+        Assert.True(Scene.Fill(Tx + "InfoCon/DownBg/NumNum", account));
+        Assert.True(Scene.Fill(Tx + "InfoCon/DownBg/TrueName", name));
+        Assert.True(Scene.Fill(Tx + "InfoCon/DownBg/PhoneNum", phone));
     }
 
     private static Transform[] Items()
