@@ -99,13 +99,14 @@ namespace UnityEngine
                 body.transform.position = new Vector3(p.x, y, p.z);
             }
 
+            var bodied = new HashSet<GameObject>(bodies.ConvertAll(b => b.gameObject));
             var overlapping = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
                     if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject
-                        && (Find<Rigidbody>(a.gameObject) != null || Find<Rigidbody>(b.gameObject) != null) && Overlap(a, b))
+                        && (bodied.Contains(a.gameObject) || bodied.Contains(b.gameObject)) && Overlap(a, b))
                         overlapping.Add((a, b));
                 }
             foreach (var pair in overlapping) Send(pair, overlaps.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
@@ -160,9 +161,12 @@ namespace UnityEngine
                 return q.y < p.y && Math.Abs(dx) < reach ? q.y + (float)Math.Sqrt(reach * reach - dx * dx) : float.NegativeInfinity;
             }
             var (min, max) = Box((BoxCollider)c);
-            float d = Math.Max(0f, Math.Max(min.x - p.x, p.x - max.x));
+            float d = Gap(p.x, min.x, max.x);
             return (min.y + max.y) / 2 < p.y && d < r ? max.y + (float)Math.Sqrt(r * r - d * d) : float.NegativeInfinity;
         }
+
+        // How far v lies outside [min, max]; 0 inside.
+        private static float Gap(float v, float min, float max) { return Math.Max(0f, Math.Max(min - v, v - max)); }
 
         private static bool Overlap(Collider a, Collider b)
         {
@@ -178,7 +182,7 @@ namespace UnityEngine
                     return dx * dx + dy * dy < reach * reach;
                 }
                 var (min, max) = Box((BoxCollider)b);
-                float ex = Math.Max(0f, Math.Max(min.x - p.x, p.x - max.x)), ey = Math.Max(0f, Math.Max(min.y - p.y, p.y - max.y));
+                float ex = Gap(p.x, min.x, max.x), ey = Gap(p.y, min.y, max.y);
                 return ex * ex + ey * ey < r * r;
             }
             var (amin, amax) = Box((BoxCollider)a);
