@@ -131,6 +131,13 @@ public static class Game
         return ball;
     }
 
+    /// <summary>Clicks the menu's random-ball button and drops that ball on board column i; returns it.</summary>
+    public static Ball DropRandomBall(int column)
+    {
+        Click("CanvasUI/MenuUI/ScreenAdaption_Menu_DownLeft/RandomBallBtn");
+        return Drop(Column(column));
+    }
+
     /// <summary>Runs two seconds: time for a dropped ball to fall from the top and merge, and for the next one to come.</summary>
     public static void Land() { UnityRuntime.RunSeconds(2f); }
 

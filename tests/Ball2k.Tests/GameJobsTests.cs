@@ -108,8 +108,7 @@ public class GameJobsTests
         var oldCanvas = Game.Find("ContextView/CanvasGame");
         var oldTarget = Game.Find("ContextView/CanvasGame/TargetBallCon/TargetBall");
         // The random ball takes the power of the 6 it lands on: they merge into mission 1's goal ball, 7.
-        Game.Click(Random);
-        Game.Drop(Game.Column(0));
+        Game.DropRandomBall(0);
         Game.Until(() => Game.Model.GetMission() == 2);
         UnityRuntime.RunSeconds(0.5f);
         Assert.Equal(8, Game.Model.GetTargetPow());
@@ -179,8 +178,7 @@ public class GameJobsTests
         Assert.Equal(new[] { 3, 5 }, Fired());
 
         // The random ball takes the power of the ball it lands on, and they merge.
-        Game.Click(Random);
-        var random = Game.Drop(Game.Column(1));
+        var random = Game.DropRandomBall(1);
         Assert.Equal(BuffTypeEnum.randomBuffType, random.buffType);
         Assert.Equal(0, Game.Model.GetPropBall_Fuse());
         Game.Land();
@@ -219,8 +217,7 @@ public class GameJobsTests
     {
         // A random ball dropped on a 3 that lies on a 4: the new 4 lies within 1.2 of the other.
         Game.Resume(m => { m.SetHighestScore(1000); m.SetPropBall_Fuse(1); }, "4 3");
-        Game.Click(Random);
-        Game.Drop(Game.Column(0));
+        Game.DropRandomBall(0);
         Game.Land();
         Assert.Equal(new[] { 5 }, Fired());
         Assert.Equal(Def(3).RewardScore + Def(4).RewardScore, Game.Model.GetScore());
@@ -245,8 +242,7 @@ public class GameJobsTests
     public void TheLastMissionsGoalWrapsToMissionOneAndResetsScoreAndExp()
     {
         Game.Resume(m => { m.SetMission(3); m.SetScore(500); m.SetCurExp(20); m.SetPropBall_Fuse(1); }, "8", "5");
-        Game.Click(Random);
-        Game.Drop(Game.Column(0));
+        Game.DropRandomBall(0);
         Game.Until(() => Game.Model.GetMission() == 1);
         Assert.Equal(7, Game.Model.GetTargetPow());
         Game.Until(() => Mediator.isCanVictoryFall);

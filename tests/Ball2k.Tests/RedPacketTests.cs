@@ -286,8 +286,7 @@ public class RedPacketTests
     // within one combo window (1.1 s), which then closes (a reply comes in the frame after the request).
     private static void Combo(int column)
     {
-        Game.Click(Menu + "ScreenAdaption_Menu_DownLeft/RandomBallBtn");
-        Game.Drop(Game.Column(column));
+        Game.DropRandomBall(column);
         UnityRuntime.RunSeconds(3f);
     }
 }

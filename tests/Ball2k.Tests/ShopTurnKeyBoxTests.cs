@@ -309,8 +309,7 @@ public class ShopTurnKeyBoxTests
     private static void Merge(int column)
     {
         Game.Until(() => GameObject.Find("ScriptsController").GetComponent<GameMediator>().isCanVictoryFall && Game.Waiting != null);
-        Game.Click("CanvasUI/MenuUI/ScreenAdaption_Menu_DownLeft/RandomBallBtn");
-        Game.Drop(Game.Column(column));
+        Game.DropRandomBall(column);
         Game.Land();
     }
 
