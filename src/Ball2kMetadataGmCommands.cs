@@ -18,6 +18,6 @@ public class Ball2kMetadataGmCommands
 	[ShellMethod("def-opt")]
 	public string ShowGameOptions(int a)
 	{
-		return string.Format("GameOptions {0}.", a, GameDefManager.GameOptions);
+		return string.Format("GameOptions {0} ---- {1}.", a, GameDefManager.GameOptions);
 	}
 }

@@ -7,6 +7,6 @@ public class BuffTypeEnum
     /// </summary>
     public const int noBuff = 0;
 
-    public const int weightBuffType = 1;
-    public const int randomBuffType = 2;
+    public static int weightBuffType = 1;
+    public static int randomBuffType = 2;
 }

@@ -17,13 +17,10 @@ public class GameProperties
 			return Get<string>("DefaultLocale");			
 		}
 	}
-	/// <summary>
-	/// The game server's URL when set; null leaves the choice to NetworkConfiguration.
-	/// </summary>
 	public string ServerUrl
 	{
 		get	{
-			return properties.ContainsKey("ServerUrl") ? Get<string>("ServerUrl") : null;
+			return Get<string>("ServerUrl");
 		}
 	}
 	/// <summary>

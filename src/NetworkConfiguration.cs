@@ -28,18 +28,15 @@ public class NetworkConfiguration
 
 	public void InstantiateBeans(MVCSContext context)
 	{
-		// Debug builds use the debug server; all others use release, unless Config/Application
-		// sets ServerUrl. SERVER_URL_TEST is never chosen here.
+		// Debug builds use the debug server; all others use release. SERVER_URL_TEST is never
+		// chosen here. Config/Application's ServerUrl then points either at this machine.
 		string serverUrl = SERVER_URL_RELEASE;
 		if (Debug.isDebugBuild) {
 			serverUrl = SERVER_URL_DEBUG;
 		} else {
 			serverUrl = SERVER_URL_RELEASE;
 		}
-		string configuredUrl = context.injectionBinder.GetInstance<GameProperties>().ServerUrl;
-		if (!string.IsNullOrEmpty(configuredUrl)) {
-			serverUrl = configuredUrl;
-		}
+		serverUrl = context.injectionBinder.GetInstance<GameProperties>().ServerUrl;
 
 		GameHttpService gameHttpService = (GameHttpService)context.injectionBinder.GetInstance<IGameHttpService>();
 		gameHttpService.ServiceUrl = serverUrl;

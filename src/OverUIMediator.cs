@@ -64,7 +64,7 @@ public class OverUIMediator : EventMediator
     //重新开始
     void RESTMenu()
     {
-        view.ShowVisible(false);
+        OnBackToMenu();
         dispatcher.Dispatch("OverUI_RestGame");
     }
     /// <summary>
@@ -72,12 +72,12 @@ public class OverUIMediator : EventMediator
     /// </summary>
     private void AdPlayerComplete()
     {
-        view.ShowVisible(false);
+        OnBackToMenu();
         dispatcher.Dispatch("OverUI_ContinueGame");
     }
     void OnClickCloseBtn()
     {
-        view.ShowVisible(false);
+        OnBackToMenu();
     }
 
     //显示方式

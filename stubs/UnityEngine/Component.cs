@@ -20,7 +20,6 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
 
-        public Component[] GetComponentsInChildren(Type t, bool includeInactive) { return m_GameObject.GetComponentsInChildren(t, includeInactive); }
 
         public T GetComponentInParent<T>()
         {

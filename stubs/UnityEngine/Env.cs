@@ -103,11 +103,10 @@ namespace UnityEngine
         }
     }
 
-    // The host sets the pointer and keys; presses and releases take effect at the start of the next frame.
+    // The host sets the pointer and the mouse buttons; presses and releases take effect at the start of the next frame.
     public static class Input
     {
-        private static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3], pressed = new bool[3], released = new bool[3];
-        private static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+        private static readonly bool[] down = new bool[3], up = new bool[3], pressed = new bool[3], released = new bool[3];
 
         public static Vector3 mousePosition { get; set; }
 
@@ -117,15 +116,12 @@ namespace UnityEngine
 
         public static void ReleaseMouse(int button) { released[button] = true; }
 
-        public static void SetKey(KeyCode key, bool isDown) { if (isDown) keys.Add(key); else keys.Remove(key); }
-
         public static bool GetMouseButtonDown(int button) { return down[button]; }
-
-        public static bool GetMouseButton(int button) { return held[button]; }
 
         public static bool GetMouseButtonUp(int button) { return up[button]; }
 
-        public static bool GetKey(KeyCode key) { return keys.Contains(key); }
+        // The host has no keyboard, so no key is ever held.
+        public static bool GetKey(KeyCode key) { return false; }
 
         // A press and a release queued together give the press in one frame and the release in the next.
         internal static void BeginFrame()
@@ -133,15 +129,14 @@ namespace UnityEngine
             for (int b = 0; b < 3; b++)
             {
                 down[b] = up[b] = false;
-                if (pressed[b]) { held[b] = down[b] = true; pressed[b] = false; }
-                else if (released[b]) { held[b] = false; up[b] = true; released[b] = false; }
+                if (pressed[b]) { down[b] = true; pressed[b] = false; }
+                else if (released[b]) { up[b] = true; released[b] = false; }
             }
         }
 
         internal static void Reset()
         {
-            for (int b = 0; b < 3; b++) held[b] = down[b] = up[b] = pressed[b] = released[b] = false;
-            keys.Clear();
+            for (int b = 0; b < 3; b++) down[b] = up[b] = pressed[b] = released[b] = false;
             mousePosition = Vector3.zero;
             pointerOverUI = false;
         }

@@ -16,7 +16,6 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        public UnityWebRequest webRequest { get; internal set; }
     }
 
     public class UnityWebRequest
@@ -36,8 +35,6 @@ namespace UnityEngine.Networking
 
         public string error { get; private set; }
 
-        public bool isNetworkError { get; private set; }
-
         public bool isHttpError { get { return responseCode >= 400; } }
 
         public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, "GET"); }
@@ -49,7 +46,7 @@ namespace UnityEngine.Networking
         // The request runs on the thread pool; coroutines poll isDone from the frame loop.
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            var op = new UnityWebRequestAsyncOperation { webRequest = this };
+            var op = new UnityWebRequestAsyncOperation();
             if (!Uri.TryCreate(url, UriKind.Absolute, out var uri) || !IsLoopback(uri))
             {
                 Fail("Cannot resolve destination host");
@@ -80,7 +77,6 @@ namespace UnityEngine.Networking
 
         private void Fail(string message)
         {
-            isNetworkError = true;
             error = message;
             responseCode = 0;
         }

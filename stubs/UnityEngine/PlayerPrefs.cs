@@ -6,13 +6,12 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    // File: {"ints":{"key":1},"floats":{"key":0.5},"strings":{"key":"text"}}; a key lives in one of the three maps.
+    // File: {"ints":{"key":1},"strings":{"key":"text"}}; a key lives in one of the two maps.
     public static class PlayerPrefs
     {
         private sealed class Store
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
@@ -34,7 +33,7 @@ namespace UnityEngine
 
         public static bool HasKey(string key)
         {
-            lock (gate) return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
+            lock (gate) return Data.ints.ContainsKey(key) || Data.strings.ContainsKey(key);
         }
 
         public static int GetInt(string key, int defaultValue)
@@ -60,8 +59,8 @@ namespace UnityEngine
             lock (gate)
             {
                 var s = Data;
-                if (key == null) { s.ints.Clear(); s.floats.Clear(); s.strings.Clear(); }
-                else { s.ints.Remove(key); s.floats.Remove(key); s.strings.Remove(key); }
+                if (key == null) { s.ints.Clear(); s.strings.Clear(); }
+                else { s.ints.Remove(key); s.strings.Remove(key); }
                 write(s);
                 var dir = Path.GetDirectoryName(Path.GetFullPath(FilePath));
                 Directory.CreateDirectory(dir);

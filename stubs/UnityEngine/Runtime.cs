@@ -53,8 +53,6 @@ namespace UnityEngine
 
         public static float FixedStep { get; set; } = 1f / 60f;
 
-        public static bool CallOnGUI { get; set; } = true;
-
         public static void Reset()
         {
             foreach (var go in objects.OrderBy(g => g.transform.parent == null ? 0 : 1).ToArray()) DestroyNow(go);
@@ -94,9 +92,8 @@ namespace UnityEngine
                 else if (co.frame < frameCount) Step(co);
             coroutines.RemoveAll(co => co.done);
             GUI.BeginFrame();
-            if (CallOnGUI)
-                foreach (var b in behaviours.ToArray())
-                    if (b.started && b.isActiveAndEnabled) Call(b, "OnGUI", 0, null);
+            foreach (var b in behaviours.ToArray())
+                if (b.started && b.isActiveAndEnabled) Call(b, "OnGUI", 0, null);
             while (pendingDestroy.Count > 0)
             {
                 var batch = pendingDestroy.ToArray();
@@ -110,16 +107,6 @@ namespace UnityEngine
         public static void RunFrames(int n) { for (int i = 0; i < n; i++) Tick(); }
 
         public static void RunSeconds(float s) { RunFrames((int)Math.Ceiling(s / FixedStep - 1e-4)); }
-
-        public static bool RunUntil(Func<bool> done, int maxFrames)
-        {
-            for (int i = 0; i < maxFrames; i++)
-            {
-                if (done()) return true;
-                Tick();
-            }
-            return done();
-        }
 
         // A physics message (OnCollisionEnter, OnTrigger...) to the scripts of a live, active object.
         internal static void Deliver(GameObject target, string message, object arg)

@@ -77,15 +77,12 @@ namespace UnityEngine
     public struct UICharInfo
     {
         public Vector2 cursorPos;
-        public float charWidth;
     }
 
     public struct UILineInfo
     {
         public int startCharIdx;
         public int height;
-        public float topY;
-        public float leading;
     }
 
     public sealed class TextGenerator

@@ -160,6 +160,12 @@ public class GameJobsTests
         Assert.Equal("0", Game.Text(Up + "CurScore/CurScoreText"));
         Assert.Equal("", Game.Model.GetCurBallsInfo());
         Assert.Equal(1, Game.Model.GetMission());
+
+        // Opened from the menu's score text, which hides the menu; closing it brings the menu back.
+        Game.Click(Menu + "ScreenAdaption_Menu_Center/Center/ShowOverUIText");
+        Assert.False(Game.Shown("MenuUI"));
+        Game.Click("CanvasUI/OverUI/ScreenAdaption_OverUI_RightUp/CloseBtn");
+        Assert.True(Game.Shown("MenuUI"));
     }
 
     [Fact]

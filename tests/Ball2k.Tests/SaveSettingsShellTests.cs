@@ -139,7 +139,7 @@ public class SaveSettingsShellTests : IDisposable
         Game.Type("def-mis 2");
         Assert.True(Logged("[Shell] Evaluate Mission 2 ---- " + Game.Get<GameDefManager>().GetMissionDef(2)));
         Game.Type("def-opt 3");
-        Assert.True(Logged("[Shell] Evaluate GameOptions 3."));
+        Assert.True(Logged("[Shell] Evaluate GameOptions 3 ---- GameOptions."));
         Game.Type("ads 1");
         Game.Until(() => reports.Count == 7);
         Assert.Equal(6, reports.Count(r => r.StartsWith("AdsDetail ")));

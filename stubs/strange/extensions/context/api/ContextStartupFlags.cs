@@ -7,8 +7,5 @@ namespace strange.extensions.context.api
 	public enum ContextStartupFlags
 	{
 		AUTOMATIC = 0,
-
-		/// <summary>START is not dispatched until Launch is called.</summary>
-		MANUAL_LAUNCH = 1,
 	}
 }

@@ -15,8 +15,7 @@ namespace strange.extensions.context.impl
 		}
 
 		/// <summary>
-		/// Builds the whole context: core bindings, mapBindings, postBindings, then Launch unless
-		/// MANUAL_LAUNCH is given.
+		/// Builds the whole context: core bindings, mapBindings, postBindings, then Launch.
 		/// </summary>
 		public Context(MonoBehaviour view, ContextStartupFlags flags)
 		{
@@ -28,10 +27,7 @@ namespace strange.extensions.context.impl
 			addCoreComponents();
 			mapBindings();
 			postBindings();
-			if ((flags & ContextStartupFlags.MANUAL_LAUNCH) == 0)
-			{
-				Launch();
-			}
+			Launch();
 		}
 
 		public MonoBehaviour contextView { get; private set; }
