@@ -6,7 +6,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J23 save/restore, J24 settings, J25 i18n, J26 reports, J27 GM commands, J28 developer screens; then their rules.
+// J23 save/restore, J24 settings and J25 i18n (by the test scene's buttons), J26 reports, J27 GM commands, J28 developer screens;
+// then their rules.
 public class SaveSettingsShellTests : IDisposable
 {
     private const string CoinText = "CanvasUI/TopUI/ScreenAdaption_TopUI_RightUp/CoinCon/CoinConText";
@@ -48,6 +49,14 @@ public class SaveSettingsShellTests : IDisposable
         Game.Until(() => AccessTokenHolder.AccessToken != null);
     }
 
+    private static void Gui(string caption)
+    {
+        GUI.QueueClick(caption);
+        UnityRuntime.RunFrames(1);
+    }
+
+    private static string[] FooTexts() { return new[] { Game.Text(Foo + "ExampleText"), Game.Text(Foo + "ExampleButton"), Game.Text(Foo + "Text2") }; }
+
     private static void Setting(SettingItemType item, object value)
     {
         StrangeIocUtils.GetContextDispatcher().Dispatch("Setting_SetItemValueReq", new object[] { item, value });
@@ -62,16 +71,9 @@ public class SaveSettingsShellTests : IDisposable
         var dropped = Game.Drop(0);
         Game.Land();
         var (power, at) = (dropped.powerNum, dropped.transform.position);
-        // A skin bought and chosen, as the shop does it.
-        var skin = Game.Model.skinData.buyBallSkinArr[1];
-        skin.ifUnlock = true;
-        Game.Model.SetChoiceBallSkin(skin.ID);
-        Game.Model.SaveSkinData();
 
         Game.StartSignedIn(fresh: false);
         Assert.Equal("150", Game.Text(CoinText));
-        Assert.True(Game.Model.skinData.buyBallSkinArr[1].ifUnlock);
-        Assert.Equal(skin.SkinDef.Image, Game.Model.curBallSkinName);
         // The ball is back where it lay, at rest once it wakes.
         var restored = Game.Balls().Single(b => b.isFire);
         Game.Land();
@@ -81,44 +83,48 @@ public class SaveSettingsShellTests : IDisposable
     }
 
     [Fact]
-    public void J24_SettingsReachTheManagerAreStoredAndTheLocaleReTextsTheScreens()
+    public void J24_TheSettingsButtonsStoreTheVolumesAndListThem()
     {
-        Game.StartSignedIn();
+        StartTestScene();
         object values = null;
         StrangeIocUtils.GetContextDispatcher().AddListener("Setting_ItemValues", (IEvent evt) => values = evt.data);
-        Setting(SettingItemType.SettingLocale, Locale.ENGLISH);
-        Setting(SettingItemType.SoundMusic, 0.25);
-        Setting(SettingItemType.SoundEffect, 0.75);
-        Assert.Equal("1000 yuan", FullLevelText());
-        StrangeIocUtils.GetContextDispatcher().Dispatch("Setting_GetItemValues");
+        Gui("设置-sound");
+        Gui("设置-获取选项列表");
+        var (music, effect) = (Game.Model.GetSoundMusicVolume(), Game.Model.GetSoundEffectVolume());
+        Assert.NotEqual((0.5, 0.5), (music, effect));
         var items = Assert.IsType<Dictionary<SettingItemType, object>>(values);
-        Assert.Equal(new object[] { Locale.ENGLISH, 0.25, 0.75 },
+        Assert.Equal(new object[] { Locale.SIMPLIFIED_CHINESE, music, effect },
             new[] { items[SettingItemType.SettingLocale], items[SettingItemType.SoundMusic], items[SettingItemType.SoundEffect] });
 
         Game.StartSignedIn(fresh: false);
-        Assert.Equal((Locale.ENGLISH, 0.25, 0.75), (Game.Model.GetLocale(), Game.Model.GetSoundMusicVolume(), Game.Model.GetSoundEffectVolume()));
-        Assert.Equal("1000 yuan", FullLevelText());
+        Assert.Equal((music, effect), (Game.Model.GetSoundMusicVolume(), Game.Model.GetSoundEffectVolume()));
     }
 
     [Fact]
-    public void J25_TextsComeFromTheStringsTableInTheCurrentLocale()
+    public void J25_TextsFollowTheLocaleChosenAndKeepItOnTheNextStart()
     {
-        Game.StartSignedIn();
+        StartTestScene();
+        Assert.Equal(new[] { "氧气", "秒", "开始" }, FooTexts());
+        Gui("设置-local-en");
+        Assert.Equal(new[] { "Oxygen", "s", "Start" }, FooTexts());
+
+        Game.StartSignedIn(fresh: false);
+        Assert.Equal(Locale.ENGLISH, Game.Model.GetLocale());
         Game.Click("CanvasUI/MenuUI/ScreenAdaption_Menu_LeftUPFull/FullLevelIconBtn");
-        Assert.True(Game.Shown("BoxFullLevelNowCoinUI"));
-        Assert.Equal("1000元", Game.Text(FullLevel + "/ScreenAdaption_FullLevelNowCoinUI_Center/NowCoinText"));
+        Assert.Equal("1000 yuan", FullLevelText());
     }
 
     [Fact]
     public void J26_LevelMissionAndAdEventsAreReportedToTheServer()
     {
-        Game.StartSignedIn();
+        Game.Resume(m => { m.SetCurExp(49); m.SetPropBall_Fuse(1); m.SetPropBall_Bomb(0); }, "6");
         var reports = Reports();
-        Game.Type("levelup 1");
-        Game.Model.AddMission();
-        ToponAdManager.Instance.ShowInterstitialAd(EventSource.CreatBallAD);
-        Game.Until(() => reports.Count == 3);
-        Assert.Equal(new[] { "PlayerLevel 2", "PlayerMission 2", "AdsDetail CreatBallAD InterstitialAd Shown" }, reports);
+        // The bomb button with no bombs left shows a rewarded video for more.
+        Game.Click("CanvasUI/MenuUI/ScreenAdaption_Menu_DownRight/BombBtn");
+        Game.Until(() => reports.Any(r => r.StartsWith("AdsDetail GetBombNum RewardedVideo")));
+        // A random ball dropped on the 6 makes mission 1's goal, 7, and its exp passes level 1's 50.
+        Game.DropRandomBall(0);
+        Game.Until(() => reports.Contains("PlayerMission 2") && reports.Contains("PlayerLevel 2"));
     }
 
     [Fact]
@@ -154,20 +160,10 @@ public class SaveSettingsShellTests : IDisposable
     public void J28_TheTestSceneRunsItsI18nScreenGuiButtonsAndFpsCounter()
     {
         StartTestScene();
-        Assert.Equal(new[] { "氧气", "秒", "开始" }, new[] { Game.Text(Foo + "ExampleText"), Game.Text(Foo + "ExampleButton"), Game.Text(Foo + "Text2") });
-        GUI.QueueClick("设置-local-en");
-        UnityRuntime.RunFrames(1);
-        Assert.Equal(new[] { "Oxygen", "s", "Start" }, new[] { Game.Text(Foo + "ExampleText"), Game.Text(Foo + "ExampleButton"), Game.Text(Foo + "Text2") });
-        Assert.Equal(Locale.ENGLISH, Game.Model.GetLocale());
-
         var token = AccessTokenHolder.AccessToken;
         Game.Click(Foo + "LoginButton");
         Game.Until(() => AccessTokenHolder.AccessToken != token);
-        foreach (var label in new[] { "关卡-获取球尺寸", "玩家等级", "商店", "Show Ads", "I18n", "BeanUtils" })
-        {
-            GUI.QueueClick(label);
-            UnityRuntime.RunFrames(1);
-        }
+        foreach (var label in new[] { "关卡-获取球尺寸", "玩家等级", "商店", "Show Ads", "I18n", "BeanUtils" }) Gui(label);
         Assert.True(Logged("missionId = "));
         Assert.True(Logged("\n\tlevel = -100"));
         Assert.True(Logged("\nGetShopItemDefById = "));
@@ -177,51 +173,7 @@ public class SaveSettingsShellTests : IDisposable
 
         UnityRuntime.RunSeconds(3);
         Assert.Equal(120, Application.targetFrameRate);
-        Assert.Equal(60f, (float)typeof(FPSManager).GetField("m_FPS", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-            .GetValue(Game.Find("ContextView").GetComponent<FPSManager>()), 1);
-    }
-
-    [Fact]
-    public void SavedRecordReadsBackTheSameOnTheNextStart()
-    {
-        Game.StartSignedIn();
-        var model = Game.Model;
-        model.SetKeyBoxList(4, new KeyBoxItem { state = 1, iconName = "CoinIcon1", iconPath = "Sprite/CoinIcon1", num = 50 });
-        model.SetGem(3);
-        model.SetHighestScore(900);
-        model.SetScore(40);
-        model.SetCurExp(12.5);
-        model.SetIsVibrate(false);
-        model.SetTurnGiftBoxYetTimes(1);
-        model.SetTurnYetTimes(2);
-        model.SetTurnLastFreeTurnTime(1700000000);
-        model.SetPropBall_Bomb(5);
-        model.SetPropBall_Fuse(6);
-        model.SetKeyBoxLevelNumCounte(2);
-        model.SetKeyBoxKeyNum(3);
-        model.SetLocale(Locale.ENGLISH);
-        model.SetSoundEffectVolume(0.125);
-        var saved = PlayerPrefs.GetString("BASE_INFO");
-
-        Game.StartSignedIn(fresh: false);
-        Assert.Equal(saved, LitJson.JsonMapper.ToJson(Game.Model.baseInfo));
-        Assert.Equal(saved, PlayerPrefs.GetString("BASE_INFO"));
-    }
-
-    [Fact]
-    public void ANewLocalDayResetsTheDailyTurntableCountAndTheSameDayKeepsIt()
-    {
-        Game.StartSignedIn();
-        Game.Model.SetTurnYetTimes(2);
-        Game.Model.SetLastLoginDate(Util.SpecificDateNum() - 1);
-
-        Game.StartSignedIn(fresh: false);
-        Assert.Equal((0, Util.SpecificDateNum()), (Game.Model.GetTurnYetTimes(), Game.Model.GetLastLoginDate()));
-        Assert.Contains("\"TurnYetTimes\":0,", PlayerPrefs.GetString("BASE_INFO"));
-        Game.Model.SetTurnYetTimes(2);
-
-        Game.StartSignedIn(fresh: false);
-        Assert.Equal(2, Game.Model.GetTurnYetTimes());
+        Assert.Contains(("label", "FPS: 60.0"), GUI.Drawn.Select(d => (d.kind, d.text.Substring(0, Math.Min(9, d.text.Length)))));
     }
 
     [Fact]

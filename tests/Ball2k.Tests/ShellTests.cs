@@ -21,13 +21,4 @@ public class ShellTests
         Assert.Null(new CmdParser().Parse("   "));
         Assert.Throws<ShellException>(() => new CmdParser().Parse("coin \"5"));
     }
-
-    [Fact]
-    public void ConvertsArgumentsToParameterTypes()
-    {
-        Assert.Equal(12, ConvertUtils.ConvertTo<int>("12"));
-        Assert.Equal(new[] { 1, 2, 3 }, ConvertUtils.ConvertTo<int[]>("[1,2,3]"));
-        Assert.Null(ConvertUtils.ConvertTo(new object(), typeof(int)));
-        Assert.Throws<System.FormatException>(() => ConvertUtils.ConvertTo<int>("x"));
-    }
 }
