@@ -20,7 +20,6 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
 
-
         public T GetComponentInParent<T>()
         {
             for (var t = transform; t != null; t = t.parent)

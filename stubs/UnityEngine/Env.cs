@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: environment (Debug, Application, Time, Screen, Input, SystemInfo) set by the host.
 using System;
-using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
 

@@ -173,7 +173,7 @@ public class SaveSettingsShellTests : IDisposable
 
         UnityRuntime.RunSeconds(3);
         Assert.Equal(120, Application.targetFrameRate);
-        Assert.Contains(("label", "FPS: 60.0"), GUI.Drawn.Select(d => (d.kind, d.text.Substring(0, Math.Min(9, d.text.Length)))));
+        Assert.Contains(GUI.Drawn, d => d.kind == "label" && d.text.StartsWith("FPS: 60.0"));
     }
 
     [Fact]
