@@ -1,3 +1,4 @@
+using LitJson;
 using Mmo.Shell;
 
 public class Ball2kMetadataGmCommands
@@ -18,6 +19,6 @@ public class Ball2kMetadataGmCommands
 	[ShellMethod("def-opt")]
 	public string ShowGameOptions(int a)
 	{
-		return string.Format("GameOptions {0} ---- {1}.", a, GameDefManager.GameOptions);
+		return string.Format("GameOptions {0} ---- {1}.", a, JsonMapper.ToJson(GameDefManager.GameOptions));
 	}
 }

@@ -27,14 +27,16 @@ public static class Scene
         ("RedGiftAdUI/ScreenAdaption_RedGiftUI_Center/Center/GetCon/NowCoinExplainText", "TriangleUI_TriangleLevel"),
         ("BoxTxUI/ScreenAdaption_Triangle_Center/TriangleNumCon/CurTriangleNumText", "TriangleUI_TriangleLevel"),
         ("BoxTxUI/ScreenAdaption_Triangle_Center/InfoCon/Name", "TriangleUI_TriangleLevel"),
-        ("TurnUI/ScreenAdaption_TurnUI_Center/TurnLightBg/TurnTimesBar/TimesText", null),
+        ("TurnUI/ScreenAdaption_TurnUI_Center/TurnLightBg/TurnTimesBar/TimesText", "common_param"),
         ("BoxTxUI/ScreenAdaption_Triangle_Center/GetSuccCon/CenterBg/SmallNumNumText", "common_param"),
     };
 
-    // Objects under CanvasUI that the scene holds hidden until the code shows them: the red-packet icon and reward panel,
-    // the withdrawal rules' tick, form, success panel and history.
+    // Objects under CanvasUI that the scene holds hidden until the code shows them: the play layout's buttons, the red-packet
+    // icon and reward panel, the withdrawal rules' tick, form, success panel and history.
     private static readonly string[] Hidden =
     {
+        "MenuUI/ScreenAdaption_Menu_DownRight/BombBtn", "MenuUI/ScreenAdaption_Menu_DownLeft/RandomBallBtn",
+        "MenuUI/ScreenAdaption_Menu_LeftUpBox/BoxIconBtn",
         "MenuUI/ScreenAdaption_Menu_Center/CircleCon/CircleBtn", "BoxGiftUI", "BoxTxUI/ScreenAdaption_Triangle_Center/UserRuleCon/RightBg/Right",
         "BoxTxUI/ScreenAdaption_Triangle_Center/InfoCon", "BoxTxUI/ScreenAdaption_Triangle_Center/GetSuccCon",
         "BoxTxUI/HistoryBg", "BoxTxUI/ScreenAdaption_Triangle_Center_History/HistooryCon",

@@ -131,6 +131,15 @@ public static class Game
         return ball;
     }
 
+    /// <summary>A player's first drop, on board column i, landed: the touch that shows the menu's bomb and random-ball buttons.
+    /// Returns the ball's power.</summary>
+    public static int FirstDrop(int column)
+    {
+        var ball = Drop(Column(column));
+        Land();
+        return ball.powerNum;
+    }
+
     /// <summary>Clicks the menu's random-ball button and drops that ball on board column i; returns it.</summary>
     public static Ball DropRandomBall(int column)
     {

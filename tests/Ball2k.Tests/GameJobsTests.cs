@@ -19,7 +19,11 @@ public class GameJobsTests
 
     private static BallDef Def(int power) { return GameDefManager.INSTANCE.GetBallDef(power); }
 
-    private static int[] Fired() { return Game.Balls().Where(b => b.isFire).Select(b => b.powerNum).OrderBy(p => p).ToArray(); }
+    // The fired balls' powers in the board's first columns (the first drop lies in the last, in the tests that make one).
+    private static int[] Fired(int columns = 4)
+    {
+        return Game.Balls().Where(b => b.isFire && b.transform.position.x < Game.Column(columns) - 0.6f).Select(b => b.powerNum).OrderBy(p => p).ToArray();
+    }
 
     private static float ExpBar() { return Game.Find(Up + "ExpProBar/ExpBarValue").GetComponent<Image>().fillAmount; }
 
@@ -34,14 +38,16 @@ public class GameJobsTests
         Assert.Equal("1.2K", Game.Text(Up + "BestScore/BestScoreText"));
         Assert.Equal(0.5f, ExpBar(), 3);
         Assert.Equal("250", Game.Text("CanvasUI/TopUI/ScreenAdaption_TopUI_RightUp/CoinCon/CoinConText"));
-        Assert.Equal("X1", Game.Text(Bomb + "/BombBtnTipsBg/BombBtnTipsText"));
-        Assert.NotNull(Game.Find(Random + "/RandomBallTipsAd"));
-        Assert.Null(Game.Find(Random + "/RandomBallTipsBg"));
+        Assert.NotNull(Game.Find(Menu + "ScreenAdaption_Menu_Center/Center/TipsHand"));
+        Assert.Null(Game.Find(Bomb));
 
         // The first touch on the board turns the menu to its playing state; the ball dropped on its equal merges.
         int power = Game.Waiting.powerNum;
         Game.Drop(Game.Column(power - 1));
         Assert.Null(Game.Find(Menu + "ScreenAdaption_Menu_Center/Center/TipsHand"));
+        Assert.Equal("X1", Game.Text(Bomb + "/BombBtnTipsBg/BombBtnTipsText"));
+        Assert.NotNull(Game.Find(Random + "/RandomBallTipsAd"));
+        Assert.Null(Game.Find(Random + "/RandomBallTipsBg"));
         Game.Land();
         Assert.Equal((120 + Def(power).RewardScore).ToString(), Game.Text(Up + "CurScore/CurScoreText"));
         Assert.Equal("1.2K", Game.Text(Up + "BestScore/BestScoreText"));
@@ -105,6 +111,7 @@ public class GameJobsTests
     public void MergingTheGoalBallAdvancesTheMission()
     {
         Game.Resume(m => m.SetPropBall_Fuse(1), "6", "1", "3");
+        int first = Game.FirstDrop(3);
         var oldCanvas = Game.Find("ContextView/CanvasGame");
         var oldTarget = Game.Find("ContextView/CanvasGame/TargetBallCon/TargetBall");
         // The random ball takes the power of the 6 it lands on: they merge into mission 1's goal ball, 7.
@@ -113,12 +120,13 @@ public class GameJobsTests
         UnityRuntime.RunSeconds(0.5f);
         Assert.Equal(8, Game.Model.GetTargetPow());
         // The smallest balls go at once; the goal ball flies to the target.
-        Assert.Equal(new[] { 3, 7 }, Fired());
-        Assert.Equal(Def(6).RewardScore + Def(1).RewardScore, Game.Model.GetScore());
+        Assert.Equal(new[] { 3, 7 }, Fired(3));
+        // The 1s that go score their reward: the board's, and the first drop if it was one.
+        Assert.Equal(Def(6).RewardScore + Def(1).RewardScore * (first == 1 ? 2 : 1), Game.Model.GetScore());
 
         // The victory fall: a new level drops in with the board and a new target, then the next ball.
         Game.Until(() => oldCanvas == null && Mediator.isCanVictoryFall);
-        Assert.Equal(new[] { 3 }, Fired());
+        Assert.Equal(new[] { 3 }, Fired(3));
         Assert.NotNull(Game.Waiting);
         var target = Game.Find("ContextView/CanvasGame/TargetBallCon/TargetBall");
         Assert.True(oldTarget == null);
@@ -172,6 +180,7 @@ public class GameJobsTests
     public void PropButtonsSpawnTheBuffBallAndAdsRefillThemAtZero()
     {
         Game.Resume(m => { m.SetPropBall_Bomb(1); m.SetPropBall_Fuse(1); }, "3", "5");
+        Game.FirstDrop(3);
 
         // The bomb clears itself on the ball it lands on.
         Game.Click(Bomb);
@@ -181,14 +190,14 @@ public class GameJobsTests
         Assert.NotNull(Game.Find(Bomb + "/BombBtnTipsAd"));
         Game.Land();
         Assert.True(bomb == null);
-        Assert.Equal(new[] { 3, 5 }, Fired());
+        Assert.Equal(new[] { 3, 5 }, Fired(3));
 
         // The random ball takes the power of the ball it lands on, and they merge.
         var random = Game.DropRandomBall(1);
         Assert.Equal(BuffTypeEnum.randomBuffType, random.buffType);
         Assert.Equal(0, Game.Model.GetPropBall_Fuse());
         Game.Land();
-        Assert.Equal(new[] { 3, 6 }, Fired());
+        Assert.Equal(new[] { 3, 6 }, Fired(3));
         Assert.Equal(Def(5).RewardScore, Game.Model.GetScore());
 
         Game.Click(Bomb);
@@ -223,9 +232,10 @@ public class GameJobsTests
     {
         // A random ball dropped on a 3 that lies on a 4: the new 4 lies within 1.2 of the other.
         Game.Resume(m => { m.SetHighestScore(1000); m.SetPropBall_Fuse(1); }, "4 3");
+        Game.FirstDrop(3);
         Game.DropRandomBall(0);
         Game.Land();
-        Assert.Equal(new[] { 5 }, Fired());
+        Assert.Equal(new[] { 5 }, Fired(3));
         Assert.Equal(Def(3).RewardScore + Def(4).RewardScore, Game.Model.GetScore());
         Assert.Equal(Def(3).RewardExp + Def(4).RewardExp, Game.Model.GetCurExp());
         Assert.Equal(1000, Game.Model.GetHighestScore());
@@ -248,6 +258,7 @@ public class GameJobsTests
     public void TheLastMissionsGoalWrapsToMissionOneAndResetsScoreAndExp()
     {
         Game.Resume(m => { m.SetMission(3); m.SetScore(500); m.SetCurExp(20); m.SetPropBall_Fuse(1); }, "8", "5");
+        Game.FirstDrop(3);
         Game.DropRandomBall(0);
         Game.Until(() => Game.Model.GetMission() == 1);
         Assert.Equal(7, Game.Model.GetTargetPow());
@@ -255,7 +266,7 @@ public class GameJobsTests
         Assert.Equal(0, Game.Model.GetScore());
         Assert.Equal(0, Game.Model.GetCurExp());
         Assert.Equal("0", Game.Text(Up + "CurScore/CurScoreText"));
-        Assert.DoesNotContain(5, Fired());
+        Assert.DoesNotContain(5, Fired(3));
     }
 
     [Fact]
@@ -276,6 +287,7 @@ public class GameJobsTests
     public void APropIsSpentOnceWhenItsBallDrops()
     {
         Game.Resume(m => m.SetPropBall_Bomb(2));
+        Game.FirstDrop(0);
         Game.Click(Bomb);
         Game.Click(Bomb);
         Assert.Single(Game.Balls(), b => b.buffType == BuffTypeEnum.weightBuffType);

@@ -273,12 +273,13 @@ public class RedPacketTests
         }
     }
 
-    // A player the server has never seen, on a board of three columns of a 2 on a 3, with random balls; combos ask for a
-    // packet only 10 s after the start.
+    // A player the server has never seen, on a board of three columns of a 2 on a 3 and a first drop in the empty one, with
+    // random balls; combos ask for a packet only 10 s after the start.
     private static void StartWithCombos()
     {
         Game.StartNewPlayer();
         Game.Resume(m => m.SetPropBall_Fuse(3), "3 2", "", "3 2", "3 2");
+        Game.FirstDrop(1);
         UnityRuntime.RunSeconds(10f);
     }
 

@@ -118,6 +118,7 @@ public class SaveSettingsShellTests : IDisposable
     public void J26_LevelMissionAndAdEventsAreReportedToTheServer()
     {
         Game.Resume(m => { m.SetCurExp(49); m.SetPropBall_Fuse(1); m.SetPropBall_Bomb(0); }, "6");
+        Game.FirstDrop(3);
         var reports = Reports();
         // The bomb button with no bombs left shows a rewarded video for more.
         Game.Click("CanvasUI/MenuUI/ScreenAdaption_Menu_DownRight/BombBtn");
@@ -145,7 +146,8 @@ public class SaveSettingsShellTests : IDisposable
         Game.Type("def-mis 2");
         Assert.True(Logged("[Shell] Evaluate Mission 2 ---- " + Game.Get<GameDefManager>().GetMissionDef(2)));
         Game.Type("def-opt 3");
-        Assert.True(Logged("[Shell] Evaluate GameOptions 3 ---- GameOptions."));
+        var firstCoin = "\"FirstCoin\":" + Game.Get<GameOptions>().FirstCoin + ",";
+        lock (log) Assert.Contains(log, line => line.StartsWith("[Shell] Evaluate GameOptions 3 ---- {") && line.Contains(firstCoin));
         Game.Type("ads 1");
         Game.Until(() => reports.Count == 7);
         Assert.Equal(6, reports.Count(r => r.StartsWith("AdsDetail ")));

@@ -299,10 +299,11 @@ public class ShopTurnKeyBoxTests
         return id;
     }
 
-    // A start with saved keys, random balls and a board.
+    // A start with saved keys, random balls and a board, then a first drop in the last column.
     private static void StartWith(int keys, params string[] columns)
     {
         Game.Resume(m => { m.AddKeyBoxKeyNum(keys); m.SetPropBall_Fuse(3); }, columns);
+        Game.FirstDrop(3);
     }
 
     // Once a ball waits, a random ball dropped on the ball in a column takes its power, and they merge.
