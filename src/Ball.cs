@@ -61,7 +61,7 @@ public class Ball : EventMediator
         {
             // Only a delayed merge (delayCallTime set by RangeMerge) rechecks powers. If the
             // target's power changed during the wait, this ball is released back to gravity and
-            // collisions and the merge is dropped.
+            // collisions, the target is released for later merges, and the merge is dropped.
             if (delayCallTime != 0)
             {
                 if (mergeBall.GetComponent<Ball>().powerNum != powerNum)
@@ -72,6 +72,10 @@ public class Ball : EventMediator
                     gameObject.GetComponent<Rigidbody>().WakeUp();
                     gameObject.GetComponent<SphereCollider>().isTrigger = false;
                     gameObject.GetComponent<Rigidbody>().useGravity = true;
+                    gameObject.GetComponent<Rigidbody>().isKinematic = false;
+
+                    mergeBall.GetComponent<Ball>().isEnter = false;
+                    mergeBall.GetComponent<Rigidbody>().isKinematic = false;
 
                     mergeBall = null;
                     delayCallTime = 0;
@@ -268,6 +272,7 @@ public class Ball : EventMediator
             mergeBall.GetComponent<Rigidbody>().WakeUp();
             mergeBall.GetComponent<SphereCollider>().isTrigger = false;
             mergeBall.GetComponent<Rigidbody>().useGravity = true;
+            mergeBall.GetComponent<Rigidbody>().isKinematic = false;
         }
 
         mergeBall = null;

@@ -9,7 +9,7 @@ public class FuseController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        Invoke("Fuse", 0);
+        Fuse(Color.white);
     }
 
     /// <summary>

@@ -98,15 +98,16 @@ public class GameDefManager
 			
 			var levelDef = new PlayerLevelDef ();
 			levelDef.Id = playerLevel;
-			// The power-of-two value is overwritten two lines down, so every unconfigured level
-			// uses level 1's LevelUpExp.
+			// While the table has levels the power-of-two value is overwritten below, so every
+			// unconfigured level uses level 1's LevelUpExp; only an empty table keeps it.
 			var exp = (long)Mathf.Pow (2, playerLevel);
 			if (exp < 0) {
 				exp = long.MaxValue;
 			}
-			// Recurses with 1; if level 1 is itself missing and below lowPlayerLevel_ it is
-			// raised, otherwise this recursion never ends.
-			exp = GetPlayerLevelDef (1).LevelUpExp;
+			// Recurses with 1, which is found or raised to lowPlayerLevel_ when the table has levels.
+			if (playerLevelDef.Count > 0) {
+				exp = GetPlayerLevelDef (1).LevelUpExp;
+			}
 			levelDef.LevelUpExp = exp;
 			return levelDef;
 		}
