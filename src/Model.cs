@@ -123,9 +123,9 @@ public class Model
             }
             catch (Exception e)
             {
-                // If parsing fails, baseInfo keeps whatever it held before, which may be null, and
-                // later getters and setters would then throw.
+                // If parsing fails, the player starts from the initial base info, as on a first run.
                 Console.WriteLine(e);
+                BaseInfoInit();
             }
         }
         Debug.Log(string.Format("[Model] Load BASE_INFO \nRaw:{0}\n Decoded:{1}", baseInfoStr, baseInfo));
@@ -223,12 +223,12 @@ public class Model
      * */
     private void CheckChangeSkinConfigData()
     {
+        // Both lists hold every shop item of their type, in the order InitSkinDataAllData saved
+        // them, so the definitions past the saved count are the ones to append.
+        List<ShopItemDef> ballSkinDefList = new List<ShopItemDef>();
+        List<ShopItemDef> bgSkinDefList = new List<ShopItemDef>();
         foreach (ShopItemDef shopItemDef in GameDefManager.INSTANCE.GetShopItemDefs())
         {
-            // Both lists are created inside the loop, so each holds at most one item and the count
-            // checks below compare against 0 or 1.
-            List<ShopItemDef> ballSkinDefList = new List<ShopItemDef>();
-            List<ShopItemDef> bgSkinDefList = new List<ShopItemDef>();
             if (shopItemDef.Type == 1)
             {
                 ballSkinDefList.Add(shopItemDef);
@@ -237,23 +237,23 @@ public class Model
             {
                 bgSkinDefList.Add(shopItemDef);
             }
+        }
 
-            if (ballSkinDefList.Count > skinData.buyBallSkinArr.Count)
+        if (ballSkinDefList.Count > skinData.buyBallSkinArr.Count)
+        {
+            for (int i = skinData.buyBallSkinArr.Count; i < ballSkinDefList.Count; i++)
             {
-                for (int i = skinData.buyBallSkinArr.Count; i < ballSkinDefList.Count; i++)
-                {
-                    //需要补充 球球皮肤
-                    skinData.InitBallData(shopItemDef);
-                }
+                //需要补充 球球皮肤
+                skinData.InitBallData(ballSkinDefList[i]);
             }
+        }
 
-            if (bgSkinDefList.Count > skinData.buyBgSkinArr.Count)
+        if (bgSkinDefList.Count > skinData.buyBgSkinArr.Count)
+        {
+            //需要补充 背景环境皮肤
+            for (int i = skinData.buyBgSkinArr.Count; i < bgSkinDefList.Count; i++)
             {
-                //需要补充 背景环境皮肤
-                for (int i = skinData.buyBgSkinArr.Count; i < bgSkinDefList.Count; i++)
-                {
-                    skinData.InitBgData(shopItemDef);
-                }
+                skinData.InitBgData(bgSkinDefList[i]);
             }
         }
     }
@@ -523,9 +523,8 @@ public class Model
 
     public void AddTurnGiftBoxYetTimes(int turnGiftBoxYetTimes, string flag = "")
     {
-        // Once the count reaches the cap it is pinned there; below the cap the amount is added
-        // without a cap, so a count of max-1 plus 3 ends at max+2.
-        if (baseInfo.TurnGiftBoxYetTimes >= (GameDefManager.INSTANCE.GameOptions.Turn_GiftBoxMaxTimes))
+        // A count that the amount would bring to the cap or past it is pinned at the cap.
+        if (baseInfo.TurnGiftBoxYetTimes + turnGiftBoxYetTimes >= (GameDefManager.INSTANCE.GameOptions.Turn_GiftBoxMaxTimes))
         {
             baseInfo.TurnGiftBoxYetTimes = GameDefManager.INSTANCE.GameOptions.Turn_GiftBoxMaxTimes;
             return;
@@ -648,15 +647,14 @@ public class Model
 
     public void AddKeyBoxKeyNum(int a, string s = "")
     {
-        // Adding is blocked only when the count is already above 3, so 3 plus 1 gives 4.
-        // Subtracting is blocked only at zero or below, so 1 minus 3 gives -2.
-        if (a > 0 && baseInfo.KeyBoxKeyNum > 3)
+        // Adding stops at the cap of 3 that the setter keeps, and subtracting stops at zero.
+        if (a > 0 && baseInfo.KeyBoxKeyNum + a > 3)
         {
-            a = 0;
+            a = 3 - baseInfo.KeyBoxKeyNum;
         }
-        else if (a < 0 && baseInfo.KeyBoxKeyNum <= 0)
+        else if (a < 0 && baseInfo.KeyBoxKeyNum + a < 0)
         {
-            a = 0;
+            a = -baseInfo.KeyBoxKeyNum;
         }
         baseInfo.KeyBoxKeyNum += a;
     }

@@ -59,9 +59,8 @@ public static class SaveDataDeal
         //本地备份代码
         for (int i = 0; i < BaseInitData.Length; i++)
         {
-            // IndexOf matches substrings, so a key counts as present if its name appears anywhere
-            // in the text, for example "Score" inside "HighestScore".
-            if (baseStr.IndexOf(BaseInitData[i].Name) == -1)
+            // The key is looked up with its quotes, so "Score" is not found inside "HighestScore".
+            if (baseStr.IndexOf("\"" + BaseInitData[i].Name + "\"") == -1)
             {
                 // The text before the first '}' is kept, so anything after it, including the rest
                 // of a nested object, is dropped.

@@ -83,6 +83,24 @@ public class SaveSettingsShellTests : IDisposable
     }
 
     [Fact]
+    public void SavedDataOfAnOlderShopOrUnreadableStillStarts()
+    {
+        // Skins saved before the shop had its second and third of each kind: they are added on the next start.
+        Game.StartSignedIn();
+        Game.Model.skinData.buyBallSkinArr.RemoveRange(1, 2);
+        Game.Model.skinData.buyBgSkinArr.RemoveRange(1, 2);
+        Game.Model.SaveSkinData();
+        Game.StartSignedIn(fresh: false);
+        Assert.Equal(new[] { 1001, 1002, 1003 }, Game.Model.skinData.buyBallSkinArr.Select(s => s.ID));
+        Assert.Equal(new[] { 2001, 2002, 2003 }, Game.Model.skinData.buyBgSkinArr.Select(s => s.ID));
+
+        // Progress that cannot be read starts as a first run's.
+        PlayerPrefs.SetString("BASE_INFO", "{\"Coin\":");
+        Game.StartSignedIn(fresh: false);
+        Assert.Equal(Game.Get<GameOptions>().FirstCoin.ToString(), Game.Text(CoinText));
+    }
+
+    [Fact]
     public void J24_TheSettingsButtonsStoreTheVolumesAndListThem()
     {
         StartTestScene();
