@@ -280,8 +280,16 @@ public class BoxTxUIView : View
         CurTriangleNumTextObj.GetComponent<I18nedText>().SetParams(myeat.wallet.balance.ToString());
 
         //初始化数值
-        if (ContentObj.transform.childCount<=0)
+        // A list of another length than the items built before is built anew; the old items leave
+        // Content at once, as the first item is chosen below.
+        if (ContentObj.transform.childCount != myeat.wallet.withdrawalOpts.Count)
         {
+            while (ContentObj.transform.childCount > 0)
+            {
+                GameObject oldItem = ContentObj.transform.GetChild(0).gameObject;
+                oldItem.transform.SetParent(null);
+                Destroy(oldItem);
+            }
             for (int i = 0; i < myeat.wallet.withdrawalOpts.Count; i++)
             {
                 PsBallKnapsackOpt index = myeat.wallet.withdrawalOpts[i];
@@ -320,8 +328,6 @@ public class BoxTxUIView : View
             for (int i = 0; i < ContentObj.transform.childCount; i++)
             {
                 ContentObj.transform.GetChild(i).transform.Find("Bg").gameObject.SetActive(false);
-                // Assumes withdrawalOpts has at least as many entries as there are children; fewer
-                // throws.
                 ContentObj.transform.GetChild(i).transform.Find("TriangleLevelText").GetComponent<I18nedText>().SetParams(myeat.wallet.withdrawalOpts[i].amount.ToString());
                 ContentObj.transform.GetChild(i).transform.Find("TriangleLevelText").GetComponent<Text>().color = outTextUIColor;
                 ContentObj.transform.GetChild(i).transform.Find("ChoiceImg").gameObject.SetActive(false);

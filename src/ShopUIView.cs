@@ -349,11 +349,10 @@ public class ShopUIView : View
         }
 
         ballsScroll.transform.Find("Scroll View").GetComponent<ScrollRect>().vertical = true;
-        // Three items per row. Example: 10 items give k=4 rows and j=4*190+3*10=790, and the
-        // height set is item_width*j.
+        // Three items per row. Example: 10 items give k=4 rows and a height of j=4*190+3*10=790.
         int k = Mathf.CeilToInt(skinData.buyBallSkinArr.Count / 3f);
         float j = k * item_width + (k - 1) * item_height;
-        ballContent.GetComponent<RectTransform>().sizeDelta = new Vector2(0, item_width * j);
+        ballContent.GetComponent<RectTransform>().sizeDelta = new Vector2(0, j);
     }
 
     internal void InitBgContent(SkinData skinData)
@@ -379,7 +378,7 @@ public class ShopUIView : View
         bgScroll.transform.Find("Scroll View").GetComponent<ScrollRect>().vertical = true;
         int k = Mathf.CeilToInt(skinData.buyBgSkinArr.Count / 3f);
         float j = k * item_width + (k - 1) * item_height;
-        bgContent.GetComponent<RectTransform>().sizeDelta = new Vector2(0, item_width * j);
+        bgContent.GetComponent<RectTransform>().sizeDelta = new Vector2(0, j);
     }
 
 

@@ -67,6 +67,22 @@ public class RedPacketTests
         Assert.Equal(new[] { "0.3元", "20元" }, items.Select(item => item.Find("TriangleLevelText").GetComponent<Text>().text));
         Assert.True(items[0].Find("NewUserTips").gameObject.activeSelf); // type 1: the new-user option
         Assert.False(items[1].Find("NewUserTips").gameObject.activeSelf);
+
+        // A later wallet with fewer or more options shows one item for each when the screen opens again.
+        var opts = Game.Model.myEat.wallet.withdrawalOpts;
+        opts.RemoveAt(0);
+        Reopen();
+        Assert.Equal(new[] { "20元" }, Items().Select(item => item.Find("TriangleLevelText").GetComponent<Text>().text));
+        opts.Add(new PsBallKnapsackOpt { amount = 50, type = 0 });
+        Reopen();
+        Assert.Equal(new[] { "20元", "50元" }, Items().Select(item => item.Find("TriangleLevelText").GetComponent<Text>().text));
+    }
+
+    // Opens the withdrawal screen again on the model's wallet, as the client does on a wallet reply.
+    private static void Reopen()
+    {
+        StrangeIocUtils.GetContextDispatcher().Dispatch("Menu_MoveToOtherScreen", new UICommandData(UIName.TriangleUI, true));
+        UnityRuntime.RunFrames(1);
     }
 
     [Fact]

@@ -66,6 +66,25 @@ public class ShopTurnKeyBoxTests
     }
 
     [Fact]
+    public void SevenSkinsMakeAListAsTallAsItsThreeRows()
+    {
+        // A player whose saved lists hold seven ball and seven background skins: three rows of 190, 10 apart.
+        Game.Start();
+        var defs = Game.Get<GameDefManager>();
+        for (int i = 0; i < 4; i++)
+        {
+            Game.Model.skinData.InitBallData(defs.GetShopItemDefById(1002));
+            Game.Model.skinData.InitBgData(defs.GetShopItemDefById(2002));
+        }
+        Game.Model.SaveSkinData();
+        Game.Start(false);
+        Game.Click("CanvasUI/MenuUI/ScreenAdaption_Menu_LeftUp/ShopBtn");
+        Assert.Equal(590f, Game.Find(Shop + "BallsScroll/Scroll View/Viewport/Content").GetComponent<RectTransform>().sizeDelta.y);
+        Game.Click(Shop + "BgSkinBtn");
+        Assert.Equal(590f, Game.Find(Shop + "BackgroundScroll/Scroll View/Viewport/Content").GetComponent<RectTransform>().sizeDelta.y);
+    }
+
+    [Fact]
     public void TheShopAdButtonAddsTheOptionsCoins()
     {
         // A player with 60 coins, too few for the first ball skin (100).
