@@ -124,9 +124,9 @@ public class BoxGiftAdUIView : View
     private void UpdateNowCoin(Model _Model)
     {
         // Pads the amount to two decimals: 5 becomes "5.00", 5.5 becomes "5.50". Amounts already
-        // with two or more decimals stay unchanged, and the format depends on the current
-        // culture's decimal separator.
-        string str = _Model.TriangleInfo.redPacketAmount.ToString();
+        // with two or more decimals stay unchanged; the amount is written with a '.' in every
+        // culture.
+        string str = _Model.TriangleInfo.redPacketAmount.ToString(System.Globalization.CultureInfo.InvariantCulture);
         string[] fg = str.Split(new char[] { '.' });
         if (fg.Length == 1)
         {

@@ -118,11 +118,16 @@ public class DebugLogView : MonoBehaviour
         logWindow = new Rect(10, 30, WindowWidth, Screen.height - 40);
         logScroll = new Vector2(logWindow.x + 5f, logWindow.y + 75);
         
-        // The threaded callback can run off the main thread, so HandleLog may add to allMessages
-        // while OnGUI reads it.
+        // The threaded callback can run off the main thread, so HandleLog and OnGUI take
+        // allMessages' lock.
         Application.logMessageReceivedThreaded += HandleLog;
         // This picks up a ShowLog value set through Initialize before this component existed.
         IsShowLog = ShowLog;
+    }
+
+    private void OnDestroy()
+    {
+        Application.logMessageReceivedThreaded -= HandleLog;
     }
     
     private void OnGUI()
@@ -199,6 +204,7 @@ public class DebugLogView : MonoBehaviour
         // The content height is rebuilt each pass and used as the scroll view height on the next
         // frame.
         logInfoHeight = 0; // 累计内容高度
+        lock (allMessages)
         for (int i = 0; i < allMessages.Count; ++i)
         {
             // 判断是否显示Info信息
@@ -277,10 +283,13 @@ public class DebugLogView : MonoBehaviour
                 lm.logString += ("\n" + lm.stackTrace);
             }
 
-            allMessages.Add(lm);
-            if (allMessages.Count > MaxMessage)
+            lock (allMessages)
             {
-                allMessages.RemoveAt(0);
+                allMessages.Add(lm);
+                if (allMessages.Count > MaxMessage)
+                {
+                    allMessages.RemoveAt(0);
+                }
             }
 
             if (FollowNewLine)

@@ -28,6 +28,7 @@ public class GameDefManagerTest : MonoBehaviour
 			btnGo.transform.localScale = Vector3.one;
 			btnGo.transform.SetParent(Canvas.transform);
 			var btn = btnGo.GetComponent<Button>();
+			new GameObject("Text", typeof(RectTransform), typeof(Text)).transform.SetParent(btnGo.transform);
 			btn.transform.Find("Text").GetComponent<Text>().text = "TestMission";
 			btn.onClick.AddListener(BtnTestMission);
 		}

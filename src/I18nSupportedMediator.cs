@@ -45,6 +45,12 @@ public class I18nSupportedMediator : EventMediator
 	    }
     }
 
+    public override void OnRemove()
+    {
+	    LocaleChangedSupport = false;
+	    base.OnRemove();
+    }
+
     private void OnLocaleChangedCallback(IEvent evt)
     {
 	    UpdateTextList();

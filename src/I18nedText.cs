@@ -39,6 +39,14 @@ public class I18nedText : MonoBehaviour
 		SetMessage();
 	}
 
+	void OnDestroy()
+	{
+		if (EventDispatcher != null)
+		{
+			EventDispatcher.RemoveListener("Setting_LocaleChanged", OnMessageArgsChanged);
+		}
+	}
+
 	public void SetParams(params object[] args)
 	{
 		MessageArgs = args;

@@ -26,9 +26,9 @@ public class MenuMediator : EventMediator//  mediator这里需要使用带Event�
         view.UpdateBestScore(model.GetHighestScore());
         view.UpdateLevelShow(model.GetLevel());
         // Initial bar fill, e.g. 30 exp of 120 gives 0.25; curLevelMaxExp of 0 would give infinity
-        // or NaN. Mathf.Clamp returns a value, so this call does not limit f.
+        // or NaN. Exp past the level's maximum fills the bar.
         float f = (float)(model.GetCurExp() / model.curLevelMaxExp);
-        Mathf.Clamp(f, 0, 1);
+        f = Mathf.Clamp(f, 0, 1);
         view.UpdateExpNumSize(f);
 
         view.dispatcher.AddListener("Click_Start", OnClickStart);
@@ -83,7 +83,7 @@ public class MenuMediator : EventMediator//  mediator这里需要使用带Event�
             {
                 timeDt = Time.time;
                 float f = (float)(model.GetCurExp() / model.curLevelMaxExp);
-                Mathf.Clamp(f, 0, 1);
+                f = Mathf.Clamp(f, 0, 1);
                 float curDt = view.getExpNumSize() + 0.02f;
                 if (curDt > f)
                 {
@@ -98,7 +98,7 @@ public class MenuMediator : EventMediator//  mediator这里需要使用带Event�
             {
                 timeDt = Time.time;
                 float f = (float)(model.GetCurExp() / model.curLevelMaxExp);
-                Mathf.Clamp(f, 0, 1);
+                f = Mathf.Clamp(f, 0, 1);
                 float curDt = view.getExpNumSize() - 0.05f;
                 if (curDt < f)
                 {
@@ -114,6 +114,18 @@ public class MenuMediator : EventMediator//  mediator这里需要使用带Event�
     {
         //需要将我们添加的监听事件取消注册，否则会有重复添加监听事件的情况发生。
         view.dispatcher.RemoveListener("Click_Start", OnClickStart);
+        dispatcher.RemoveListener("Menu_UpdateLevelShow", UpdateLevelShow);
+        dispatcher.RemoveListener("Menu_UpdateCurScore", UpdateCurScore);
+        dispatcher.RemoveListener("Menu_UpdateBestScore", UpdateBestScore);
+        dispatcher.RemoveListener("Menu_ShowTipsUI", ShowTipsUI);
+        dispatcher.RemoveListener("Menu_ResetBombData", ResetBombData);
+        dispatcher.RemoveListener("Menu_ResetRandomBallData", ResetRandomBallData);
+        dispatcher.RemoveListener("Menu_RedGiftReceiveInfoBack", Menu_RedGiftReceiveInfoBack);
+        dispatcher.RemoveListener("Menu_ResetNowCoinText", Menu_ResetNowCoinText);
+        dispatcher.RemoveListener("Menu_CheckAgain_flyRedGift", CheckBoxAdBtnShowTime);
+        dispatcher.RemoveListener("Menu_ShowKeyBoxIcon", Menu_ShowKeyBoxIcon);
+        dispatcher.RemoveListener("Menu_FlyKeyBoxIcon", Menu_FlyKeyBoxIcon);
+        dispatcher.RemoveListener("Menu_Open_IosRedGift", Menu_Open_IosRedGift);
 
         Debug.Log("Mediator OnRemove");
     }

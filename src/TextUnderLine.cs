@@ -142,6 +142,11 @@ public class TextUnderLine : MonoBehaviour {
         {
             Destroy(this.transform.GetChild(t).gameObject);
         }
+        for (int t = 0; t < lstImg.Count; t++)
+        {
+            Destroy(lstImg[t].sprite.texture);
+            Destroy(lstImg[t].sprite);
+        }
         lstImg.Clear();
         for (int i = 0; i < lstLineMsg.Count; i++)
         {
@@ -151,9 +156,9 @@ public class TextUnderLine : MonoBehaviour {
             lstImg.Add(_imgMask.AddComponent<Image>());
             lstImg[i].rectTransform.pivot = lstLineMsg[i]._privot;
 
-            // Width and height are truncated to whole pixels. Height is fontSize / 10 with a
-            // minimum of 1, so size 36 gives 3 and size 8 gives 1.
-            Texture2D texture = new Texture2D((int)lstLineMsg[i]._width, (int)lstLineMsg[i]._height, TextureFormat.ARGB32, false);
+            // Width and height are truncated to whole pixels, with a minimum of 1 (a line of only its
+            // last character has width 0). Height is fontSize / 10, so size 36 gives 3 and size 8 gives 1.
+            Texture2D texture = new Texture2D(Math.Max(1, (int)lstLineMsg[i]._width), (int)lstLineMsg[i]._height, TextureFormat.ARGB32, false);
             Color[] colors = texture.GetPixels();
             for (int j = 0; j < colors.Length; j++)
             {
