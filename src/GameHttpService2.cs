@@ -29,15 +29,10 @@ public class GameHttpService2 : IGameHttpService {
 		}
 	}
 
-	/// <summary>
-	/// Holds only the latest message; a second send before the stream callback runs makes both
-	/// requests write this one.
-	/// </summary>
-	private MessageObj _messageObj;
-
 	[PostConstruct]
 	public void Initialize() {
-		
+		// Loom is first called here, on the main thread, since its replies are queued to it from callbacks.
+		Loom.GetInstance ();
 	}
 
 	public void SendMessage(object messageData)
@@ -62,12 +57,10 @@ public class GameHttpService2 : IGameHttpService {
 
 	private void _doRequest(MessageObj messageData)
 	{
-		_messageObj = messageData;
-
-		_startStreamingRequest ();
+		_startStreamingRequest (messageData);
 	}
 
-	private void _startStreamingRequest()
+	private void _startStreamingRequest(MessageObj messageData)
 	{
 		string token = AccessTokenHolder.AccessToken;
 		// Unlike GameHttpService, no msgtype is added to the URL; the type travels only in the
@@ -75,25 +68,31 @@ public class GameHttpService2 : IGameHttpService {
 		Uri servierUri = new Uri (string.Format ("{0}?accessToken={1}", ServiceUrl, token));
 		HttpWebRequest request = HttpWebRequest.Create (servierUri) as HttpWebRequest;
 		request.Method = "POST";
-		request.BeginGetRequestStream (CallbackFoGetRequestStream, request);
+		// Each request carries its own message to its callback, so a second send cannot overwrite it.
+		request.BeginGetRequestStream (ar => CallbackFoGetRequestStream (ar, messageData), request);
 	}
 
-	void CallbackFoGetRequestStream(IAsyncResult ar)
+	void CallbackFoGetRequestStream(IAsyncResult ar, MessageObj messageData)
 	{
 		HttpWebRequest myRequest = (HttpWebRequest)ar.AsyncState;
 
 
 		string forRequestData;
 		byte[] payload;
-		object[] dataPair = _marshal (_messageObj);
+		object[] dataPair = _marshal (messageData);
 		forRequestData = (string) dataPair[0];
 		payload = (byte[]) dataPair [1];
 		Debug.LogFormat ("[HTTP] Request: {0} -- {1}", ServiceUrl, forRequestData);
 
 		// The payload is written only after the request stream is ready in this callback.
-		Stream newStream = myRequest.EndGetRequestStream(ar);
-		newStream.Write(payload, 0, payload.Length);
-		newStream.Close();
+		try {
+			Stream newStream = myRequest.EndGetRequestStream(ar);
+			newStream.Write(payload, 0, payload.Length);
+			newStream.Close();
+		} catch (WebException e) {
+			Debug.LogWarningFormat ("[HTTP] Request Error. {0}", e.Message);
+			return;
+		}
 
 		myRequest.BeginGetResponse(CallbackFoGetResponse, myRequest);
 	}
@@ -101,15 +100,33 @@ public class GameHttpService2 : IGameHttpService {
 	void CallbackFoGetResponse(IAsyncResult ar)
 	{
 		HttpWebRequest request = (HttpWebRequest)ar.AsyncState;
-		//从BeginGetResponse的结果中获取WebResponse对象相应
-		HttpWebResponse response = (HttpWebResponse)request.EndGetResponse(ar);
-		Stream receiveStream = response.GetResponseStream();
-		StreamReader readStream = new StreamReader(receiveStream);
-		string result = readStream.ReadToEnd();
-		int statusCode = (int) response.StatusCode;
-		receiveStream.Close();
-		readStream.Close();
-		response.Close();
+		HttpWebResponse response;
+		try {
+			//从BeginGetResponse的结果中获取WebResponse对象相应
+			response = (HttpWebResponse)request.EndGetResponse(ar);
+		} catch (WebException e) {
+			// A 4xx/5xx reply throws too and carries its response; a failed connection carries none.
+			response = (HttpWebResponse)e.Response;
+			if (response == null) {
+				Debug.LogWarningFormat ("[HTTP] Response Error. {0}", e.Message);
+				return;
+			}
+		}
+		string result;
+		int statusCode;
+		try {
+			Stream receiveStream = response.GetResponseStream();
+			StreamReader readStream = new StreamReader(receiveStream);
+			result = readStream.ReadToEnd();
+			statusCode = (int) response.StatusCode;
+			receiveStream.Close();
+			readStream.Close();
+		} catch (IOException e) {
+			Debug.LogWarningFormat ("[HTTP] Response Error. {0}", e.Message);
+			return;
+		} finally {
+			response.Close();
+		}
 
 		Debug.LogFormat ("[HTTP] Response: {0} -- {1}", statusCode, result);
 
@@ -146,8 +163,7 @@ public class GameHttpService2 : IGameHttpService {
 		IList<MessageObj> result = new List<MessageObj> ();
 
 		foreach (JsonData item1 in out1) {
-			string itemJson = item1.ToJson ();
-			if (itemJson.Contains ("type") && itemJson.Contains ("data")) {
+			if (item1.IsObject && item1.ContainsKey ("type") && item1.ContainsKey ("data")) {
 				MessageObj messageObj = new MessageObj ();
 				string messageType = (string)item1 ["type"];
 				JsonData messageDataJsonData = item1 ["data"];

@@ -28,6 +28,8 @@ public class Loom : MonoBehaviour
     private static Loom _current;
     private static bool isInitialized;
     private int _count;
+    // Time.time as of the main thread's last Awake or Update, since other threads cannot read the engine time.
+    private float _time;
 
     //Return a reference to Loom
     public static Loom Instance
@@ -68,6 +70,7 @@ public class Loom : MonoBehaviour
     public static void RunOnMainThread(Action action, float delay = 0f)
     {
         // The delay counts in scaled Time.time, so pausing with timeScale 0 holds delayed actions.
+        // It is added to the main thread's last reading of it, so any thread may queue one.
         if (delay > 0)
         {
             //Lock delayed queue and add a delayed queue item in the delayed queue
@@ -75,7 +78,7 @@ public class Loom : MonoBehaviour
             {
                 // Instance must be called from the main thread the first time, since it creates a
                 // GameObject.
-                Instance._delayed.Add(new DelayedQueueItem { time = Time.time + delay, action = action });
+                Instance._delayed.Add(new DelayedQueueItem { time = Instance._time + delay, action = action });
             }
         }
         else
@@ -96,12 +99,12 @@ public class Loom : MonoBehaviour
     {
         Initialize();
         // The caller blocks, polling every millisecond, until fewer than MaxThreads jobs are
-        // running. The check and the increment are not atomic together.
-        while (_numOfThreads >= MaxThreads)
+        // running. The increment is the check, so callers at once cannot pass the limit together.
+        while (Interlocked.Increment(ref _numOfThreads) > MaxThreads) //Track numbers of threads currently active
         {
+            Interlocked.Decrement(ref _numOfThreads);
             Thread.Sleep(1); //Wait until one of the threads have finished executing
         }
-        Interlocked.Increment(ref _numOfThreads); //Track numbers of threads currently active
         //Queue the action on the thread pool
         ThreadPool.QueueUserWorkItem(_ =>
         {
@@ -109,8 +112,9 @@ public class Loom : MonoBehaviour
             {
                 action();
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Debug.LogException(e);
             }
             finally
             {
@@ -127,6 +131,7 @@ public class Loom : MonoBehaviour
     {
         _current = this;
         isInitialized = true;
+        _time = Time.time;
     }
 
     void Start()
@@ -136,10 +141,11 @@ public class Loom : MonoBehaviour
 
     void OnDisable()
     {
-        // This lets a later instance replace the reference only when this one was the current one.
+        // Only when this one was the current one: the next Instance call then creates a new one.
         if (_current == this)
         {
             _current = null;
+            isInitialized = false;
         }
     }
         
@@ -147,6 +153,7 @@ public class Loom : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        _time = Time.time;
         //Move all items in _actions queue to _currentActions list
         //This is quick so that we are not locking the _actions queue too long
         lock (_actions)

@@ -98,18 +98,18 @@ public class TalkingData : MonoBehaviour
     {
         string id = SystemInfo.deviceUniqueIdentifier;
 
-        // Only reached before Init or an earlier call has set serviceNum. int.Parse throws on
-        // non-numeric metadata.
+        // The metadata is read only before Init or an earlier call has set serviceNum. int.Parse
+        // throws on non-numeric metadata.
         if(serviceNum == -1) {
             string num = AppLogSDK.Instance.getMetaData("ball2k.sdk-type");
             if (!string.IsNullOrEmpty(num))
             {
                 serviceNum = int.Parse(num);
             }
-            if (serviceNum == 7 || serviceNum == 8) {
-                // For example, id "abc" on channel 8 becomes "abc_8".
-                id = id + "_" + serviceNum;
-            }
+        }
+        if (serviceNum == 7 || serviceNum == 8) {
+            // For example, id "abc" on channel 8 becomes "abc_8".
+            id = id + "_" + serviceNum;
         }
         return id;
     }
