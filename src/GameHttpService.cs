@@ -103,6 +103,7 @@ public class GameHttpService : IGameHttpService {
 
 		long statusCode = www.responseCode;
 		string body = www.downloadHandler.text;
+		www.Dispose();
 		Debug.LogFormat ("[HTTP] Response: {0} -- {1}", statusCode, body);
 
 		// A non-2xx status is only logged; a body with messages is still dispatched below.
@@ -142,10 +143,8 @@ public class GameHttpService : IGameHttpService {
 		IList<MessageObj> result = new List<MessageObj> ();
 
 		foreach (JsonData item1 in out1) {
-			string itemJson = item1.ToJson ();
-			// Only a check on the item's JSON text; a key or value containing these words also
-			// passes.
-			if (itemJson.Contains ("type") && itemJson.Contains ("data")) {
+			// Only an object item with both keys is a message; any other item is skipped.
+			if (item1.IsObject && item1.ContainsKey ("type") && item1.ContainsKey ("data")) {
 				MessageObj messageObj = new MessageObj ();
 				string messageType = (string)item1 ["type"];
 				JsonData messageDataJsonData = item1 ["data"];

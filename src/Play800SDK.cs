@@ -76,13 +76,17 @@ public class Play800SDK : MonoBehaviour
     {
         try
         {
-                AndroidJavaObject context = getApplicationContext();
-                
-                string TELEPHONY_SERVICE = new AndroidJavaClass("android.content.Context").GetStatic<string>("TELEPHONY_SERVICE");
-                string imei = context.Call<AndroidJavaObject>("getSystemService", TELEPHONY_SERVICE)
-                    .Call<string>("getDeviceId");
-                Debug.Log(imei);
-            return imei;
+            using (AndroidJavaObject context = getApplicationContext())
+            using (AndroidJavaClass contextClass = new AndroidJavaClass("android.content.Context"))
+            {
+                string TELEPHONY_SERVICE = contextClass.GetStatic<string>("TELEPHONY_SERVICE");
+                using (AndroidJavaObject telephony = context.Call<AndroidJavaObject>("getSystemService", TELEPHONY_SERVICE))
+                {
+                    string imei = telephony.Call<string>("getDeviceId");
+                    Debug.Log(imei);
+                    return imei;
+                }
+            }
         }
         catch (Exception e)
         {
@@ -261,7 +265,7 @@ public class Play800SDK : MonoBehaviour
             url += "?";
             foreach (KeyValuePair<string, string> kvp in parameters)
             {
-                url += kvp.Key + "=" + kvp.Value + "&";
+                url += kvp.Key + "=" + Uri.EscapeDataString(kvp.Value ?? "") + "&";
             }
 
             // Removes the trailing "&" left by the loop.
@@ -273,5 +277,6 @@ public class Play800SDK : MonoBehaviour
         yield return www.SendWebRequest();
         // The body is logged without checking the request result.
         Debug.Log("response:" + www.downloadHandler.text);
+        www.Dispose();
     }
 }

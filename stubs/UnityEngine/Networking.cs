@@ -18,7 +18,7 @@ namespace UnityEngine.Networking
     {
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         private static readonly HttpClient client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, UseProxy = false });
         private byte[] upload;
@@ -36,6 +36,8 @@ namespace UnityEngine.Networking
         public string error { get; private set; }
 
         public bool isHttpError { get { return responseCode >= 400; } }
+
+        public bool isNetworkError { get; private set; }
 
         public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, "GET"); }
 
@@ -79,6 +81,7 @@ namespace UnityEngine.Networking
         {
             error = message;
             responseCode = 0;
+            isNetworkError = true;
         }
 
         private static bool IsLoopback(Uri uri)
@@ -86,5 +89,7 @@ namespace UnityEngine.Networking
             if (string.Equals(uri.Host, "localhost", StringComparison.OrdinalIgnoreCase)) return true;
             return IPAddress.TryParse(uri.Host.Trim('[', ']'), out var ip) && IPAddress.IsLoopback(ip);
         }
+
+        public void Dispose() { }
     }
 }

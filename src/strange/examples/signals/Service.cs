@@ -53,7 +53,7 @@ namespace strange.examples.signals
 
 			yield return www.Send();
 
-			if (www.isHttpError)
+			if (www.isHttpError || www.isNetworkError)
 			{
 
 				Debug.Log(www.error);
@@ -62,6 +62,7 @@ namespace strange.examples.signals
 			{
 				Debug.Log("Upload complete!");
 			}
+			www.Dispose();
 
 			// Dispatched whatever the upload outcome, so listeners also run after an HTTP error.
 			GameSignalManager.getInstance().GC_WebServiceSignal.Dispatch(messageData);
