@@ -125,7 +125,8 @@ namespace Mmo.Shell
 
 			if (inQuote)
 			{
-				if (currentChar == QUOTATION_MARK)
+				// The closing quote is the last char read, and not the opening one itself.
+				if (currentChar == QUOTATION_MARK && startPosition != quoteBeginPos)
 				{
 
 				}
@@ -135,8 +136,8 @@ namespace Mmo.Shell
 				}
 			}
 
-			// An empty quoted pair "" also returns null, the same value that signals end of input.
-			if (sb.Length == 0)
+			// Null signals end of input; an empty quoted pair "" is an empty argument.
+			if (sb.Length == 0 && !inQuote)
 			{
 				lastIdent = null;
 			}

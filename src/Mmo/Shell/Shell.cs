@@ -64,9 +64,16 @@ namespace Mmo.Shell
 
 			CmdParser c = new CmdParser();
 
-			// A ShellException from an unclosed quote is thrown here, outside the try, so it
-			// reaches the caller of OnInput.
-			Cmd cmd = c.Parse(input);
+			// A ShellException from an unclosed quote is returned, and OnInput logs it as a cmd error.
+			Cmd cmd;
+			try
+			{
+				cmd = c.Parse(input);
+			}
+			catch (ShellException exc)
+			{
+				return exc;
+			}
 			if (cmd == null)
 			{
 				return NoInput;
@@ -104,8 +111,9 @@ namespace Mmo.Shell
 			ParameterInfo[] parameterTypes = method.GetParameters();
 			object[] args = new object[parameterTypes.Length];
 
-			// Extra words are ignored. Missing or unconvertible arguments stay null, which Invoke
-			// turns into zero or default for value-type parameters.
+			// Extra words are ignored. Missing arguments stay null, which Invoke turns into zero or
+			// default for value-type parameters; an unconvertible one is logged and rethrown, so the
+			// command is not run.
 			for (int i = 0; i < args.Length; i++)
 			{
 				var parameterInfo = parameterTypes[i];
@@ -118,6 +126,7 @@ namespace Mmo.Shell
 					catch (Exception exc)
 					{
 						Debug.LogError(string.Format("[Shell] Parse Arg Error {0}", exc));
+						throw;
 					}
 				}
 			}
