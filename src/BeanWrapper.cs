@@ -33,7 +33,8 @@ internal class BeanWrapper
         foreach (PropertyInfo pd in pds)
         {
             string fieldName = pd.Name;
-            // Indexed properties throw here because no index arguments are passed.
+            // Indexed properties (a string's or a list's indexer) take arguments: they are not listed.
+            if (pd.GetIndexParameters().Length > 0) continue;
             object fieldVal = pd.GetValue(_wrappedInstance, null);
             AddString(fieldName, fieldVal);
         }
@@ -44,9 +45,8 @@ internal class BeanWrapper
 
     private void AddString(string key, object val)
     {
-        // step is incremented before the test, so ", " is also written before the first pair.
-        step++;
-        if (step > 0) strBuilder.Append(", ");
+        // ", " goes between pairs only, not before the first.
+        if (step++ > 0) strBuilder.Append(", ");
         strBuilder.Append(String.Format(kKeyFormat, key, ObjectUtils.NullSafeToString(val)));
     }
 

@@ -129,12 +129,12 @@ public class GameUtils
 
     /// <summary>
     /// A length of 16 keeps the middle 16 hex characters, 8 through 23; any other length returns
-    /// all 32.
+    /// all 32. A null or empty rawPass gives null.
     /// </summary>
     public static string MD5Encrypt(string rawPass, int length)
     {
         var enryString = MD5Encrypt(rawPass, new UTF8Encoding());
-        if (length == 16)
+        if (length == 16 && enryString != null)
         {
             enryString = enryString.Substring(8, 16);
         }
@@ -239,8 +239,16 @@ public class GameUtils
 
         for (var i = 0; i < count; ++i)
         {
-            // GetTypes can throw when some types in an assembly fail to load.
-            var types = assemblies[i].GetTypes();
+            // GetTypes throws when some types in an assembly fail to load: that assembly is skipped.
+            Type[] types;
+            try
+            {
+                types = assemblies[i].GetTypes();
+            }
+            catch (ReflectionTypeLoadException)
+            {
+                continue;
+            }
             var typeCount = types.Length;
 
             for (var j = 0; j < typeCount; ++j)
@@ -273,7 +281,7 @@ public class GameUtils
     public static string DictionaryToJson(Dictionary<string, string> dict)
     {
         var entries = dict.Select(d =>
-            string.Format("\"{0}\": \"{1}\"", d.Key, d.Value));
+            string.Format("\"{0}\": \"{1}\"", System.Web.HttpUtility.JavaScriptStringEncode(d.Key), System.Web.HttpUtility.JavaScriptStringEncode(d.Value)));
         return "{" + string.Join(",", entries) + "}";
     }
 

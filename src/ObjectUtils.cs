@@ -108,7 +108,7 @@ public class ObjectUtils
     }
 
     /// <summary>
-    /// Lists public instance fields and properties. Example: "{ Foo , x = 1, y = null}".
+    /// Lists public instance fields and properties. Example: "{ Foo x = 1, y = null}".
     /// </summary>
     public static string ToStringReflection(object obj)
     {

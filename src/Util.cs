@@ -187,11 +187,10 @@ public class Util : MonoBehaviour {
         }
 		Mesh _mesh;
 		skinMeshDic.TryGetValue(_skinName, out _mesh);
-		// A failed load caches null, so the next call for that name loads again. Add then throws
-		// ArgumentException because the key already exists.
+		// A failed load caches null, so the next call for that name loads again and replaces it.
 		if (_mesh == null) {
 			_mesh = Resources.Load<Mesh>(_meshPath);
-			skinMeshDic.Add(_skinName, _mesh);
+			skinMeshDic[_skinName] = _mesh;
 		}
 		
         return _mesh;
@@ -211,7 +210,7 @@ public class Util : MonoBehaviour {
         if (_mesh == null)
         {
             _mesh = Resources.Load<GameObject>(_meshPath);
-            objPrefabsDic.Add(_skinName, _mesh);
+            objPrefabsDic[_skinName] = _mesh;
         }
         return _mesh;
     }
@@ -227,7 +226,7 @@ public class Util : MonoBehaviour {
         if (_mesh == null)
         {
 			_mesh = Resources.Load<Sprite>(_meshPath);
-			spritePrefabsDic.Add(_skinName, _mesh);
+			spritePrefabsDic[_skinName] = _mesh;
         }
         return _mesh;
     }
@@ -245,7 +244,7 @@ public class Util : MonoBehaviour {
             // Shares spritePrefabsDic with GetSpritePrefabs. A name cached by either method is
             // returned by the other without loading its own path.
             _mesh = Resources.Load<GameObject>(_meshPath).GetComponent<SpriteRenderer>().sprite;
-            spritePrefabsDic.Add(_skinName, _mesh);
+            spritePrefabsDic[_skinName] = _mesh;
         }
         return _mesh;
     }
@@ -260,7 +259,7 @@ public class Util : MonoBehaviour {
         if (_mesh == null)
         {
             _mesh = Resources.Load<Texture2D>(_meshPath);
-            texture2DPrefabsDic.Add(_skinName, _mesh);
+            texture2DPrefabsDic[_skinName] = _mesh;
         }
         return _mesh;
     }
