@@ -321,12 +321,12 @@ public class Ball : EventMediator
     {
         if (transform.parent.gameObject.GetComponent<FuseEffect>())
         {
-            transform.parent.gameObject.GetComponent<FuseEffect>().SrartEffect(color, targetObj.batterNum);
+            transform.parent.gameObject.GetComponent<FuseEffect>().StartEffect(color, targetObj.batterNum);
         }
         else
         {
             transform.parent.gameObject.AddComponent<FuseEffect>();
-            transform.parent.gameObject.GetComponent<FuseEffect>().SrartEffect(color, targetObj.batterNum);
+            transform.parent.gameObject.GetComponent<FuseEffect>().StartEffect(color, targetObj.batterNum);
         }
     }
 

@@ -20,12 +20,12 @@ public class FuseController : MonoBehaviour
     {
         if (ball.GetComponent<FuseEffect>())
         {
-            ball.GetComponent<FuseEffect>().SrartEffect(col, 0);
+            ball.GetComponent<FuseEffect>().StartEffect(col, 0);
         }
         else
         {
             ball.AddComponent<FuseEffect>();
-            ball.GetComponent<FuseEffect>().SrartEffect(col, 0);
+            ball.GetComponent<FuseEffect>().StartEffect(col, 0);
         }
     }
 }

@@ -16,7 +16,7 @@ public class FuseEffect : MonoBehaviour {
 
     Animation ballAnimation;
 
-    public void SrartEffect(Color color, int batterNum = 0)
+    public void StartEffect(Color color, int batterNum = 0)
     {
         if (fuseEffect == null)
         {
