@@ -40,7 +40,7 @@ public class GameMediator : EventMediator
 
     public int batterNum; //一起碰撞球数量
     private int batterTotalCount;//连击数量
-    private int destroyBallNum; //销掉的球数量
+    private int createdBallNum; //生成的球数量
 
     private bool isStartDestroy;
     private float startCountTime;
@@ -452,7 +452,7 @@ public class GameMediator : EventMediator
     //重置生成球计数
     private void Clear_CreatBallNum()
     {
-        destroyBallNum = 0;
+        createdBallNum = 0;
     }
 
 
@@ -533,16 +533,16 @@ public class GameMediator : EventMediator
         skinTra.GetComponent<Rigidbody>().Sleep();
 
 
-        // Despite its name, destroyBallNum counts spawned balls. Every GameOption 1407 spawns an
+        // createdBallNum counts spawned balls. Every GameOption 1407 spawns an
         // interstitial is shown and the counter restarts. It is also reset by a level-up, a goal
         // and Clear_CreatBallNum.
-        destroyBallNum++;
+        createdBallNum++;
 
-        if (destroyBallNum >= GameDefManager.INSTANCE.GetGameOptionInt(1407))
+        if (createdBallNum >= GameDefManager.INSTANCE.GetGameOptionInt(1407))
         {
             ToponAdManager.Instance.ShowInterstitialAd(EventSource.CreatBallAD);
 
-            destroyBallNum = 0;
+            createdBallNum = 0;
 
         }
     }
@@ -674,7 +674,7 @@ public class GameMediator : EventMediator
             SaveCurBalls(true);
             isSaveCurBalls = false;
             maxBallObj = ballObj;
-            destroyBallNum = 0;
+            createdBallNum = 0;
 
             // isStartDestroy guards the mission advance so that several merges reaching the goal
             // in the same victory advance the mission only once.
@@ -762,7 +762,7 @@ public class GameMediator : EventMediator
 
         model.curLevelMaxExp = nextPlayerLv.LevelUpExp;
 
-        destroyBallNum = 0;
+        createdBallNum = 0;
     }
 
     //展示升级页面
