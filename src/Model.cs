@@ -8,7 +8,7 @@ using System;
 
 public class Model
 {
-    private bool _iSload;
+    private bool _isLoaded;
 
     public string curBallSkinName; // 目前正在使用的球🏀名
     public string curBgSkinName;//目前正在使用的背景🖼环境名
@@ -131,7 +131,7 @@ public class Model
         Debug.Log(string.Format("[Model] Load BASE_INFO \nRaw:{0}\n Decoded:{1}", baseInfoStr, baseInfo));
         // Saving is refused until this flag is set, so a property setter that fires while the
         // constructor loads data cannot overwrite the stored record with a half-built one.
-        _iSload = true;
+        _isLoaded = true;
         // 购买皮肤
         String skinDataStr = PlayerPrefs.GetString("BUY_SKIN_DATA", "null");
 
@@ -176,7 +176,7 @@ public class Model
     {
         // Skips writing while loading is unfinished; every BaseInfo setter ends up here, so one
         // field change rewrites the whole JSON record.
-        if (_iSload)
+        if (_isLoaded)
         {
             Debug.Log("SaveBaseInfo >>>");
             String value = JsonMapper.ToJson(baseInfo);
