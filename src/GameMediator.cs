@@ -149,7 +149,7 @@ public class GameMediator : EventMediator
     //重新开始游戏
     private void OverUI_RestGame()
     {
-        model.SetKeyBoxLevelNumCounte(0);
+        model.SetKeyBoxLevelNumCount(0);
         model.SetMission(1);
         curMissionDef = GameDefManager.INSTANCE.GetMissionDef(model.GetMission());
 

@@ -331,7 +331,7 @@ public class MenuMediator : EventMediator//  mediator这里需要使用带Event�
                 dispatcher.Dispatch("Menu_MoveToOtherScreen", new UICommandData(UIName.KeyBoxUI, true));
             }
             // The level counter resets after every collected key, whether or not the box opened.
-            model.SetKeyBoxLevelNumCounte(0);
+            model.SetKeyBoxLevelNumCount(0);
         }
     }
     void Menu_Open_IosRedGift()

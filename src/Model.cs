@@ -619,7 +619,7 @@ public class Model
     }
 
     //玩家钥匙箱子 等级计数
-    public void SetKeyBoxLevelNumCounte(int a, string s = "")
+    public void SetKeyBoxLevelNumCount(int a, string s = "")
     {
         baseInfo.KeyBoxLevelNumCount = a;
     }
