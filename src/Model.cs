@@ -554,9 +554,9 @@ public class Model
     }
 
     //上次免费转盘时间
-    public void SetTurnLastFreeTurnTime(int a, string flag = "")
+    public void SetTurnLastFreeTurnTime(int turnLastFreeTurnTime, string flag = "")
     {
-        baseInfo.TurnLastFreeTurnTime = a;
+        baseInfo.TurnLastFreeTurnTime = turnLastFreeTurnTime;
     }
 
     public int GetTurnLastFreeTurnTime(string flag = "")
@@ -608,9 +608,9 @@ public class Model
 
     }
 
-    public void SetIsDroping(bool isCanDrop, string ssss = "")
+    public void SetIsDroping(bool isDroping, string flag = "")
     {
-        baseInfo.IsDroping = isCanDrop;
+        baseInfo.IsDroping = isDroping;
     }
 
     public bool GetIsDroping(string flag = "")
@@ -619,72 +619,72 @@ public class Model
     }
 
     //玩家钥匙箱子 等级计数
-    public void SetKeyBoxLevelNumCount(int a, string s = "")
+    public void SetKeyBoxLevelNumCount(int keyBoxLevelNumCount, string flag = "")
     {
-        baseInfo.KeyBoxLevelNumCount = a;
+        baseInfo.KeyBoxLevelNumCount = keyBoxLevelNumCount;
     }
 
-    public void AddKeyBoxLevelNumCount(int a, string s = "")
+    public void AddKeyBoxLevelNumCount(int dif, string flag = "")
     {
-        baseInfo.KeyBoxLevelNumCount += a;
+        baseInfo.KeyBoxLevelNumCount += dif;
     }
 
-    public int GetKeyBoxLevelNumCount(string s = "")
+    public int GetKeyBoxLevelNumCount(string flag = "")
     {
         return baseInfo.KeyBoxLevelNumCount;
     }
 
     //玩家钥匙箱子 钥匙数量
-    public void SetKeyBoxKeyNum(int a, string s = "")
+    public void SetKeyBoxKeyNum(int keyBoxKeyNum, string flag = "")
     {
         // The key count is capped at 3 when set directly.
-        if (a > 3)
+        if (keyBoxKeyNum > 3)
         {
-            a = 3;
+            keyBoxKeyNum = 3;
         }
-        baseInfo.KeyBoxKeyNum = a;
+        baseInfo.KeyBoxKeyNum = keyBoxKeyNum;
     }
 
-    public void AddKeyBoxKeyNum(int a, string s = "")
+    public void AddKeyBoxKeyNum(int dif, string flag = "")
     {
         // Adding stops at the cap of 3 that the setter keeps, and subtracting stops at zero.
-        if (a > 0 && baseInfo.KeyBoxKeyNum + a > 3)
+        if (dif > 0 && baseInfo.KeyBoxKeyNum + dif > 3)
         {
-            a = 3 - baseInfo.KeyBoxKeyNum;
+            dif = 3 - baseInfo.KeyBoxKeyNum;
         }
-        else if (a < 0 && baseInfo.KeyBoxKeyNum + a < 0)
+        else if (dif < 0 && baseInfo.KeyBoxKeyNum + dif < 0)
         {
-            a = -baseInfo.KeyBoxKeyNum;
+            dif = -baseInfo.KeyBoxKeyNum;
         }
-        baseInfo.KeyBoxKeyNum += a;
+        baseInfo.KeyBoxKeyNum += dif;
     }
 
-    public int GetKeyBoxKeyNum(string s = "")
+    public int GetKeyBoxKeyNum(string flag = "")
     {
         return baseInfo.KeyBoxKeyNum;
     }
 
     //玩家钥匙箱子 箱子列表
-    public void SetKeyBoxList(int i, KeyBoxItem b, string s = "")
+    public void SetKeyBoxList(int index, KeyBoxItem item, string flag = "")
     {
 
         //玩家 当前钥匙箱子列表 消息格式 【钥匙箱子】
         if (baseInfo.KeyBoxList.Count == 0)
         {
-            // An empty list is filled with 9 default items before index i is written, so i must be
-            // between 0 and 8. On a list with items, i must be below the current count or an
+            // An empty list is filled with 9 default items before index is written, so index must be
+            // between 0 and 8. On a list with items, index must be below the current count or an
             // ArgumentOutOfRangeException is thrown.
-            for (int ss = 0; ss < 9; ss++)
+            for (int i = 0; i < 9; i++)
             {
-                KeyBoxItem a = new KeyBoxItem();
-                baseInfo.KeyBoxList.Add(a);
+                KeyBoxItem emptyItem = new KeyBoxItem();
+                baseInfo.KeyBoxList.Add(emptyItem);
             }
         }
-        baseInfo.KeyBoxList[i] = b;
+        baseInfo.KeyBoxList[index] = item;
     }
 
     //初始化 钥匙箱子 列表
-    public void SetNewKeyBoxList(string s = "")
+    public void SetNewKeyBoxList(string flag = "")
     {
         // This replaces the list object, so any reference a caller kept from GetKeyBoxList no
         // longer points at the stored list.
@@ -692,12 +692,12 @@ public class Model
 
         for (int i = 0; i < 9; i++)
         {
-            KeyBoxItem a = new KeyBoxItem();
-            baseInfo.KeyBoxList.Add(a);
+            KeyBoxItem emptyItem = new KeyBoxItem();
+            baseInfo.KeyBoxList.Add(emptyItem);
         }
     }
 
-    public List<KeyBoxItem> GetKeyBoxList(string s = "")
+    public List<KeyBoxItem> GetKeyBoxList(string flag = "")
     {
         // The getter fills an empty list with 9 items in place, without a setter call, so this
         // padding is not saved until some other field is saved.
@@ -705,8 +705,8 @@ public class Model
         {
             for (int i = 0; i < 9; i++)
             {
-                KeyBoxItem a = new KeyBoxItem();
-                baseInfo.KeyBoxList.Add(a);
+                KeyBoxItem emptyItem = new KeyBoxItem();
+                baseInfo.KeyBoxList.Add(emptyItem);
             }
         }
 
