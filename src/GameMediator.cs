@@ -75,12 +75,12 @@ public class GameMediator : EventMediator
         dispatcher.AddListener(MainApp.Event.MainGame_ClearBatterNum, MainGame_ClearBatterNum);
 
         TestSkins();
-        InitTarGetBall();
+        InitTargetBall();
         LoadBalls();
-        LoadTarGetBall();
+        LoadTargetBall();
     }
 
-    public void InitTarGetBall()
+    public void InitTargetBall()
     {
         curMissionDef = GameDefManager.INSTANCE.GetMissionDef(model.GetMission());
 
@@ -113,7 +113,7 @@ public class GameMediator : EventMediator
         
     }
     //加载游戏目标
-    private void LoadTarGetBall()
+    private void LoadTargetBall()
     {
         Debug.Log("进来了");
 

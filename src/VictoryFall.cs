@@ -91,7 +91,7 @@ public class VictoryFall : MonoBehaviour {
 
         GameObject.FindGameObjectWithTag("GameCamera").GetComponent<Animation>().Play();
 
-        GameObject.FindGameObjectWithTag("ScriptsController").GetComponent<GameMediator>().InitTarGetBall();
+        GameObject.FindGameObjectWithTag("ScriptsController").GetComponent<GameMediator>().InitTargetBall();
 
         // The delays are counted from UnderOpen and run in this order: lock removed, old level
         // destroyed, passage closed, camera reset, then completion one second later.
