@@ -296,7 +296,7 @@ public class Ball : EventMediator
             //更新分数
             targetObj.UpdateCurScore(powerNum);
 
-            // The colour is read before the increment, and UpdatePowner reads powerNum - 1 after
+            // The colour is read before the increment, and UpdatePower reads powerNum - 1 after
             // it, so both use the same index. Merging two power-2 balls plays ballColors[2] and
             // tints the new power-3 ball with ballColors[2].
             Color color = GameObject.FindGameObjectWithTag("ScriptsController").GetComponent<GameMediator>().view
@@ -309,9 +309,9 @@ public class Ball : EventMediator
             //更新小球最大模型
             targetObj.UpdateMaxBall(transform.parent.gameObject);
 
-            UpdatePowner();
+            UpdatePower();
 
-            // Runs after UpdatePowner so the check sees the new power.
+            // Runs after UpdatePower so the check sees the new power.
             targetObj.CheckRangeBall(gameObject);
 
         }
@@ -334,7 +334,7 @@ public class Ball : EventMediator
     /// Skins and colours are indexed by powerNum - 1, so powerNum must be at least 1 and within the
     /// array lengths. Buff skins are indexed by buffType - 1.
     /// </summary>
-    public void UpdatePowner()
+    public void UpdatePower()
     {
         if (buffType != BuffTypeEnum.noBuff)
         {
@@ -397,10 +397,10 @@ public class Ball : EventMediator
 
         // The push waits 0.1 s after the effect. Integer Random.Range excludes the max, so x falls
         // in -50..49 and y in 50..149, always upward.
-        Invoke("AddFourceHanler", 0.1f);
+        Invoke("AddForceHandler", 0.1f);
 
     }
-    void AddFourceHanler()
+    void AddForceHandler()
     {
         gameObject.GetComponent<Rigidbody>()
             .AddForce(UnityEngine.Random.Range(-50, 50), UnityEngine.Random.Range(50, 150), 0);

@@ -957,7 +957,7 @@ public class GameMediator : EventMediator
             ballType.GetComponent<Rigidbody>().mass = view.ballMass * getSizeVal;
             returnBall.powerNum = num;
             returnBall.buffType = buffType;
-            returnBall.UpdatePowner();
+            returnBall.UpdatePower();
         }
         return returnBall;
     }
