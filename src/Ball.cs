@@ -195,7 +195,7 @@ public class Ball : EventMediator
                             .view.ballColors[powerNum];
 
                         Fuse(color);
-                        targetObj.AddFouscBall();
+                        targetObj.AddForceToBalls();
 
                         Invoke("ClearBall", 0.4f);
 

@@ -737,7 +737,7 @@ public class GameMediator : EventMediator
             model.AddLevel();
             dispatcher.Dispatch(MainApp.Event.Menu_UpdateLevelShow, model.GetLevel());
 
-            ClearLevelPamers();
+            ClearLevelParams();
 
             UpdateNextLevelView();
         }
@@ -747,7 +747,7 @@ public class GameMediator : EventMediator
     /// <summary>
     /// 升级后重置参数，更新当前等级所需经验
     /// </summary>
-    void ClearLevelPamers()
+    void ClearLevelParams()
     {
         startCountTime = Time.time;
 
@@ -1273,7 +1273,7 @@ public class GameMediator : EventMediator
 
 
     #region 闪电球
-    public void AddFouscBall()
+    public void AddForceToBalls()
     {
         GameObject parentCon = GameObject.FindGameObjectWithTag("GameSpart");
 
@@ -1359,7 +1359,7 @@ public class GameMediator : EventMediator
 
 
 
-    public void ClrarData()
+    public void ClearData()
     {
         model.SetCurExp(0);
         model.SetScore(0);

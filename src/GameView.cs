@@ -191,7 +191,7 @@ public class GameView : View
         {
             GameObject.FindGameObjectWithTag("ScriptsController").GetComponent<GameMediator>().ClearAllBall();
             GameObject.FindGameObjectWithTag("ScriptsController").GetComponent<GameMediator>().SaveCurBalls(false);
-            GameObject.FindGameObjectWithTag("ScriptsController").GetComponent<GameMediator>().ClrarData();
+            GameObject.FindGameObjectWithTag("ScriptsController").GetComponent<GameMediator>().ClearData();
         }
         else
         {
