@@ -19,7 +19,7 @@ public class Ball : EventMediator
 
     public bool isEnter = false;
 
-    private GameMediator targetObj;
+    private GameMediator gameMediator;
 
     public bool isMerged = false;
 
@@ -30,7 +30,7 @@ public class Ball : EventMediator
     // Use this for initialization
     void Start()
     {
-        targetObj = GameObject.FindGameObjectWithTag("ScriptsController").GetComponent<GameMediator>();
+        gameMediator = GameObject.FindGameObjectWithTag("ScriptsController").GetComponent<GameMediator>();
     }
 
     // Update is called once per frame
@@ -40,19 +40,19 @@ public class Ball : EventMediator
         // Speed is 5 units/s at batterNum 0 and rises by 0.1x per step up to 1.4x at 4 or more. At
         // batterNum 2 that is 6 units/s, about 0.1 units per frame at 60 fps. FuseEffect uses the
         // same ladder.
-        if (targetObj.batterNum > 3)
+        if (gameMediator.batterNum > 3)
         {
             moveSpeed = moveSpeed * 1.4f;
         }
-        else if (targetObj.batterNum > 2)
+        else if (gameMediator.batterNum > 2)
         {
             moveSpeed = moveSpeed * 1.3f;
         }
-        else if (targetObj.batterNum > 1)
+        else if (gameMediator.batterNum > 1)
         {
             moveSpeed = moveSpeed * 1.2f;
         }
-        else if (targetObj.batterNum > 0)
+        else if (gameMediator.batterNum > 0)
         {
             moveSpeed = moveSpeed * 1.1f;
         }
@@ -164,7 +164,7 @@ public class Ball : EventMediator
         // contact with anything but a wall, or when a fired ball hits this one.
         if (isDispatch && collid.collider.tag != "Wall" && isFire)
         {
-            targetObj.FireBallComplete();
+            gameMediator.FireBallComplete();
             isDispatch = false;
         }
         Ball ball = collid.collider.gameObject.GetComponent<Ball>();
@@ -174,7 +174,7 @@ public class Ball : EventMediator
 
             if (isDispatch)
             {
-                targetObj.FireBallComplete();
+                gameMediator.FireBallComplete();
                 isDispatch = false;
             }
 
@@ -195,7 +195,7 @@ public class Ball : EventMediator
                             .view.ballColors[powerNum];
 
                         Fuse(color);
-                        targetObj.AddForceToBalls();
+                        gameMediator.AddForceToBalls();
 
                         Invoke("ClearBall", 0.4f);
 
@@ -294,7 +294,7 @@ public class Ball : EventMediator
             isMerged = true;
 
             //更新分数
-            targetObj.UpdateCurScore(powerNum);
+            gameMediator.UpdateCurScore(powerNum);
 
             // The colour is read before the increment, and UpdatePower reads powerNum - 1 after
             // it, so both use the same index. Merging two power-2 balls plays ballColors[2] and
@@ -307,12 +307,12 @@ public class Ball : EventMediator
             powerNum = powerNum + 1;
 
             //更新小球最大模型
-            targetObj.UpdateMaxBall(transform.parent.gameObject);
+            gameMediator.UpdateMaxBall(transform.parent.gameObject);
 
             UpdatePower();
 
             // Runs after UpdatePower so the check sees the new power.
-            targetObj.CheckRangeBall(gameObject);
+            gameMediator.CheckRangeBall(gameObject);
 
         }
     }
@@ -321,12 +321,12 @@ public class Ball : EventMediator
     {
         if (transform.parent.gameObject.GetComponent<FuseEffect>())
         {
-            transform.parent.gameObject.GetComponent<FuseEffect>().StartEffect(color, targetObj.batterNum);
+            transform.parent.gameObject.GetComponent<FuseEffect>().StartEffect(color, gameMediator.batterNum);
         }
         else
         {
             transform.parent.gameObject.AddComponent<FuseEffect>();
-            transform.parent.gameObject.GetComponent<FuseEffect>().StartEffect(color, targetObj.batterNum);
+            transform.parent.gameObject.GetComponent<FuseEffect>().StartEffect(color, gameMediator.batterNum);
         }
     }
 
@@ -388,7 +388,7 @@ public class Ball : EventMediator
     public void DieHandler()
     {
 
-        targetObj.UpdateCurScore(powerNum);
+        gameMediator.UpdateCurScore(powerNum);
 
         Color color = GameObject.FindGameObjectWithTag("ScriptsController").GetComponent<GameMediator>().view
             .ballColors[powerNum];
