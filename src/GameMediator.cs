@@ -913,10 +913,10 @@ public class GameMediator : EventMediator
         }
     }
 
-    public Ball UpdataBallPower(GameObject woldPosObj, int num, int buffType=0, bool isFlyMid = false)
+    public Ball UpdataBallPower(GameObject ballObj, int num, int buffType=0, bool isFlyMid = false)
     {
-        Transform ballType = woldPosObj.transform.Find("Ball_Gem_0");
-        Ball returnBall = ballType.GetComponent<Ball>();
+        Transform ballEntity = ballObj.transform.Find("Ball_Gem_0");
+        Ball returnBall = ballEntity.GetComponent<Ball>();
 
         if (returnBall)
         {
@@ -927,34 +927,34 @@ public class GameMediator : EventMediator
                 // During the grow animation the merged ball is pulled one unit toward -z, and
                 // OnBallScaleComplete moves it back by +1. These two offsets must stay paired or
                 // the ball drifts out of the plane.
-                ballType.position = new Vector3(ballType.position.x, ballType.position.y, ballType.position.z - 1);
-                ballType.GetComponent<Rigidbody>().isKinematic = false;
+                ballEntity.position = new Vector3(ballEntity.position.x, ballEntity.position.y, ballEntity.position.z - 1);
+                ballEntity.GetComponent<Rigidbody>().isKinematic = false;
                 // Before the 2.5x scale-up, unfired neighbours within 1.6 units are frozen as
                 // kinematic so they are not shoved by the swelling ball. Calling this before the
                 // tween is what makes that work.
-                UpdateBallState(false, ballType.gameObject); //将可以掉出来的球取消kinematic
+                UpdateBallState(false, ballEntity.gameObject); //将可以掉出来的球取消kinematic
 
                 // The merge is a two-step tween: scale to 2.5x the target size in 0.1s, then
                 // OnBallScale shrinks it back to scaleNum. For example, a size ratio of 0.8 peaks
                 // at 2.0 and settles at 0.8.
-                iTween.ScaleTo(ballType.gameObject, iTween.Hash("scale", new Vector3(getSizeVal, getSizeVal, getSizeVal) * 2.5f, "time", 0.1f
-               , "oncomplete", "OnBallScale", "oncompleteparams", woldPosObj, "oncompletetarget", gameObject));
+                iTween.ScaleTo(ballEntity.gameObject, iTween.Hash("scale", new Vector3(getSizeVal, getSizeVal, getSizeVal) * 2.5f, "time", 0.1f
+               , "oncomplete", "OnBallScale", "oncompleteparams", ballObj, "oncompletetarget", gameObject));
 
-                if (ballType.GetComponent<MeshFilter>().mesh != curSkinMesh)
+                if (ballEntity.GetComponent<MeshFilter>().mesh != curSkinMesh)
                 {
-                    ballType.GetComponent<MeshFilter>().mesh = curSkinMesh;
-                    ballType.GetComponent<MeshCollider>().sharedMesh = curSkinMesh;
+                    ballEntity.GetComponent<MeshFilter>().mesh = curSkinMesh;
+                    ballEntity.GetComponent<MeshCollider>().sharedMesh = curSkinMesh;
                 }
 
                 
             }
             else
             {
-                ballType.localScale = new Vector3(getSizeVal, getSizeVal, getSizeVal);
+                ballEntity.localScale = new Vector3(getSizeVal, getSizeVal, getSizeVal);
             }
             // Mass is set from the size ratio, not from the tweened scale, so it matches the final
             // size even while the animation is still running.
-            ballType.GetComponent<Rigidbody>().mass = view.ballMass * getSizeVal;
+            ballEntity.GetComponent<Rigidbody>().mass = view.ballMass * getSizeVal;
             returnBall.powerNum = num;
             returnBall.buffType = buffType;
             returnBall.UpdatePower();
@@ -963,29 +963,29 @@ public class GameMediator : EventMediator
     }
 
     //球放大之后的再缩小时为视觉上有效，就是球碰在一起
-    private void OnBallScale(GameObject woldPosObj)
+    private void OnBallScale(GameObject ballObj)
     {
-        Transform ballType = woldPosObj.transform.Find("Ball_Gem_0");
-        float getSizeVal = ballType.GetComponent<Ball>().scaleNum;
-        iTween.ScaleTo(ballType.gameObject, iTween.Hash("scale", new Vector3(getSizeVal, getSizeVal, getSizeVal), "time", 0.1f
-             , "oncomplete", "OnBallScaleComplete", "oncompleteparams", woldPosObj, "oncompletetarget", gameObject));
+        Transform ballEntity = ballObj.transform.Find("Ball_Gem_0");
+        float getSizeVal = ballEntity.GetComponent<Ball>().scaleNum;
+        iTween.ScaleTo(ballEntity.gameObject, iTween.Hash("scale", new Vector3(getSizeVal, getSizeVal, getSizeVal), "time", 0.1f
+             , "oncomplete", "OnBallScaleComplete", "oncompleteparams", ballObj, "oncompletetarget", gameObject));
 
     }
 
-    private void OnBallScaleComplete(GameObject woldPosObj)
+    private void OnBallScaleComplete(GameObject ballObj)
     {
-        Transform balltyper = woldPosObj.transform.Find("Ball_Gem_0");
+        Transform ballEntity = ballObj.transform.Find("Ball_Gem_0");
 
-        balltyper.GetComponent<Rigidbody>().isKinematic = false;
-        balltyper.GetComponent<SphereCollider>().isTrigger = false;
+        ballEntity.GetComponent<Rigidbody>().isKinematic = false;
+        ballEntity.GetComponent<SphereCollider>().isTrigger = false;
 
-        balltyper.position = new Vector3(balltyper.position.x, balltyper.position.y, balltyper.position.z + 1);  //做完掉出来的球的放大缩小移动再恢复
+        ballEntity.position = new Vector3(ballEntity.position.x, ballEntity.position.y, ballEntity.position.z + 1);  //做完掉出来的球的放大缩小移动再恢复
 
 
-        Vector3 thisPoss = balltyper.GetComponent<RectTransform>().localPosition;
+        Vector3 thisPoss = ballEntity.GetComponent<RectTransform>().localPosition;
         // The RectTransform z is zeroed again so that any rounding from the -1/+1 z shift does not
         // leave the ball off the plane.
-        balltyper.GetComponent<RectTransform>().localPosition = new Vector3(thisPoss.x, thisPoss.y, 0);
+        ballEntity.GetComponent<RectTransform>().localPosition = new Vector3(thisPoss.x, thisPoss.y, 0);
 
         //上面恢复了球的正确性，但是挤碰相交部分的球并未恢复正确性，所以下面需要恢复其他球也恢复正确性
         UpdateBallState(true);
