@@ -12,7 +12,7 @@ public class Ball : EventMediator
     public bool isDispatch = true;
     private GameObject mergeBall = null;
     public bool isFire = false;
-    public int buffType = 0;
+    public int buffType = BuffTypeEnum.noBuff;
     public float scaleNum = 1;
 
     public bool isCanFire = true;

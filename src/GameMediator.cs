@@ -655,7 +655,7 @@ public class GameMediator : EventMediator
     {
         int curUpPow = ballObj.transform.Find("Ball_Gem_0").GetComponent<Ball>().powerNum;
 
-        UpdataBallPower(ballObj, curUpPow, 0, true);
+        UpdataBallPower(ballObj, curUpPow, BuffTypeEnum.noBuff, true);
 
         //一起碰撞球数量
         if (IsInvoking("CheckBatter"))
@@ -913,7 +913,7 @@ public class GameMediator : EventMediator
         }
     }
 
-    public Ball UpdataBallPower(GameObject ballObj, int num, int buffType=0, bool isFlyMid = false)
+    public Ball UpdataBallPower(GameObject ballObj, int num, int buffType = BuffTypeEnum.noBuff, bool isFlyMid = false)
     {
         Transform ballEntity = ballObj.transform.Find("Ball_Gem_0");
         Ball returnBall = ballEntity.GetComponent<Ball>();
