@@ -1104,20 +1104,20 @@ public class GameMediator : EventMediator
                 string imgName = "UpBgImg";
                 string path = "MyImg/BgSkin/" + model.skinData.buyBgSkinArr[i].SkinDef.Image + "/" + model.skinData.buyBgSkinArr[i].SkinDef.Image + "_" + imgName;
 
-                Sprite sp1 = (Sprite)Util.GetSpritePrefabs(model.skinData.buyBgSkinArr[i].SkinDef.Image + imgName, path);
+                Sprite sp1 = Util.GetSpritePrefabs(model.skinData.buyBgSkinArr[i].SkinDef.Image + imgName, path);
 
                 GameObject.FindGameObjectWithTag("CanvasBg").transform.Find("UpPassBg").GetComponent<Image>().sprite = sp1;
                 GameObject.FindGameObjectWithTag("CanvasBg").transform.Find("UpPassBg").Find("PassWayValueBg").GetComponent<Image>().sprite = sp1;
 
                 imgName = "LeftUnder";
                 path = "MyImg/BgSkin/" + model.skinData.buyBgSkinArr[i].SkinDef.Image + "/" + model.skinData.buyBgSkinArr[i].SkinDef.Image + "_" + imgName;
-                sp1 = (Sprite)Util.GetSpritePrefabs(model.skinData.buyBgSkinArr[i].SkinDef.Image + imgName, path);
+                sp1 = Util.GetSpritePrefabs(model.skinData.buyBgSkinArr[i].SkinDef.Image + imgName, path);
                 GameObject.FindGameObjectWithTag("UnderLeft").transform.Find("WoodLeft").Find("UnderLeftImg").GetComponent<Image>().sprite = sp1;
 
 
                 imgName = "RightUnder";
                 path = "MyImg/BgSkin/" + model.skinData.buyBgSkinArr[i].SkinDef.Image + "/" + model.skinData.buyBgSkinArr[i].SkinDef.Image + "_" + imgName;
-                sp1 = (Sprite)Util.GetSpritePrefabs(model.skinData.buyBgSkinArr[i].SkinDef.Image + imgName, path);
+                sp1 = Util.GetSpritePrefabs(model.skinData.buyBgSkinArr[i].SkinDef.Image + imgName, path);
                 GameObject.FindGameObjectWithTag("UnderRight").transform.Find("WoodRight").Find("UnderRightImg").GetComponent<Image>().sprite = sp1;
 
 
@@ -1130,7 +1130,7 @@ public class GameMediator : EventMediator
     {
         string path = "MyImg/BgSkin/" + data.SkinDef.Image + "/" + data.SkinDef.Image + "_" + imgName;
 
-        Sprite sp1 = (Sprite)Util.GetSpritePrefabs(data.SkinDef.Image + "_" + imgName, path);
+        Sprite sp1 = Util.GetSpritePrefabs(data.SkinDef.Image + "_" + imgName, path);
 
         GameObject.FindGameObjectWithTag("CanvasBg").transform.Find("BgImage").Find(objName).GetComponent<Image>().sprite = sp1;
     }
