@@ -94,13 +94,13 @@ public class GameMediator : EventMediator
 
         skinName = model.curBallSkinName;
 
-        string part = "Mesh/Mesh/" + skinName;
-        curSkinMesh = Util.GetGameBallMesh(skinName, part);
+        string meshPath = "Mesh/Mesh/" + skinName;
+        curSkinMesh = Util.GetGameBallMesh(skinName, meshPath);
 
         SkinDef defSkin = GameDefManager.INSTANCE.GetSkinDefById(1001);
 
-        string parth = "Mesh/Mesh/" + defSkin.Image;
-        randomSkinMesh = Util.GetGameBallMesh(defSkin.Image, parth);
+        string randomMeshPath = "Mesh/Mesh/" + defSkin.Image;
+        randomSkinMesh = Util.GetGameBallMesh(defSkin.Image, randomMeshPath);
 
 
         ballLine = GameObject.FindGameObjectWithTag("CanvasGame").transform.Find("BallLine");
@@ -248,9 +248,9 @@ public class GameMediator : EventMediator
         Debug.Log("游戏中更换小球皮肤:"+data.data);
 
         string str = data.data as string;
-        string part = "Mesh/Mesh/" + str;
+        string meshPath = "Mesh/Mesh/" + str;
         skinName = str;
-        curSkinMesh = Util.GetGameBallMesh(str, part);
+        curSkinMesh = Util.GetGameBallMesh(str, meshPath);
 
 
         GameObject parentCon = GameObject.FindGameObjectWithTag("GameSpart");
