@@ -48,13 +48,13 @@ public class VictoryFall : MonoBehaviour {
     public void Falling()
     {
         //实例化一个新的背景情景
-        GameObject ABg = Object.Instantiate(CanvasBgPrefabs);
-        ABg.name = "CanvasBg";
-        ABg.transform.SetParent(GameObject.FindGameObjectWithTag("ContextView").transform);
+        GameObject newBgCanvas = Object.Instantiate(CanvasBgPrefabs);
+        newBgCanvas.name = "CanvasBg";
+        newBgCanvas.transform.SetParent(GameObject.FindGameObjectWithTag("ContextView").transform);
         //实例化一个新的保护
-        GameObject ABg1 = Object.Instantiate(CanvasGamePrefabs);
-        ABg1.name = "CanvasGame";
-        ABg1.transform.SetParent(GameObject.FindGameObjectWithTag("ContextView").transform);
+        GameObject newGameCanvas = Object.Instantiate(CanvasGamePrefabs);
+        newGameCanvas.name = "CanvasGame";
+        newGameCanvas.transform.SetParent(GameObject.FindGameObjectWithTag("ContextView").transform);
 
         //所有面板开始下落
         LockRing.transform.parent.gameObject.GetComponent<Animation>().Play();
@@ -119,16 +119,16 @@ public class VictoryFall : MonoBehaviour {
         GameObject OldGameSpart = GameObject.FindGameObjectWithTag("CanvasGameOld").transform.Find("GameSpart").gameObject;
         GameObject NewGameSpart = GameObject.FindGameObjectWithTag("CanvasGame").transform.Find("GameSpart").gameObject;
         //转移设置
-        List<GameObject> AssetOnSet = new List<GameObject>();
+        List<GameObject> movedBalls = new List<GameObject>();
         // Children are collected into a list before any are moved. Re-parenting while looping over
         // childCount would shift the indices and skip children.
         for (int i =0; i < OldGameSpart.transform.childCount; i++)
         {
-            AssetOnSet.Add(OldGameSpart.transform.GetChild(i).gameObject);
+            movedBalls.Add(OldGameSpart.transform.GetChild(i).gameObject);
         }
-        for (int i = 0; i < AssetOnSet.Count; i++)
+        for (int i = 0; i < movedBalls.Count; i++)
         {
-            AssetOnSet[i].transform.SetParent(NewGameSpart.transform);
+            movedBalls[i].transform.SetParent(NewGameSpart.transform);
         }
 
         //旧的关卡界面
