@@ -140,12 +140,12 @@ public class GameView : View
             _ball.transform.localPosition = Vector3.MoveTowards(_ball.transform.localPosition, _targetPos, Time.deltaTime * _speed);
 
             // The move ends within 5 units of the target instead of at exact equality. The chain
-            // that follows is Fuse after 0.5 s, DestroyDestroyBall after 0.5 s, VictoryFallStart
+            // that follows is Fuse after 0.5 s, DestroyBall after 0.5 s, VictoryFallStart
             // after 0.2 s, and DestroyTargetBall after 0.7 s.
             if (Vector3.Distance(_ball.transform.localPosition, _targetPos) < 5)
             {
                 isMove = false;
-                // Invoke finds methods by their name string, so renaming Fuse, DestroyDestroyBall,
+                // Invoke finds methods by their name string, so renaming Fuse, DestroyBall,
                 // VictoryFallStart or DestroyTargetBall silently breaks this chain.
                 Invoke("Fuse", 0.5f);
             }
@@ -180,10 +180,10 @@ public class GameView : View
             _ball.gameObject.GetComponent<FuseEffect>().StartOnlySnow();
         }
 
-        Invoke("DestroyDestroyBall", 0.5f);
+        Invoke("DestroyBall", 0.5f);
     }
 
-    private void DestroyDestroyBall()
+    private void DestroyBall()
     {
         // When isMaxLevelToFirst is set, all balls are cleared and the saved state is reset
         // instead of destroying only the merged ball.
