@@ -63,24 +63,24 @@ public class KeyBoxItemData : MonoBehaviour
                 this.gameObject.transform.Find("Bg").gameObject.GetComponent<Button>().enabled = false;
 
                 //打开奖励逻辑 begin
-                int olidNum = 0;
+                int openedNum = 0;
                 for (int i = 0; i < this.Mediator().model.GetKeyBoxList().Count; i++)
                 {
                     if (this.Mediator().model.GetKeyBoxList()[i].state == 1)
                     {
-                        olidNum++;
+                        openedNum++;
                     }
                 }
-                // olidNum is the ordinal of this opening. With 3 boxes already opened, it is 4,
+                // openedNum is the ordinal of this opening. With 3 boxes already opened, it is 4,
                 // and the def whose minCount and maxCount range includes 4 is used.
-                olidNum = olidNum + 1;
+                openedNum = openedNum + 1;
                 //步骤1、搜索开盒子的次数，获得一份奖励
                 IEnumerable<KeyBoxDef> keyBoxDefs = GameDefManager.INSTANCE.GetKeyBoxDefs();
                 // If no def range matches, a default KeyBoxDef is used.
                 KeyBoxDef keyBoxDef = new KeyBoxDef();
                 foreach (KeyBoxDef v in keyBoxDefs)
                 {
-                    if (olidNum >= v.minCount && olidNum <= v.maxCount)
+                    if (openedNum >= v.minCount && openedNum <= v.maxCount)
                     {
                         keyBoxDef = v;
                         break;
