@@ -56,7 +56,7 @@ public class GameMediator : EventMediator
         ReplaceBgSkin();
 
         view.Init();
-        view.TestView();
+        view.InitBallColors();
 
         //注册监听
 

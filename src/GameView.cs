@@ -63,7 +63,7 @@ public class GameView : View
     /// Entry i holds the colour of ball def i + 1, to match the 1-based lookups in
     /// SetMissionVal.
     /// </summary>
-    internal void TestView()
+    internal void InitBallColors()
     {
         this.ballColors = new List<Color>();
         for (int i = 0; i < this.GameDefManager.GetBallDefList().Count; i++)
