@@ -25,8 +25,9 @@ public class AudioManager : MonoBehaviour
     private void Awake()
     {
         _instance = this;
-        // PlayerPrefs stores 0 for sound on and 1 for muted, with 0 as the default. So isPlayMusic
-        // is true when muted, despite its name.
+        // PlayerPrefs stores 0 for sound on and 1 for muted, with 0 as the default. Here isPlayMusic
+        // is read as sound on; Start hands it to SwitchMuteState, which inverts it, so from then on
+        // it is true when muted.
         isPlayMusic = PlayerPrefs.GetInt("isPlayMusic", 0) != 0 ? false : true;
         bgmAudioSource = Camera.main.GetComponent<AudioSource>();
         bgmAudioSource.loop = true;
