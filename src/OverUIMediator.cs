@@ -86,11 +86,11 @@ public class OverUIMediator : EventMediator
         //游戏结束的退出
         if (model.isGameOverToOverUI)
         {
-            view.ka(2);
+            view.SetUIState(2);
         }
         else
         {
-            view.ka(1);
+            view.SetUIState(1);
         }
     }
 

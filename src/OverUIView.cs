@@ -130,12 +130,12 @@ public class OverUIView : View {
     }
 
     /// <summary>
-    /// Only a == 1 opens the confirm panel and close button; every other value, such as 2, returns
-    /// to the main panel.
+    /// Only uiState == 1 opens the confirm panel and close button; every other value, such as 2,
+    /// returns to the main panel.
     /// </summary>
-    internal void ka(int a)
+    internal void SetUIState(int uiState)
     {
-        if (a == 1)
+        if (uiState == 1)
         {
             OverUI.SetActive(false);
             SureUI.SetActive(true);
@@ -156,7 +156,7 @@ public class OverUIView : View {
     /// </summary>
     private void ClickSureAdAgain()
     {
-        ka(2);
+        SetUIState(2);
     }
 
     private void OnClickCloseBtn()
