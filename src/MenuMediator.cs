@@ -336,6 +336,6 @@ public class MenuMediator : EventMediator//  mediator这里需要使用带Event�
     }
     void Menu_Open_IosRedGift()
     {
-        view.CheckLORRARAAdPanel();
+        view.RefreshIosBoxButtons();
     }
 }

@@ -141,8 +141,8 @@ public class MenuView : View
         RandomBallBtn.AddComponent<Button>().onClick.AddListener(OnClickRandomBtn);
         TurnBtn.AddComponent<Button>().onClick.AddListener(OnClickTurnBtn);
         // Both reward-box buttons share one handler, so either opens the same reward screen.
-        BoxBtn.AddComponent<Button>().onClick.AddListener(OnClicCircleBtn);
-        BoxIconBtn.AddComponent<Button>().onClick.AddListener(OnClicCircleBtn);
+        BoxBtn.AddComponent<Button>().onClick.AddListener(OnClickBoxBtn);
+        BoxIconBtn.AddComponent<Button>().onClick.AddListener(OnClickBoxBtn);
         FullLevelIconBtn.AddComponent<Button>().onClick.AddListener(OnClickFullLevelIcon);
         CircleBtn.AddComponent<Button>().onClick.AddListener(OnClickBoxAdBtn);
 
@@ -389,7 +389,7 @@ public class MenuView : View
         }
     }
 
-    void OnClicCircleBtn()
+    void OnClickBoxBtn()
     {
         dispatcher.Dispatch(Event_OnClickToTriangleUI);
     }
@@ -446,7 +446,7 @@ public class MenuView : View
     /// On iPhone with the box feature on, re-derives the box, rank and turn buttons from whether
     /// the random-ball button is active, keeping them in step with the play state.
     /// </summary>
-    internal void CheckLORRARAAdPanel()
+    internal void RefreshIosBoxButtons()
     {
         if (UnityEngine.Application.platform == RuntimePlatform.IPhonePlayer && GameSignalManager.getInstance().isIosShowBox)
         {
