@@ -12,8 +12,8 @@ public class MenuMediator : EventMediator//  mediator这里需要使用带Event�
     /// Animation intervals in seconds: filling steps every 0.05 s by 0.02, draining steps every
     /// 0.01 s by 0.05.
     /// </summary>
-    private float levN = 0.05f;
-    private float levM = 0.01f;
+    private float fillStepInterval = 0.05f;
+    private float drainStepInterval = 0.01f;
     private float timeDt;
     private bool isFirstCheckRedGift;
     public override void OnRegister()
@@ -79,7 +79,7 @@ public class MenuMediator : EventMediator//  mediator这里需要使用带Event�
         // the target; e.g. from 0.50 toward 0.55 it shows 0.52, 0.54, 0.55.
         if ((((float)model.GetCurExp() / model.curLevelMaxExp) > view.getExpNumSize()))
         {
-            if (Time.time - timeDt > levN)
+            if (Time.time - timeDt > fillStepInterval)
             {
                 timeDt = Time.time;
                 float f = (float)(model.GetCurExp() / model.curLevelMaxExp);
@@ -94,7 +94,7 @@ public class MenuMediator : EventMediator//  mediator这里需要使用带Event�
         }
         else if ((((float)model.GetCurExp() / model.curLevelMaxExp) < view.getExpNumSize()))
         {
-            if (Time.time - timeDt > levM)
+            if (Time.time - timeDt > drainStepInterval)
             {
                 timeDt = Time.time;
                 float f = (float)(model.GetCurExp() / model.curLevelMaxExp);
