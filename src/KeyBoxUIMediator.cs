@@ -68,7 +68,7 @@ public class KeyBoxUIMediator : EventMediator
 
 
         //飞彩球动画返回出来
-        FlyEffectData flyEffectData = new FlyEffectData(number > 10 ? 10 : number, view.GetTwentyBall(keyBoxId), "coin", 100f, 0.8f);
+        FlyEffectData flyEffectData = new FlyEffectData(number > 10 ? 10 : number, view.GetBoxItemPos(keyBoxId), "coin", 100f, 0.8f);
         flyEffectData.SetImg(item.iconName, item.iconPath);
         dispatcher.Dispatch("TopUI_Command_FlyEffect", flyEffectData);
 

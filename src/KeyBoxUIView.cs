@@ -155,7 +155,7 @@ public class KeyBoxUIView : View
     /// </summary>
     /// <param name="id"></param>
     /// <returns></returns>
-    internal Vector3 GetTwentyBall(int id)
+    internal Vector3 GetBoxItemPos(int id)
     {
         return boxCon.transform.GetChild(id).transform.position;
     }
