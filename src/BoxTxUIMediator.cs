@@ -72,7 +72,7 @@ public class BoxTxUIMediator : EventMediator
         var param = new CsBallFieldscak()
         {
             amount = model.myEat.wallet.withdrawalOpts[view.choiceNumInt].amount,
-            alipayAccount = view.NumNumInput.GetComponent<InputField>().text,
+            alipayAccount = view.alipayAccountInput.GetComponent<InputField>().text,
             realName = view.nameInput.GetComponent<InputField>().text,
             mobilePhone = view.phoneNumInput.GetComponent<InputField>().text
            

@@ -82,7 +82,7 @@ public class BoxTxUIView : View
     /// <summary>
     /// 支付宝账户
     /// </summary>
-    public  GameObject NumNumInput;
+    public  GameObject alipayAccountInput;
     /// <summary>
     /// 真实姓名
     /// </summary>
@@ -172,7 +172,7 @@ public class BoxTxUIView : View
         //填写用户信息
         InfoCon = ScreenAdaption_Triangle_CenterObj.transform.Find("InfoCon").gameObject;
         InfoConNameText = InfoCon.transform.Find("Name").gameObject;
-        NumNumInput = InfoCon.transform.Find("DownBg").Find("NumNum").gameObject;
+        alipayAccountInput = InfoCon.transform.Find("DownBg").Find("NumNum").gameObject;
         nameInput = InfoCon.transform.Find("DownBg").Find("TrueName").gameObject;
         phoneNumInput = InfoCon.transform.Find("DownBg").Find("PhoneNum").gameObject;
         SureBtn = InfoCon.transform.Find("SureBtn").gameObject;
@@ -226,11 +226,11 @@ public class BoxTxUIView : View
         {
             if (GameObject.FindGameObjectWithTag("CanvasUI").transform.Find("BoxGiftUI").gameObject.activeSelf)
             {
-                GameObject adobeTrans = GameObject.FindGameObjectWithTag("CanvasUI").transform.Find("BoxGiftUI").Find("BoxGiftUICenter").Find("DownCon").Find("ADCon").Find("bg").Find("adBg").gameObject;
+                GameObject adBg = GameObject.FindGameObjectWithTag("CanvasUI").transform.Find("BoxGiftUI").Find("BoxGiftUICenter").Find("DownCon").Find("ADCon").Find("bg").Find("adBg").gameObject;
 
 
                 Canvas canvas = GameObject.FindGameObjectWithTag("CanvasUI").GetComponent<Canvas>();
-                var rect = GuiUtils.GetRectInCanvas(adobeTrans.GetComponent<RectTransform>(), canvas, UnityEngine.Camera.main,
+                var rect = GuiUtils.GetRectInCanvas(adBg.GetComponent<RectTransform>(), canvas, UnityEngine.Camera.main,
                     GuiUtils.SpaceType.AndroidScreen
                 );
 
@@ -292,18 +292,18 @@ public class BoxTxUIView : View
             }
             for (int i = 0; i < myeat.wallet.withdrawalOpts.Count; i++)
             {
-                PsBallKnapsackOpt index = myeat.wallet.withdrawalOpts[i];
+                PsBallKnapsackOpt opt = myeat.wallet.withdrawalOpts[i];
                 GameObject obj = GameObject.Instantiate(TriangleItemFabs);
-                obj.transform.Find("TriangleLevelText").GetComponent<I18nedText>().SetParams(index.amount.ToString());
+                obj.transform.Find("TriangleLevelText").GetComponent<I18nedText>().SetParams(opt.amount.ToString());
 
-                if (index.type ==0)
+                if (opt.type ==0)
                 { 
                     obj.transform.Find("NewUserTips").gameObject.SetActive(false);
                     obj.transform.Find("Bg").gameObject.SetActive(false);
                     obj.transform.Find("TriangleLevelText").GetComponent<Text>().color = outTextUIColor;
                     obj.transform.Find("ChoiceImg").gameObject.SetActive(false);
                 }
-                else if (index.type ==1)
+                else if (opt.type ==1)
                 {
                     obj.transform.Find("NewUserTips").gameObject.SetActive(true);
                     obj.transform.Find("Bg").gameObject.SetActive(true);
@@ -432,8 +432,8 @@ public class BoxTxUIView : View
         // placeholders so earlier entries do not carry over.
         InfoConNameText.GetComponent<I18nedText>().SetParams(model.myEat.wallet.withdrawalOpts[choiceNumInt].amount);
 
-        NumNumInput.transform.Find("Placeholder").GetComponent<Text>().enabled = true;
-        NumNumInput.GetComponent<InputField>().text = "";
+        alipayAccountInput.transform.Find("Placeholder").GetComponent<Text>().enabled = true;
+        alipayAccountInput.GetComponent<InputField>().text = "";
         nameInput.transform.Find("Placeholder").GetComponent<Text>().enabled = true;
         nameInput.GetComponent<InputField>().text = "";
         phoneNumInput.transform.Find("Placeholder").GetComponent<Text>().enabled = true;
@@ -444,7 +444,7 @@ public class BoxTxUIView : View
     {
         // Checks run in order and stop at the first failure, so only one tip shows. A phone number
         // must have at least 11 characters; longer input passes.
-        if (NumNumInput.GetComponent<InputField>().text == "")
+        if (alipayAccountInput.GetComponent<InputField>().text == "")
         {
             DoTips("Triangle_PleaseInputNumNum");
             return;
@@ -540,17 +540,17 @@ public class BoxTxUIView : View
 
         for (int i = 0; i < historydata.orders.Count; i++)
         {
-            GameObject historyOnj = GameObject.Instantiate(TriangleHistoryItemFabs);
+            GameObject historyObj = GameObject.Instantiate(TriangleHistoryItemFabs);
 
             // 上
             // 订单号
             // 下
             // 日期 当前余额
-            historyOnj.transform.parent = ScollRectContentObj.transform;
-            historyOnj.transform.Find("BgUp").Find("OrderNumText").GetComponent<I18nedText>().SetParams(historydata.orders[i].id.ToString());
-            historyOnj.transform.Find("BgDown").Find("DateText").GetComponent<I18nedText>().SetParams(historydata.orders[i].createdAt.ToString());
-            historyOnj.transform.Find("BgDown").Find("NowCoinNumText").GetComponent<I18nedText>().SetParams(historydata.orders[i].amount.ToString());
-            historyOnj.transform.localScale = Vector3.one;
+            historyObj.transform.parent = ScollRectContentObj.transform;
+            historyObj.transform.Find("BgUp").Find("OrderNumText").GetComponent<I18nedText>().SetParams(historydata.orders[i].id.ToString());
+            historyObj.transform.Find("BgDown").Find("DateText").GetComponent<I18nedText>().SetParams(historydata.orders[i].createdAt.ToString());
+            historyObj.transform.Find("BgDown").Find("NowCoinNumText").GetComponent<I18nedText>().SetParams(historydata.orders[i].amount.ToString());
+            historyObj.transform.localScale = Vector3.one;
         }
 
 
