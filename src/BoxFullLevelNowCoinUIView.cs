@@ -13,13 +13,13 @@ public class BoxFullLevelNowCoinUIView : View
     private GameObject GetBtn;
     private GameObject GoOnBtn;
     
-    private GameObject UI_View_Dataiput_Textbox;
+    private GameObject NowCoinText;
 
     internal void Init()
     {
         // All three lookups depend on this exact child hierarchy, and Init must run before any
         // click.
-        UI_View_Dataiput_Textbox = gameObject.transform.Find("ScreenAdaption_FullLevelNowCoinUI_Center").Find("NowCoinText").gameObject; 
+        NowCoinText = gameObject.transform.Find("ScreenAdaption_FullLevelNowCoinUI_Center").Find("NowCoinText").gameObject; 
         
         GetBtn = gameObject.transform.Find("ScreenAdaption_FullLevelNowCoinUI_Center").Find("GetBtn").gameObject;
         GoOnBtn = gameObject.transform.Find("ScreenAdaption_FullLevelNowCoinUI_Center").Find("GoOnBtn").gameObject;
@@ -29,7 +29,7 @@ public class BoxFullLevelNowCoinUIView : View
         GoOnBtn.AddComponent<Button>().onClick.AddListener(OnClickGoOnBtn);
         
         // "1000" is passed as the single message argument of the coin text.
-        UI_View_Dataiput_Textbox.GetComponent<I18nedText>().SetParams("1000");
+        NowCoinText.GetComponent<I18nedText>().SetParams("1000");
     }
 
     private void OnClickGetBtn()
