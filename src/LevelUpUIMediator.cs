@@ -35,7 +35,7 @@ public class LevelUpUIMediator : EventMediator//  mediator这里需要使用带E
         // this view already inactive.
         view.ShowVisible(false);
 
-        hideLevleUpUI();
+        hideRedGiftAdUI();
         dispatcher.Dispatch("LevelUpUI_LevelUpToOtherScreen", new UICommandData(UIName.MenuUI, true));
         // The interstitial counter only advances above the level read from game option 1405; at or
         // below it, closing never counts toward an ad.
@@ -75,7 +75,7 @@ public class LevelUpUIMediator : EventMediator//  mediator这里需要使用带E
     /// Hides the red gift ad screen if it is registered and active; a missing entry leaves outView
     /// null and nothing happens.
     /// </summary>
-    void hideLevleUpUI()
+    void hideRedGiftAdUI()
     {
         View outView;
         model.UI_View_Dic.TryGetValue(UIName.RedGiftAdUI, out outView);
@@ -94,7 +94,7 @@ public class LevelUpUIMediator : EventMediator//  mediator这里需要使用带E
 
     void Check_Level_Box_Con_Visible()
     {
-        hideLevleUpUI();
+        hideRedGiftAdUI();
         dispatcher.Dispatch("Check_Level_Box_Con_Visible");
     }
 }
