@@ -37,7 +37,7 @@ public class OverUIView : View {
     GameObject CloseBtn;
     GameObject SureBtn;
     GameObject bg;
-    GameObject adBtn;
+    GameObject adBg;
 
     #endregion
 
@@ -65,7 +65,7 @@ public class OverUIView : View {
         CloseBtn = gameObject.transform.Find("ScreenAdaption_OverUI_RightUp").Find("CloseBtn").gameObject;
         SureBtn = SureUI.transform.Find("SureBtn").gameObject;
         bg = SureUI.transform.Find("bg").gameObject;
-        adBtn = gameObject.transform.Find("ScreenAdaption_OverUI_Center").Find("Viewport").Find("adBg").gameObject;
+        adBg = gameObject.transform.Find("ScreenAdaption_OverUI_Center").Find("Viewport").Find("adBg").gameObject;
 
         // Buttons are added at runtime, so calling init twice would add a second Button component
         // and double every listener.
@@ -90,7 +90,7 @@ public class OverUIView : View {
             Canvas canvas  = GameObject.FindGameObjectWithTag("CanvasUI").GetComponent<Canvas>();
             // The native ad is drawn by the ad SDK outside Unity UI, so the slot's rect is
             // converted to Android screen space for it to sit over adBg.
-            Rect rect = Mmo.GuiUtils.GetRectInCanvas(adBtn.GetComponent<RectTransform>(), canvas, Camera.main, Mmo.GuiUtils.SpaceType.AndroidScreen);
+            Rect rect = Mmo.GuiUtils.GetRectInCanvas(adBg.GetComponent<RectTransform>(), canvas, Camera.main, Mmo.GuiUtils.SpaceType.AndroidScreen);
             ToponAdManager.Instance.ShowNativeAd(EventSource.FailNative, rect);
         }
         else
