@@ -210,7 +210,7 @@ public class ShopUIMediator : EventMediator
         int iD = go.GetComponent<ShopItem>().GetInfoID();
         // Only the view's pending tab decides which list is searched; an unknown ID changes
         // nothing.
-        if (view.GetWillBuyContentNameFile() == "ball")
+        if (view.GetWillBuyContent() == "ball")
         {
             for (int i = 0; i < model.skinData.buyBallSkinArr.Count; i++)
             {
@@ -223,7 +223,7 @@ public class ShopUIMediator : EventMediator
                 }
             }
         }
-        else if(view.GetWillBuyContentNameFile() == "bg")
+        else if(view.GetWillBuyContent() == "bg")
         {
             for (int i = 0; i < model.skinData.buyBgSkinArr.Count; i++)
             {

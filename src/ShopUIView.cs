@@ -48,11 +48,10 @@ public class ShopUIView : View
 
     private GameObject closeBtn;
     /// <summary>
-    /// In the content sizing this is used as the row height and item_height as the gap between
-    /// rows.
+    /// The content is sized from rows of items, row_height tall and row_spacing apart.
     /// </summary>
-    private float item_width = 190f;
-    private float item_height = 10f;
+    private float row_height = 190f;
+    private float row_spacing = 10f;
 
     //切换按钮
     private GameObject ballsBtn;
@@ -260,7 +259,7 @@ public class ShopUIView : View
             btnBgList.Add(ballsBtn);
         }
 
-        updateBallItemStateState();
+        updateBallUnLockState();
     }
 
     internal void ShowBgContent()
@@ -351,7 +350,7 @@ public class ShopUIView : View
         ballsScroll.transform.Find("Scroll View").GetComponent<ScrollRect>().vertical = true;
         // Three items per row. Example: 10 items give k=4 rows and a height of j=4*190+3*10=790.
         int k = Mathf.CeilToInt(skinData.buyBallSkinArr.Count / 3f);
-        float j = k * item_width + (k - 1) * item_height;
+        float j = k * row_height + (k - 1) * row_spacing;
         ballContent.GetComponent<RectTransform>().sizeDelta = new Vector2(0, j);
     }
 
@@ -377,12 +376,12 @@ public class ShopUIView : View
 
         bgScroll.transform.Find("Scroll View").GetComponent<ScrollRect>().vertical = true;
         int k = Mathf.CeilToInt(skinData.buyBgSkinArr.Count / 3f);
-        float j = k * item_width + (k - 1) * item_height;
+        float j = k * row_height + (k - 1) * row_spacing;
         bgContent.GetComponent<RectTransform>().sizeDelta = new Vector2(0, j);
     }
 
 
-    private void updateBallItemStateState()
+    private void updateBallUnLockState()
     {
         for (int i = 0; i < ballContent.transform.childCount; i++)
         {
@@ -466,7 +465,7 @@ public class ShopUIView : View
 
         if (type == "ball")
         {
-            updateBallItemStateState();
+            updateBallUnLockState();
             for (int i = 0; i < ballContent.transform.childCount; i++)
             {
                 if (!ballContent.transform.GetChild(i).GetComponent<ShopItem>().GetLockInfo())
@@ -610,7 +609,7 @@ public class ShopUIView : View
         }
     }
 
-    internal string GetWillBuyContentNameFile()
+    internal string GetWillBuyContent()
     {
         return curRandomType;
     }
