@@ -158,15 +158,15 @@ public class ShopUIView : View
         {
             GameObject ballShowObj = upShowBall.transform.GetChild(i).Find("Ball_Gem_0").gameObject;
             int skinId = (i + 1);
-            ((MeshRenderer) ballShowObj.GetComponent<MeshRenderer>()).materials[1]
+            ballShowObj.GetComponent<MeshRenderer>().materials[1]
                 .mainTexture = GameObject.FindGameObjectWithTag("ScriptsController").GetComponent<GameMediator>().
                 view.ballSkins[skinId-1];
             Color ballColor = GameObject.FindGameObjectWithTag("ScriptsController").GetComponent<GameMediator>().
                 view.ballColors[skinId-1];
-            ((MeshRenderer) ballShowObj.GetComponent<MeshRenderer>()).materials[0]
+            ballShowObj.GetComponent<MeshRenderer>().materials[0]
                 .SetColor("_Color", ballColor);
             int meshImg = GameDefManager.INSTANCE.GetBallDef(skinId).meshImg;
-            ((MeshRenderer) ballShowObj.GetComponent<MeshRenderer>()).materials[0]
+            ballShowObj.GetComponent<MeshRenderer>().materials[0]
                 .mainTexture = GameObject.FindGameObjectWithTag("ScriptsController").GetComponent<GameMediator>().
                 view.ballColorMeshSkins[meshImg-1];
         }
@@ -189,7 +189,7 @@ public class ShopUIView : View
                 gameObject.transform.Find("ScreenAdaption_ShopUI_Up").gameObject;
 
             Vector3 parentPos = parentRenderObj.transform.localPosition;
-            parentPos.y -= (float) Screen.height * 0.035f;
+            parentPos.y -= Screen.height * 0.035f;
             parentRenderObj.transform.localPosition = parentPos;
 
             // Example: a 1080x2340 screen gives (2340/1334)/(1080/750), which is about 1.218.

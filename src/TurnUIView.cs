@@ -151,7 +151,7 @@ public class TurnUIView:View
 
 		// Example: 3 of 10 spins gives a 0.3 fill and shows 7 remaining. Counts above the maximum
 		// are clamped to a full bar.
-		float curprecent = (float)count / (float)this.GameOptions.Turn_GiftBoxMaxTimes;
+		float curprecent = (float)count / this.GameOptions.Turn_GiftBoxMaxTimes;
 		///足量时候隐藏 继续抽取文本提示
 		if (count >= this.GameOptions.Turn_GiftBoxMaxTimes) {
 			this.turnTimesEnoughTextObj.SetActive (true);

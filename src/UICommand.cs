@@ -103,7 +103,7 @@ public class UICommand : EventCommand
         // The reply is handled by redPacketType; a type that is neither RemoveBall nor StayTime is
         // ignored.
         ScBallGetBalltate _msg = (ScBallGetBalltate)a.data;
-        if (_msg.redPacketType == (int)RedGiftState.RemoveBall) {
+        if (_msg.redPacketType == RedGiftState.RemoveBall) {
             // stateCode 0 means a packet was granted: store its token, open the red packet screen
             // and reset the combo count.
             if (_msg.stateCode == 0)
@@ -122,7 +122,7 @@ public class UICommand : EventCommand
             }
             return;
         }
-        else if (_msg.redPacketType == (int)RedGiftState.StayTime)
+        else if (_msg.redPacketType == RedGiftState.StayTime)
         {
             // For StayTime, Menu_RedGiftReceiveInfoBack is sent on success and on failure alike,
             // so the view always gets an answer; only the stored token differs.
