@@ -163,9 +163,8 @@ public class GameDefManagerTest : MonoBehaviour
 		// Ball ids 1 to 19 are logged with their size ratio.
 		for (int ballId = 1; ballId < 20; ballId++)
 		{
-			var ballId2 = ballId;
-			var sizeRatio = missionDef.GetBallSizeRatio(ballId2);
-			sb.Append($"\n\tballId = {ballId2}, sizeRatio = {sizeRatio}");
+			var sizeRatio = missionDef.GetBallSizeRatio(ballId);
+			sb.Append($"\n\tballId = {ballId}, sizeRatio = {sizeRatio}");
 		}
 		
 		Debug.Log(sb);

@@ -681,7 +681,6 @@ public class ShopUIView : View
             {
                 for (int j = 0; j < upShowBall.transform.childCount; j++)
                 {
-                    GameObject tempGO = upShowBall.transform.GetChild(j).Find("Ball_Gem_0").gameObject;
                     string meshPath = "Mesh/Mesh/" + model.skinData.buyBallSkinArr[i].SkinDef.Image;
                     Mesh item =
                         Util.GetGameBallMesh(model.skinData.buyBallSkinArr[i].SkinDef.Image, meshPath);
@@ -718,7 +717,6 @@ public class ShopUIView : View
         {
             for (int i = 0; i < upShowBall.transform.childCount; i++)
             {
-                GameObject tempGO = upShowBall.transform.GetChild(i).Find("Ball_Gem_0").gameObject;
                 string meshPath = "Mesh/Mesh/" + item.GetComponent<ShopItem>().GetShowImg();
                 Mesh _tempData =
                     Util.GetGameBallMesh(item.GetComponent<ShopItem>().GetShowImg(), meshPath);
