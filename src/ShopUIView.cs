@@ -179,7 +179,8 @@ public class ShopUIView : View
     private void initAdaptiveRender(GameObject renderObj)
     {
         float tempScalar;
-        if (((float) Screen.width) / 750 >= ((float) Screen.height) / 1334)
+        if (Screen.width / ScreenManager.Instance.PlanScreenWidth >=
+            Screen.height / ScreenManager.Instance.PlanScreenHeight)
         {
             tempScalar = 1.0f;
         }
@@ -194,7 +195,8 @@ public class ShopUIView : View
 
             // Example: a 1080x2340 screen gives (2340/1334)/(1080/750), which is about 1.218.
             tempScalar =
-                ((float) Screen.height / 1334) / ((float) Screen.width / 750) * 1.0f;
+                (Screen.height / ScreenManager.Instance.PlanScreenHeight) /
+                (Screen.width / ScreenManager.Instance.PlanScreenWidth);
         }
 
         Vector3 renderPos = renderObj.transform.localPosition;
