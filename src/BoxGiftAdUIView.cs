@@ -76,17 +76,17 @@ public class BoxGiftAdUIView : View
     /// 广告上方
     /// </summary>
     GameObject Adcon_up;
-    bool Adcon_up_curBool = false;
+    bool Adcon_up_isFalling = false;
     /// <summary>
     /// 广告中间
     /// </summary>
     GameObject Adcon_center;
-    bool Adcon_center_curBool = false;
+    bool Adcon_center_isFalling = false;
     /// <summary>
     /// 广告下方
     /// </summary>
     GameObject Adcon_down;
-    bool Adcon_down_curBool = false;
+    bool Adcon_down_isFalling = false;
     #endregion
 
     #region methods
@@ -196,7 +196,7 @@ public class BoxGiftAdUIView : View
             }
             else if(model.redGiftUI_OpenState == RedGiftState.GetState)
             {
-                UpdateInfoTest(model);
+                UpdateGetConInfo(model);
             }
         }
     }
@@ -258,7 +258,7 @@ public class BoxGiftAdUIView : View
     /// Collected state: shows the cash amount, starts the pulsing collect button and drops the
     /// coins.
     /// </summary>
-    internal void UpdateInfoTest(Model model)
+    internal void UpdateGetConInfo(Model model)
     {
         ADCon.SetActive(false);
         GetCon.SetActive(true);
@@ -280,9 +280,9 @@ public class BoxGiftAdUIView : View
         Adcon_center.SetActive(true);
         Adcon_down.SetActive(true);
 
-        Adcon_up_curBool = true;
-        Adcon_center_curBool = true;
-        Adcon_down_curBool = true;
+        Adcon_up_isFalling = true;
+        Adcon_center_isFalling = true;
+        Adcon_down_isFalling = true;
     }
     /// <summary>
     /// Each group falls at its own speed (8, 6, 7 units per second via Translate in its own space)
@@ -290,33 +290,33 @@ public class BoxGiftAdUIView : View
     /// </summary>
     private void Update()
     {
-        if (Adcon_up_curBool)
+        if (Adcon_up_isFalling)
         {
             Adcon_up.transform.Translate(Vector3.down * 8 * Time.deltaTime);
 
             if(Adcon_up.transform.localPosition.y < -2500)
             {
-                Adcon_up_curBool = false;
+                Adcon_up_isFalling = false;
                 Adcon_up.SetActive(false);
             }
         }
-        if (Adcon_center_curBool)
+        if (Adcon_center_isFalling)
         {
             Adcon_center.transform.Translate(Vector3.down * 6 * Time.deltaTime);
 
             if (Adcon_center.transform.localPosition.y < -2500)
             {
-                Adcon_center_curBool = false;
+                Adcon_center_isFalling = false;
                 Adcon_center.SetActive(false);
             }
         }
-        if (Adcon_down_curBool)
+        if (Adcon_down_isFalling)
         {
             Adcon_down.transform.Translate(Vector3.down * 7 * Time.deltaTime);
 
             if (Adcon_down.transform.localPosition.y < -2500)
             {
-                Adcon_down_curBool = false;
+                Adcon_down_isFalling = false;
                 Adcon_down.SetActive(false);
             }
         }
