@@ -19,29 +19,29 @@ public class LevelUpUIView : View
     internal const string Event_Check_Level_Box_Con_Visible = "Event_Check_Level_Box_Con_Visible";
 
     GameObject effect;
-    GameObject restBtn;
-    GameObject left;
-    GameObject right;
+    GameObject closeBtn;
+    GameObject nameBg;
+    GameObject levelTipsText;
     GameObject adBg;
     internal void init()
     {
         // All child lookups assume this exact prefab hierarchy; a renamed node makes Find return
         // null and init throws.
-        restBtn = gameObject.transform.Find("ScreenAdaption_LevelUpUI_Center").Find("Viewport").Find("closeBtn").gameObject;
+        closeBtn = gameObject.transform.Find("ScreenAdaption_LevelUpUI_Center").Find("Viewport").Find("closeBtn").gameObject;
         effect = gameObject.transform.Find("ScreenAdaption_LevelUpUI_Center").Find("Viewport").Find("effect").gameObject;
-        left = gameObject.transform.Find("ScreenAdaption_LevelUpUI_Center").Find("Viewport").Find("LevelUpUINameBg").gameObject;
-        right = gameObject.transform.Find("ScreenAdaption_LevelUpUI_Center").Find("Viewport").Find("LevelTipsText").gameObject;
+        nameBg = gameObject.transform.Find("ScreenAdaption_LevelUpUI_Center").Find("Viewport").Find("LevelUpUINameBg").gameObject;
+        levelTipsText = gameObject.transform.Find("ScreenAdaption_LevelUpUI_Center").Find("Viewport").Find("LevelTipsText").gameObject;
         adBg = gameObject.transform.Find("ScreenAdaption_LevelUpUI_Center").Find("Viewport").Find("adBg").gameObject;
 
         // The Button is added at runtime, so init must run only once or clicks dispatch BackToMenu
         // several times.
-        restBtn.AddComponent<Button>().onClick.AddListener(onClickContinue);
+        closeBtn.AddComponent<Button>().onClick.AddListener(onClickContinue);
 
 
         // The name background is stretched to the full screen width in pixels, taken once at init.
-        Vector2 tempSizeDelta = left.GetComponent<RectTransform>().sizeDelta;
+        Vector2 tempSizeDelta = nameBg.GetComponent<RectTransform>().sizeDelta;
         tempSizeDelta.x = Screen.width;
-        left.GetComponent<RectTransform>().sizeDelta = tempSizeDelta;
+        nameBg.GetComponent<RectTransform>().sizeDelta = tempSizeDelta;
     }
     void Update()
     {
@@ -85,7 +85,7 @@ public class LevelUpUIView : View
 
     internal void ReSetLevelTipsText(Model _model)
     {
-        right.GetComponent<Text>().text = "Lv." + _model.GetLevel().ToString();
+        levelTipsText.GetComponent<Text>().text = "Lv." + _model.GetLevel().ToString();
     }
 
     /// <summary>
