@@ -84,7 +84,7 @@ public class DebugLogView : MonoBehaviour
 
 
     //显示隐藏按钮
-    private bool isbHideBtn;
+    private bool isPanelOpen;
     public bool IsShowLog = true;
 
 
@@ -158,8 +158,8 @@ public class DebugLogView : MonoBehaviour
         GUI.Box(new Rect(logWindow.x, logWindow.y - 30, 95, 30), "");
         // The panel stays collapsed until this toggle is turned on; only the toggle itself is
         // drawn until then.
-        isbHideBtn = GUI.Toggle(new Rect(logWindow.x + 2, logWindow.y - 30, 95, 30), isbHideBtn, "ShowLog", toggleStyle);
-        if (!isbHideBtn)
+        isPanelOpen = GUI.Toggle(new Rect(logWindow.x + 2, logWindow.y - 30, 95, 30), isPanelOpen, "ShowLog", toggleStyle);
+        if (!isPanelOpen)
             return;
         
         // 设置日志样式
