@@ -55,11 +55,11 @@ public class FPSManager : MonoBehaviour
          // Only the value 1 shows the counter; any other number hides it.
          if (isShowFPS == 1)
         {
-            GUIStyle bb = new GUIStyle();
-            bb.normal.background = null;    //这是设置背景填充的  
-            bb.normal.textColor = new Color(1.0f, 0.5f, 0.0f);   //设置字体颜色的  
-            bb.fontSize = 40;       //当然，这是字体大小  
-            GUI.Label(new Rect(Screen.width/2-120, 200, 200, 200), "FPS: " + m_FPS , bb);
+            GUIStyle style = new GUIStyle();
+            style.normal.background = null;    //这是设置背景填充的  
+            style.normal.textColor = new Color(1.0f, 0.5f, 0.0f);   //设置字体颜色的  
+            style.fontSize = 40;       //当然，这是字体大小  
+            GUI.Label(new Rect(Screen.width/2-120, 200, 200, 200), "FPS: " + m_FPS , style);
         }
     }
 }
