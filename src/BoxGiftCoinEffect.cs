@@ -11,7 +11,7 @@ public class BoxGiftCoinEffect : MonoBehaviour
     List<Sprite> spriteList;
     int curSpriteIndex;
     bool isPlayEffect = true;
-    float switchTiem = 0.1f;
+    float switchTime = 0.1f;
     float startTime;
 
     void Start()
@@ -39,7 +39,7 @@ public class BoxGiftCoinEffect : MonoBehaviour
         if (isPlayEffect)
         {
             // startTime begins at 0, so the first switch happens on the first frame.
-            if (Time.time - startTime >= switchTiem)
+            if (Time.time - startTime >= switchTime)
             {
                 if (curSpriteIndex >= spriteList.Count)
                 {
