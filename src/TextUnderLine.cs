@@ -19,7 +19,7 @@ public class TextUnderLine : MonoBehaviour {
         public Vector3 _angle;
         public Vector3 _position;
         public Vector3 _offset;
-        public Vector2 _privot;
+        public Vector2 _pivot;
     }
 
     Text _text;
@@ -75,7 +75,7 @@ public class TextUnderLine : MonoBehaviour {
                 _height = _text.fontSize / 10 == 0 ? 1 : _text.fontSize / 10,
                 _width = GetLineWidth(_text.cachedTextGenerator.lines[i].startCharIdx, _text.cachedTextGenerator.characters),
                 _position = new Vector3(pos.x, pos.y - _text.cachedTextGenerator.lines[i].height, 0),
-                _privot = GetLinePrivot(_text.alignment)
+                _pivot = GetLinePivot(_text.alignment)
             };
             lstLineMsg.Add(m);
         }
@@ -107,7 +107,7 @@ public class TextUnderLine : MonoBehaviour {
         return lineWidth;
     }
 
-    private Vector2 GetLinePrivot(TextAnchor alignment)
+    private Vector2 GetLinePivot(TextAnchor alignment)
     {
         switch (alignment)
         {
@@ -154,7 +154,7 @@ public class TextUnderLine : MonoBehaviour {
             _imgMask.transform.SetParent(this.transform, false);
             _imgMask.transform.name = "underline" + i;
             lstImg.Add(_imgMask.AddComponent<Image>());
-            lstImg[i].rectTransform.pivot = lstLineMsg[i]._privot;
+            lstImg[i].rectTransform.pivot = lstLineMsg[i]._pivot;
 
             // Width and height are truncated to whole pixels, with a minimum of 1 (a line of only its
             // last character has width 0). Height is fontSize / 10, so size 36 gives 3 and size 8 gives 1.
