@@ -26,7 +26,7 @@ public class TurnUIView:View
 	/// <summary>
 	/// PlayAnimationTurn overwrites this before a spin starts, so it never shapes a real draw.
 	/// </summary>
-	float initAngle = Mathf.Sqrt(1980.0001f) - 0.15f;//初始速度
+	float turnSpeed = Mathf.Sqrt(1980.0001f) - 0.15f;//初始速度
 	bool isDraw = false;	
 	float acceSpeed = 0.3f;
 	GameObject borderObj;
@@ -97,20 +97,20 @@ public class TurnUIView:View
 		// Speed is in degrees per frame and drops by acceSpeed each frame, so the frame rate
 		// changes how long a spin takes but not where it stops.
 		if (isDraw) {
-			turnObj.transform.Rotate (Vector3.back * initAngle);
+			turnObj.transform.Rotate (Vector3.back * turnSpeed);
 			// Checked before the decrement, so Event_TurnComplete fires one frame after speed
 			// reaches 0; that last rotate by 0 does nothing.
-			if (initAngle == 0)
+			if (turnSpeed == 0)
 			{
 				isDraw = false;
 				dispatcher.Dispatch (Event_TurnComplete);
 			}
-			initAngle -= acceSpeed;
+			turnSpeed -= acceSpeed;
 			// Without this clamp the speed would go negative and the wheel would turn backwards
 			// without stopping.
-			if (initAngle < 0)
+			if (turnSpeed < 0)
 			{
-				initAngle = 0;
+				turnSpeed = 0;
 			}
 		}
 	}
@@ -204,7 +204,7 @@ public class TurnUIView:View
 		Debug.Log ("当前转盘转到的ID:"+result);
 		// Result runs from 1 to 6. The wheel stops at z = (result - 1) * 60, the same angle
 		// PlayAnimationIn gives that item.
-		initAngle = GetNeedSpeed((result - 1) * 60);
+		turnSpeed = GetNeedSpeed((result - 1) * 60);
 		isDraw = true;
 	}
 	float GetNeedSpeed(float needAngle)
