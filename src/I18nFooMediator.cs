@@ -28,8 +28,8 @@ public class I18nFooMediator : I18nSupportedMediator {
 	    newTextGo.transform.SetParent(View.transform);
 
 	    var rectTransform = newTextGo.GetComponent<RectTransform>();
-	    // x=x keeps x at 0. y is incremented before use, so the copies sit at y 100, 200 and 300.
-	    rectTransform.localPosition = new Vector3(x=x, y=y+=100, 0);
+	    // y is incremented before use, so the copies sit at y 100, 200 and 300.
+	    rectTransform.localPosition = new Vector3(x, y+=100, 0);
 	    rectTransform.sizeDelta = new Vector2(100, 50);
 
 	    var newText = newTextGo.GetComponent<Text>();
