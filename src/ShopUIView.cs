@@ -38,7 +38,7 @@ public class ShopUIView : View
     /// </summary>
     private int maxRandomTimes = 1;
     /// <summary>
-    /// Holds "ball", "bg" or empty. isCanClick and StartRandomEffect use it to choose which list
+    /// Holds "ball", "bg" or empty. SetCanClick and StartRandomEffect use it to choose which list
     /// they touch.
     /// </summary>
     public string curRandomType = "";
@@ -491,7 +491,7 @@ public class ShopUIView : View
 
         // Input stays disabled until the animation finishes or the single-candidate branch turns
         // it back on.
-        isCanClick(false);
+        SetCanClick(false);
 
         index = UnityEngine.Random.Range(0, changeBorderList.Count);
         dispatcher.Dispatch(Event_BuySucc, changeBorderList[index]);
@@ -520,7 +520,7 @@ public class ShopUIView : View
                 ShowBgContent();
             }
 
-            isCanClick(true);
+            SetCanClick(true);
             dispatcher.Dispatch(Event_ChangeShopShowImg, curRandomType);
         }
         else
@@ -577,7 +577,7 @@ public class ShopUIView : View
 
                     dispatcher.Dispatch(Event_ChangeShopShowImg, curRandomType);
 
-                    isCanClick(true);
+                    SetCanClick(true);
                 }
             }
             else
@@ -648,7 +648,7 @@ public class ShopUIView : View
     /// Turns the navigation buttons, coin buttons and the current type's item buttons on or off
     /// together.
     /// </summary>
-    private void isCanClick(bool value)
+    private void SetCanClick(bool value)
     {
         closeBtn.GetComponent<Button>().enabled = value;
         ballsBtn.GetComponent<Button>().enabled = value;
