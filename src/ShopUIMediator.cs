@@ -252,7 +252,7 @@ public class ShopUIMediator : EventMediator
         {
             curLabelState = ShopLabelState.Ball;
             int free = 0;
-            int ne = 0;
+            int forSale = 0;
             foreach (var item in this.GameDefManager.GetShopItemDefs())
             {
                 if (item.Type == 1 && item.freeUnlock == 1)
@@ -261,20 +261,20 @@ public class ShopUIMediator : EventMediator
                 }
                 else if (item.Type == 1 && item.freeUnlock == 0)
                 {
-                    ne++;
+                    forSale++;
                 }
             }
-            int ct = 0;
+            int unlocked = 0;
             for (int i = 0; i < model.skinData.buyBallSkinArr.Count; i++)
             {
                 if (model.skinData.buyBallSkinArr[i].ifUnlock)
                 {
-                    ct++;
+                    unlocked++;
                 }
             }
             // Example: 2 free skins and 5 unlocked make 3 bought, so the price row for buy 4 is
             // used.
-            int buyCurNum = ct - free;
+            int buyCurNum = unlocked - free;
             if (this.GameDefManager.GetShopPriceDefByTypeAndBuy(1, buyCurNum + 1) != null)
             {
                 price = this.GameDefManager.GetShopPriceDefByTypeAndBuy(1, buyCurNum + 1).Price;
@@ -291,7 +291,7 @@ public class ShopUIMediator : EventMediator
         {
             curLabelState = ShopLabelState.Bg;
             int free = 0;
-            int ne = 0;
+            int forSale = 0;
             foreach (var item in this.GameDefManager.GetShopItemDefs())
             {
                 if (item.Type == 2 && item.freeUnlock == 1)
@@ -300,20 +300,20 @@ public class ShopUIMediator : EventMediator
                 }
                 else if (item.Type == 2 && item.freeUnlock == 0)
                 {
-                    ne++;
+                    forSale++;
                 }
             }
             {
-                int ct = 0;
+                int unlocked = 0;
                 for (int i = 0; i < model.skinData.buyBgSkinArr.Count; i++)
                 {
                     if (model.skinData.buyBgSkinArr[i].ifUnlock)
                     {
-                        ct++;
+                        unlocked++;
                     }
                 }
                 {
-                    int buyCurNum = ct - free;
+                    int buyCurNum = unlocked - free;
                     if (this.GameDefManager.GetShopPriceDefByTypeAndBuy(2, buyCurNum + 1) != null)
                     {
                         price = this.GameDefManager.GetShopPriceDefByTypeAndBuy(2, buyCurNum + 1).Price;
