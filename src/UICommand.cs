@@ -369,16 +369,16 @@ public class UICommandData
     public bool IsShow;
     //界面状态
     public int UIState;
-    public UICommandData(int a, bool b)
+    public UICommandData(int uiName, bool isShow)
     {
-        UIname = a;
-        IsShow = b;
+        UIname = uiName;
+        IsShow = isShow;
     }
-    public UICommandData(int a, bool b,int c)
+    public UICommandData(int uiName, bool isShow,int uiState)
     {
-        UIname = a;
-        IsShow = b;
-        UIState = c;
+        UIname = uiName;
+        IsShow = isShow;
+        UIState = uiState;
     }
 }
 /// <summary>
