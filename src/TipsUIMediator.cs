@@ -14,10 +14,10 @@ public class TipsUIMediator : EventMediator
         // Registers under TipsUI, and Dictionary.Add throws if the key is already present, so this
         // may register only once.
         model.UI_View_Dic.Add(UIName.TipsUI, view);
-        dispatcher.AddListener("TopUI_Tips", InitProgress);
+        dispatcher.AddListener("TopUI_Tips", ShowTips);
     }
 
-    void InitProgress(IEvent evt)
+    void ShowTips(IEvent evt)
     {
         // Event data that is not a string reaches ScreenTips as null.
         view.ScreenTips(evt.data as string);
