@@ -34,7 +34,7 @@ public class ShopItem:MonoBehaviour
     /// This needs a CanvasUI-tagged object whose child ShopUI has a ShopUIMediator. Otherwise an
     /// unlocked tile throws here.
     /// </summary>
-    public void RestState ()
+    public void ResetState ()
     {
         if (ballData != null) {
             if (ballData.ifUnlock.Equals (true)) {
@@ -120,7 +120,7 @@ public class ShopItem:MonoBehaviour
     public void SetLockInfo (bool a)
     {
         if (ballData != null) {
-            // This only changes the data object. Call RestState afterwards to update the visuals.
+            // This only changes the data object. Call ResetState afterwards to update the visuals.
             ballData.ifUnlock = a;
         } else if (bgdata != null) {
             bgdata.ifUnlock = a;

@@ -340,7 +340,7 @@ public class ShopUIView : View
             item.transform.localScale = Vector3.one;
 
             item.AddComponent<ShopItem>().SetBallData(skinData.buyBallSkinArr[i]);
-            item.GetComponent<ShopItem>().RestState();
+            item.GetComponent<ShopItem>().ResetState();
         }
 
         if (skinData.buyBallSkinArr.Count <= 6)
@@ -367,7 +367,7 @@ public class ShopUIView : View
             item.transform.localScale = Vector3.one;
 
             item.AddComponent<ShopItem>().SetBgData(skinData.buyBgSkinArr[i]);
-            item.GetComponent<ShopItem>().RestState();
+            item.GetComponent<ShopItem>().ResetState();
         }
 
         if (skinData.buyBgSkinArr.Count <= 6)
@@ -387,7 +387,7 @@ public class ShopUIView : View
     {
         for (int i = 0; i < ballContent.transform.childCount; i++)
         {
-            ballContent.transform.GetChild(i).GetComponent<ShopItem>().RestState();
+            ballContent.transform.GetChild(i).GetComponent<ShopItem>().ResetState();
         }
     }
 
@@ -395,7 +395,7 @@ public class ShopUIView : View
     {
         for (int i = 0; i < bgContent.transform.childCount; i++)
         {
-            bgContent.transform.GetChild(i).GetComponent<ShopItem>().RestState();
+            bgContent.transform.GetChild(i).GetComponent<ShopItem>().ResetState();
         }
     }
 
