@@ -17,7 +17,7 @@ public class TurnUIMediator : EventMediator
     {
         view.Init();
 
-        view.PlayAnimationIn();
+        view.InitTurnValueItems();
         view.SetGiftBoxImg(model.GetTurnGiftBoxYetTimes());
 
 

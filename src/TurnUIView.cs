@@ -115,7 +115,7 @@ public class TurnUIView:View
 		}
 	}
 	///初始化转盘文字
-	internal void PlayAnimationIn()
+	internal void InitTurnValueItems()
 	{
 		// Items take ids 1 to 6 and child indexes 0 to 5, 60 degrees apart. GetTurnItemPos
 		// relies on the container holding only these children, in this order.
@@ -203,7 +203,7 @@ public class TurnUIView:View
 	{
 		Debug.Log ("当前转盘转到的ID:"+result);
 		// Result runs from 1 to 6. The wheel stops at z = (result - 1) * 60, the same angle
-		// PlayAnimationIn gives that item.
+		// InitTurnValueItems gives that item.
 		turnSpeed = GetNeedSpeed((result - 1) * 60);
 		isDraw = true;
 	}
