@@ -38,7 +38,7 @@ public class ShopUIView : View
     /// </summary>
     private int maxRandomTimes = 1;
     /// <summary>
-    /// Holds "ball", "bg" or empty. isCanClick and StartRandomEffect use it to choose which list
+    /// Holds "ball", "bg" or empty. SetCanClick and StartRandomEffect use it to choose which list
     /// they touch.
     /// </summary>
     public string curRandomType = "";
@@ -48,11 +48,10 @@ public class ShopUIView : View
 
     private GameObject closeBtn;
     /// <summary>
-    /// In the content sizing this is used as the row height and item_height as the gap between
-    /// rows.
+    /// The content is sized from rows of items, row_height tall and row_spacing apart.
     /// </summary>
-    private float item_width = 190f;
-    private float item_height = 10f;
+    private float row_height = 190f;
+    private float row_spacing = 10f;
 
     //切换按钮
     private GameObject ballsBtn;
@@ -159,15 +158,15 @@ public class ShopUIView : View
         {
             GameObject ballShowObj = upShowBall.transform.GetChild(i).Find("Ball_Gem_0").gameObject;
             int skinId = (i + 1);
-            ((MeshRenderer) ballShowObj.GetComponent<MeshRenderer>()).materials[1]
+            ballShowObj.GetComponent<MeshRenderer>().materials[1]
                 .mainTexture = GameObject.FindGameObjectWithTag("ScriptsController").GetComponent<GameMediator>().
                 view.ballSkins[skinId-1];
             Color ballColor = GameObject.FindGameObjectWithTag("ScriptsController").GetComponent<GameMediator>().
                 view.ballColors[skinId-1];
-            ((MeshRenderer) ballShowObj.GetComponent<MeshRenderer>()).materials[0]
+            ballShowObj.GetComponent<MeshRenderer>().materials[0]
                 .SetColor("_Color", ballColor);
             int meshImg = GameDefManager.INSTANCE.GetBallDef(skinId).meshImg;
-            ((MeshRenderer) ballShowObj.GetComponent<MeshRenderer>()).materials[0]
+            ballShowObj.GetComponent<MeshRenderer>().materials[0]
                 .mainTexture = GameObject.FindGameObjectWithTag("ScriptsController").GetComponent<GameMediator>().
                 view.ballColorMeshSkins[meshImg-1];
         }
@@ -180,7 +179,8 @@ public class ShopUIView : View
     private void initAdaptiveRender(GameObject renderObj)
     {
         float tempScalar;
-        if (((float) Screen.width) / 750 >= ((float) Screen.height) / 1334)
+        if (Screen.width / ScreenManager.Instance.PlanScreenWidth >=
+            Screen.height / ScreenManager.Instance.PlanScreenHeight)
         {
             tempScalar = 1.0f;
         }
@@ -190,12 +190,13 @@ public class ShopUIView : View
                 gameObject.transform.Find("ScreenAdaption_ShopUI_Up").gameObject;
 
             Vector3 parentPos = parentRenderObj.transform.localPosition;
-            parentPos.y -= (float) Screen.height * 0.035f;
+            parentPos.y -= Screen.height * 0.035f;
             parentRenderObj.transform.localPosition = parentPos;
 
             // Example: a 1080x2340 screen gives (2340/1334)/(1080/750), which is about 1.218.
             tempScalar =
-                ((float) Screen.height / 1334) / ((float) Screen.width / 750) * 1.0f;
+                (Screen.height / ScreenManager.Instance.PlanScreenHeight) /
+                (Screen.width / ScreenManager.Instance.PlanScreenWidth);
         }
 
         Vector3 renderPos = renderObj.transform.localPosition;
@@ -260,7 +261,7 @@ public class ShopUIView : View
             btnBgList.Add(ballsBtn);
         }
 
-        updateBallItemStateState();
+        updateBallUnLockState();
     }
 
     internal void ShowBgContent()
@@ -339,7 +340,7 @@ public class ShopUIView : View
             item.transform.localScale = Vector3.one;
 
             item.AddComponent<ShopItem>().SetBallData(skinData.buyBallSkinArr[i]);
-            item.GetComponent<ShopItem>().RestState();
+            item.GetComponent<ShopItem>().ResetState();
         }
 
         if (skinData.buyBallSkinArr.Count <= 6)
@@ -351,7 +352,7 @@ public class ShopUIView : View
         ballsScroll.transform.Find("Scroll View").GetComponent<ScrollRect>().vertical = true;
         // Three items per row. Example: 10 items give k=4 rows and a height of j=4*190+3*10=790.
         int k = Mathf.CeilToInt(skinData.buyBallSkinArr.Count / 3f);
-        float j = k * item_width + (k - 1) * item_height;
+        float j = k * row_height + (k - 1) * row_spacing;
         ballContent.GetComponent<RectTransform>().sizeDelta = new Vector2(0, j);
     }
 
@@ -366,7 +367,7 @@ public class ShopUIView : View
             item.transform.localScale = Vector3.one;
 
             item.AddComponent<ShopItem>().SetBgData(skinData.buyBgSkinArr[i]);
-            item.GetComponent<ShopItem>().RestState();
+            item.GetComponent<ShopItem>().ResetState();
         }
 
         if (skinData.buyBgSkinArr.Count <= 6)
@@ -377,16 +378,16 @@ public class ShopUIView : View
 
         bgScroll.transform.Find("Scroll View").GetComponent<ScrollRect>().vertical = true;
         int k = Mathf.CeilToInt(skinData.buyBgSkinArr.Count / 3f);
-        float j = k * item_width + (k - 1) * item_height;
+        float j = k * row_height + (k - 1) * row_spacing;
         bgContent.GetComponent<RectTransform>().sizeDelta = new Vector2(0, j);
     }
 
 
-    private void updateBallItemStateState()
+    private void updateBallUnLockState()
     {
         for (int i = 0; i < ballContent.transform.childCount; i++)
         {
-            ballContent.transform.GetChild(i).GetComponent<ShopItem>().RestState();
+            ballContent.transform.GetChild(i).GetComponent<ShopItem>().ResetState();
         }
     }
 
@@ -394,7 +395,7 @@ public class ShopUIView : View
     {
         for (int i = 0; i < bgContent.transform.childCount; i++)
         {
-            bgContent.transform.GetChild(i).GetComponent<ShopItem>().RestState();
+            bgContent.transform.GetChild(i).GetComponent<ShopItem>().ResetState();
         }
     }
 
@@ -466,7 +467,7 @@ public class ShopUIView : View
 
         if (type == "ball")
         {
-            updateBallItemStateState();
+            updateBallUnLockState();
             for (int i = 0; i < ballContent.transform.childCount; i++)
             {
                 if (!ballContent.transform.GetChild(i).GetComponent<ShopItem>().GetLockInfo())
@@ -490,7 +491,7 @@ public class ShopUIView : View
 
         // Input stays disabled until the animation finishes or the single-candidate branch turns
         // it back on.
-        isCanClick(false);
+        SetCanClick(false);
 
         index = UnityEngine.Random.Range(0, changeBorderList.Count);
         dispatcher.Dispatch(Event_BuySucc, changeBorderList[index]);
@@ -519,7 +520,7 @@ public class ShopUIView : View
                 ShowBgContent();
             }
 
-            isCanClick(true);
+            SetCanClick(true);
             dispatcher.Dispatch(Event_ChangeShopShowImg, curRandomType);
         }
         else
@@ -576,7 +577,7 @@ public class ShopUIView : View
 
                     dispatcher.Dispatch(Event_ChangeShopShowImg, curRandomType);
 
-                    isCanClick(true);
+                    SetCanClick(true);
                 }
             }
             else
@@ -610,7 +611,7 @@ public class ShopUIView : View
         }
     }
 
-    internal string GetWillBuyContentNameFile()
+    internal string GetWillBuyContent()
     {
         return curRandomType;
     }
@@ -647,7 +648,7 @@ public class ShopUIView : View
     /// Turns the navigation buttons, coin buttons and the current type's item buttons on or off
     /// together.
     /// </summary>
-    private void isCanClick(bool value)
+    private void SetCanClick(bool value)
     {
         closeBtn.GetComponent<Button>().enabled = value;
         ballsBtn.GetComponent<Button>().enabled = value;
@@ -682,7 +683,6 @@ public class ShopUIView : View
             {
                 for (int j = 0; j < upShowBall.transform.childCount; j++)
                 {
-                    GameObject tempGO = upShowBall.transform.GetChild(j).Find("Ball_Gem_0").gameObject;
                     string meshPath = "Mesh/Mesh/" + model.skinData.buyBallSkinArr[i].SkinDef.Image;
                     Mesh item =
                         Util.GetGameBallMesh(model.skinData.buyBallSkinArr[i].SkinDef.Image, meshPath);
@@ -719,7 +719,6 @@ public class ShopUIView : View
         {
             for (int i = 0; i < upShowBall.transform.childCount; i++)
             {
-                GameObject tempGO = upShowBall.transform.GetChild(i).Find("Ball_Gem_0").gameObject;
                 string meshPath = "Mesh/Mesh/" + item.GetComponent<ShopItem>().GetShowImg();
                 Mesh _tempData =
                     Util.GetGameBallMesh(item.GetComponent<ShopItem>().GetShowImg(), meshPath);

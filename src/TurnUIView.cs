@@ -26,7 +26,7 @@ public class TurnUIView:View
 	/// <summary>
 	/// PlayAnimationTurn overwrites this before a spin starts, so it never shapes a real draw.
 	/// </summary>
-	float initAngle = Mathf.Sqrt(1980.0001f) - 0.15f;//初始速度
+	float turnSpeed = Mathf.Sqrt(1980.0001f) - 0.15f;//初始速度
 	bool isDraw = false;	
 	float acceSpeed = 0.3f;
 	GameObject borderObj;
@@ -97,25 +97,25 @@ public class TurnUIView:View
 		// Speed is in degrees per frame and drops by acceSpeed each frame, so the frame rate
 		// changes how long a spin takes but not where it stops.
 		if (isDraw) {
-			turnObj.transform.Rotate (Vector3.back * initAngle);
+			turnObj.transform.Rotate (Vector3.back * turnSpeed);
 			// Checked before the decrement, so Event_TurnComplete fires one frame after speed
 			// reaches 0; that last rotate by 0 does nothing.
-			if (initAngle == 0)
+			if (turnSpeed == 0)
 			{
 				isDraw = false;
 				dispatcher.Dispatch (Event_TurnComplete);
 			}
-			initAngle -= acceSpeed;
+			turnSpeed -= acceSpeed;
 			// Without this clamp the speed would go negative and the wheel would turn backwards
 			// without stopping.
-			if (initAngle < 0)
+			if (turnSpeed < 0)
 			{
-				initAngle = 0;
+				turnSpeed = 0;
 			}
 		}
 	}
 	///初始化转盘文字
-	internal void PlayAnimationIn()
+	internal void InitTurnValueItems()
 	{
 		// Items take ids 1 to 6 and child indexes 0 to 5, 60 degrees apart. GetTurnItemPos
 		// relies on the container holding only these children, in this order.
@@ -151,7 +151,7 @@ public class TurnUIView:View
 
 		// Example: 3 of 10 spins gives a 0.3 fill and shows 7 remaining. Counts above the maximum
 		// are clamped to a full bar.
-		float curprecent = (float)count / (float)this.GameOptions.Turn_GiftBoxMaxTimes;
+		float curprecent = (float)count / this.GameOptions.Turn_GiftBoxMaxTimes;
 		///足量时候隐藏 继续抽取文本提示
 		if (count >= this.GameOptions.Turn_GiftBoxMaxTimes) {
 			this.turnTimesEnoughTextObj.SetActive (true);
@@ -203,8 +203,8 @@ public class TurnUIView:View
 	{
 		Debug.Log ("当前转盘转到的ID:"+result);
 		// Result runs from 1 to 6. The wheel stops at z = (result - 1) * 60, the same angle
-		// PlayAnimationIn gives that item.
-		initAngle = GetNeedSpeed((result - 1) * 60);
+		// InitTurnValueItems gives that item.
+		turnSpeed = GetNeedSpeed((result - 1) * 60);
 		isDraw = true;
 	}
 	float GetNeedSpeed(float needAngle)
