@@ -138,7 +138,7 @@ public class Ball2kMessageSender
         _httpService.SendMessage(cs);
     }
 
-    public void SengBall_openBall(string redPacketToken,int giveUpFlag = 0)
+    public void SendBall_openBall(string redPacketToken,int giveUpFlag = 0)
     {
         if (string.IsNullOrEmpty(AccessTokenHolder.AccessToken))
         {

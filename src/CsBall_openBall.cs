@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// giveUpFlag defaults to 0 in SengBall_openBall.
+/// giveUpFlag defaults to 0 in SendBall_openBall.
 /// </summary>
 public class CsBall_openBall : BasedProtoMsg
 {

@@ -1,6 +1,6 @@
 using System;
 /// <summary>
-/// Holds the box token that SengBall_openBall later sends back to the server.
+/// Holds the box token that SendBall_openBall later sends back to the server.
 /// </summary>
 public class ScBallGetBalltate : BasedProtoMsg
 {

@@ -152,17 +152,17 @@ public class UICommand : EventCommand
             // Only a boxed int 1 means give up; null or any other value sends 0, which means
             // claim.
             if (a.data != null && (int)a.data == 1)
-                MessageSender.SengBall_openBall(model.redGiftToke_RemoveBall, 1);
+                MessageSender.SendBall_openBall(model.redGiftToke_RemoveBall, 1);
             else 
-                MessageSender.SengBall_openBall(model.redGiftToke_RemoveBall, 0);
+                MessageSender.SendBall_openBall(model.redGiftToke_RemoveBall, 0);
             return;
         }
         else if (model.redGiftState == RedGiftState.StayTime)
         {
             if (a.data != null && (int)a.data == 1)
-                MessageSender.SengBall_openBall(model.redGiftToke_StayTime, 1);
+                MessageSender.SendBall_openBall(model.redGiftToke_StayTime, 1);
             else
-                MessageSender.SengBall_openBall(model.redGiftToke_StayTime, 0);
+                MessageSender.SendBall_openBall(model.redGiftToke_StayTime, 0);
         }
     }
     /// <summary>
