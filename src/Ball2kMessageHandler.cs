@@ -118,7 +118,7 @@ public class Ball2kMessageHandler {
     /// </summary>
     /// <param name="evt"></param>
     private void Ball_getBallState(IEvent evt) {
-        ScBallGetBalltate sc = (ScBallGetBalltate)evt.data;
+        ScBallGetBallState sc = (ScBallGetBallState)evt.data;
         Debug.LogFormat("连击 [NetMessage] 盒子领取信息 {0}", sc);
         _contextDispatcher.Dispatch("UIController_BackRedGiftReceiveInfo", sc);
     }

@@ -58,7 +58,7 @@ public class NetworkConfiguration
 
 
 		twoWayMessageMapping.AddMapping (MessageTypeEum.Ball_getMyEat, typeof(CsBallGetMyEat), typeof(ScBallGetMyEat));
-		twoWayMessageMapping.AddMapping (MessageTypeEum.Ball_getBallState, typeof(CsBallGetBallState), typeof(ScBallGetBalltate));
+		twoWayMessageMapping.AddMapping (MessageTypeEum.Ball_getBallState, typeof(CsBallGetBallState), typeof(ScBallGetBallState));
 		twoWayMessageMapping.AddMapping (MessageTypeEum.Ball_openBall, typeof(CsBall_openBall), typeof(ScBall_openBall));
 
 

@@ -102,7 +102,7 @@ public class UICommand : EventCommand
     {
         // The reply is handled by redPacketType; a type that is neither RemoveBall nor StayTime is
         // ignored.
-        ScBallGetBalltate _msg = (ScBallGetBalltate)a.data;
+        ScBallGetBallState _msg = (ScBallGetBallState)a.data;
         if (_msg.redPacketType == (int)RedGiftState.RemoveBall) {
             // stateCode 0 means a packet was granted: store its token, open the red packet screen
             // and reset the combo count.

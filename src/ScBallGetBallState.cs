@@ -2,7 +2,7 @@ using System;
 /// <summary>
 /// Holds the box token that SendBall_openBall later sends back to the server.
 /// </summary>
-public class ScBallGetBalltate : BasedProtoMsg
+public class ScBallGetBallState : BasedProtoMsg
 {
     private Int32 _stateCode;
     private Int32 _redPacketType;
