@@ -65,14 +65,14 @@ public class GameHttpService2 : IGameHttpService {
 		string token = AccessTokenHolder.AccessToken;
 		// Unlike GameHttpService, no msgtype is added to the URL; the type travels only in the
 		// body.
-		Uri servierUri = new Uri (string.Format ("{0}?accessToken={1}", ServiceUrl, token));
-		HttpWebRequest request = HttpWebRequest.Create (servierUri) as HttpWebRequest;
+		Uri serverUri = new Uri (string.Format ("{0}?accessToken={1}", ServiceUrl, token));
+		HttpWebRequest request = HttpWebRequest.Create (serverUri) as HttpWebRequest;
 		request.Method = "POST";
 		// Each request carries its own message to its callback, so a second send cannot overwrite it.
-		request.BeginGetRequestStream (ar => CallbackFoGetRequestStream (ar, messageData), request);
+		request.BeginGetRequestStream (ar => CallbackForGetRequestStream (ar, messageData), request);
 	}
 
-	void CallbackFoGetRequestStream(IAsyncResult ar, MessageObj messageData)
+	void CallbackForGetRequestStream(IAsyncResult ar, MessageObj messageData)
 	{
 		HttpWebRequest myRequest = (HttpWebRequest)ar.AsyncState;
 
@@ -94,10 +94,10 @@ public class GameHttpService2 : IGameHttpService {
 			return;
 		}
 
-		myRequest.BeginGetResponse(CallbackFoGetResponse, myRequest);
+		myRequest.BeginGetResponse(CallbackForGetResponse, myRequest);
 	}
 
-	void CallbackFoGetResponse(IAsyncResult ar)
+	void CallbackForGetResponse(IAsyncResult ar)
 	{
 		HttpWebRequest request = (HttpWebRequest)ar.AsyncState;
 		HttpWebResponse response;

@@ -67,9 +67,9 @@ public class GameServerLogReporter
         {
             // The key joins source and action, for example "Level_Shown" for source Level and
             // action Shown.
-            String adsActionKay = String.Format("{0}_{1}", adsEvent.EventSource, adsEvent.ActionType);
+            String adsActionKey = String.Format("{0}_{1}", adsEvent.EventSource, adsEvent.ActionType);
 
-            TalkingData.Instance.Event("adEvent",GameServerLogKeys.AdsComp, adsActionKay);
+            TalkingData.Instance.Event("adEvent",GameServerLogKeys.AdsComp, adsActionKey);
             SDKManager.Instance.ReportAdEvent(adsEvent);
         }
     }
