@@ -134,7 +134,7 @@ public class MenuMediator : EventMediator//  mediator这里需要使用带Event�
     void OnClickStart()
     {
         Debug.Log("点下按钮，派发到command处理数据");
-        dispatcher.Dispatch("Menu_StartGame", new MessageData(MessageTypeEum.SartGame));
+        dispatcher.Dispatch("Menu_StartGame", new MessageData(MessageTypeEum.StartGame));
     }
     void OnClickShowOverUI()
     {

@@ -4,7 +4,7 @@ public class MessageTypeEum
 	/// <summary>
 	/// These values are the message type strings on the wire, so they must match the server.
 	/// </summary>
-	public static string SartGame = "SartGame";
+	public static string StartGame = "SartGame";
 	public static string Message2 = "bbbb";
 	public static string Message3 = "cccc";
 	public static string Message4 = "dddd";
