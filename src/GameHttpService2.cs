@@ -158,15 +158,15 @@ public class GameHttpService2 : IGameHttpService {
 
 	private MessageObj[] _unmarshal(string text)
 	{
-		JsonData out1 = JsonMapper.ToObject (text);
+		JsonData items = JsonMapper.ToObject (text);
 
 		IList<MessageObj> result = new List<MessageObj> ();
 
-		foreach (JsonData item1 in out1) {
-			if (item1.IsObject && item1.ContainsKey ("type") && item1.ContainsKey ("data")) {
+		foreach (JsonData item in items) {
+			if (item.IsObject && item.ContainsKey ("type") && item.ContainsKey ("data")) {
 				MessageObj messageObj = new MessageObj ();
-				string messageType = (string)item1 ["type"];
-				JsonData messageDataJsonData = item1 ["data"];
+				string messageType = (string)item ["type"];
+				JsonData messageDataJsonData = item ["data"];
 				Type messageClass = TwoWayMessageMapping.ScMapping.GetMessageClass (messageType);
 				messageObj.type = messageType;
 				messageObj.data = messageDataJsonData;
