@@ -153,8 +153,7 @@ public class GameHttpService : IGameHttpService {
 				messageObj.data = messageDataJsonData;
 				// An unmapped reply type is still dispatched, with its raw JsonData as data.
 				if (messageClass != null) {
-					var messageDataObject = JsonMapper.ToObject (messageDataJsonData.ToJson (), messageClass);
-					messageObj.data = messageDataObject;
+					messageObj.data = JsonMapper.ToObject (messageDataJsonData.ToJson (), messageClass);
 				} else {
 					Debug.LogWarningFormat ("[HTTP] Not found sc messageClass opCode = {0}", messageType);
 				}

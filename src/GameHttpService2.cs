@@ -171,8 +171,7 @@ public class GameHttpService2 : IGameHttpService {
 				messageObj.type = messageType;
 				messageObj.data = messageDataJsonData;
 				if (messageClass != null) {
-					var messageDataObject = JsonMapper.ToObject (messageDataJsonData.ToJson (), messageClass);
-					messageObj.data = messageDataObject;
+					messageObj.data = JsonMapper.ToObject (messageDataJsonData.ToJson (), messageClass);
 				} else {
 					Debug.LogWarningFormat ("[HTTP] Not found sc messageClass opCode = {0}", messageType);
 				}
