@@ -29,7 +29,7 @@ public class NetworkConfiguration
 	public void InstantiateBeans(MVCSContext context)
 	{
 		// Debug builds use the debug server; all others use release. SERVER_URL_TEST is never
-		// chosen here. Config/Application's ServerUrl then points either at this machine.
+		// chosen here. Config/Application's ServerUrl then replaces either choice.
 		string serverUrl = SERVER_URL_RELEASE;
 		if (Debug.isDebugBuild) {
 			serverUrl = SERVER_URL_DEBUG;
