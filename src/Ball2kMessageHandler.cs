@@ -43,7 +43,7 @@ public class Ball2kMessageHandler {
         MessageDispatcher.AddListener(MessageTypeEum.Ball_getMyEat, getMyEat);//背包信息
         MessageDispatcher.AddListener(MessageTypeEum.Ball_getBallState, Ball_getBallState);//获得红包状态
         MessageDispatcher.AddListener(MessageTypeEum.Ball_openBall, Ball_openBall);//开启红包
-        MessageDispatcher.AddListener(MessageTypeEum.Ball_Fieldscak, Ball_Fieldscak);
+        MessageDispatcher.AddListener(MessageTypeEum.Ball_Withdrawal, Ball_Withdrawal);
         MessageDispatcher.AddListener(MessageTypeEum.Ball_getKnapsackOrders, Ball_getKnapsackOrders);//进行中的提现订单
         MessageDispatcher.AddListener(MessageTypeEum.system_getGameOptionValue,system_VersionController);//版本控制
     }
@@ -141,8 +141,8 @@ public class Ball2kMessageHandler {
     /// 获得消息返回
     /// </summary>
     /// <param name="evt"></param>
-    private void Ball_Fieldscak(IEvent evt) {
-        ScBallFieldscak sc = (ScBallFieldscak)evt.data;
+    private void Ball_Withdrawal(IEvent evt) {
+        ScBallWithdrawal sc = (ScBallWithdrawal)evt.data;
         Debug.LogFormat("[NetMessage] 获得消息返回 {0}", sc);
         _contextDispatcher.Dispatch("UIController_Triangle_GetNowCoinBack", sc);
     }

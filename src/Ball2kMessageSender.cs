@@ -171,7 +171,7 @@ public class Ball2kMessageSender
     /// <summary>
     /// The caller fills the withdrawal request; this method only adds the token check.
     /// </summary>
-    public void Cs_Ball_Fieldscak(CsBallFieldscak cs)
+    public void Cs_Ball_Withdrawal(CsBallWithdrawal cs)
     {
         if (string.IsNullOrEmpty(AccessTokenHolder.AccessToken))
         {

@@ -69,7 +69,7 @@ public class BoxTxUIMediator : EventMediator
     {
         // Builds the order from the currently chosen option and the three input fields; those
         // fields are validated in the view before this event fires.
-        var param = new CsBallFieldscak()
+        var param = new CsBallWithdrawal()
         {
             amount = model.myEat.wallet.withdrawalOpts[view.choiceNumInt].amount,
             alipayAccount = view.NumNumInput.GetComponent<InputField>().text,

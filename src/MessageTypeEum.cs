@@ -24,7 +24,7 @@ public class MessageTypeEum
 	public static readonly string Ball_openBall = "redHong_m103003"; //开拆
 
 	//公共消息
-	public static readonly string Ball_Fieldscak = "redHong_m103004"; //跑马灯
+	public static readonly string Ball_Withdrawal = "redHong_m103004"; //提现
 	public static readonly string Ball_getKnapsackOrders = "redHong_m103005";
 	public static readonly string system_getGameOptionValue = "system_getGameOptionValue";
 }

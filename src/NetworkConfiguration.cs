@@ -62,7 +62,7 @@ public class NetworkConfiguration
 		twoWayMessageMapping.AddMapping (MessageTypeEum.Ball_openBall, typeof(CsBall_openBall), typeof(ScBall_openBall));
 
 
-		twoWayMessageMapping.AddMapping (MessageTypeEum.Ball_Fieldscak, typeof(CsBallFieldscak), typeof(ScBallFieldscak));
+		twoWayMessageMapping.AddMapping (MessageTypeEum.Ball_Withdrawal, typeof(CsBallWithdrawal), typeof(ScBallWithdrawal));
 
 		twoWayMessageMapping.AddMapping (MessageTypeEum.Ball_getKnapsackOrders, typeof(CsKnapsackOrdersHistory), typeof(ScKnapsackOrdersHistory));
 		twoWayMessageMapping.AddMapping (MessageTypeEum.system_getGameOptionValue, typeof(CsSystem_VersionController), typeof(ScSystem_VersionController));

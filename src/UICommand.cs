@@ -220,14 +220,14 @@ public class UICommand : EventCommand
     void UIController_Triangle_SendUserInfo(IEvent a) {
         // The as cast gives null for a payload of the wrong type, and null is passed on to the
         // sender.
-        MessageSender.Cs_Ball_Fieldscak(a.data as CsBallFieldscak);
+        MessageSender.Cs_Ball_Withdrawal(a.data as CsBallWithdrawal);
     }
     /// <summary>
     /// 提现成功,刷新余额在上层UI同时刷新三角UI数据状态
     /// </summary>
     /// <param name="a"></param>
     void UIController_Triangle_GetNowCoinBack(IEvent a) {
-        ScBallFieldscak _msg = (ScBallFieldscak)a.data;      
+        ScBallWithdrawal _msg = (ScBallWithdrawal)a.data;      
         // The whole wallet object is replaced, not just the balance.
         model.myEat.wallet = _msg.wallet;
         dispatcher.Dispatch(ApplicationCmd.Menu_ResetNowCoinText);

@@ -1,9 +1,9 @@
 using Mmo;using TicTacToeNetworkCommon.Gen;
 /// <summary>
-/// Reply to the Ball_Fieldscak request, carrying the updated withdrawal order and the wallet after
+/// Reply to the Ball_Withdrawal request, carrying the updated withdrawal order and the wallet after
 /// it.
 /// </summary>
-public class ScBallFieldscak : BasedProtoMsg
+public class ScBallWithdrawal : BasedProtoMsg
 {
 
     private PsKnapsackOrder _withdrawalOrder;

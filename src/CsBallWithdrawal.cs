@@ -2,7 +2,7 @@
 /// Withdrawal request holding the amount and the payee's Alipay account, name and phone. The caller
 /// fills every field, and this class checks none of them.
 /// </summary>
-public class CsBallFieldscak : BasedProtoMsg
+public class CsBallWithdrawal : BasedProtoMsg
 {
     private double _amount;
     private string _alipayAccount;
