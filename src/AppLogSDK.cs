@@ -39,12 +39,12 @@ public class AppLogSDK : MonoBehaviour {
 		return null;
 	}
 
-    public void onInitSDK(string channal, string appId) {
+    public void onInitSDK(string channel, string appId) {
         // The flag is set before the plugin call. If initSdk throws, login and purchase events
         // still pass the guard.
         initFinish = true;
         using (AndroidJavaClass pluginClass = new AndroidJavaClass("com.obririo.sdk.AppLogSDK.AppLogSDK")) {
-			pluginClass.CallStatic("initSdk", getApplicationContext(), channal, appId);
+			pluginClass.CallStatic("initSdk", getApplicationContext(), channel, appId);
 		}
     }
 
