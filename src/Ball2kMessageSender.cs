@@ -138,7 +138,7 @@ public class Ball2kMessageSender
         _httpService.SendMessage(cs);
     }
 
-    public void SengBall_openBall(string redPacketToken,int giveUpFlag = 0)
+    public void SendBall_openBall(string redPacketToken,int giveUpFlag = 0)
     {
         if (string.IsNullOrEmpty(AccessTokenHolder.AccessToken))
         {
@@ -171,7 +171,7 @@ public class Ball2kMessageSender
     /// <summary>
     /// The caller fills the withdrawal request; this method only adds the token check.
     /// </summary>
-    public void Cs_Ball_Fieldscak(CsBallFieldscak cs)
+    public void Cs_Ball_Withdrawal(CsBallWithdrawal cs)
     {
         if (string.IsNullOrEmpty(AccessTokenHolder.AccessToken))
         {

@@ -4,7 +4,7 @@ public class MessageTypeEum
 	/// <summary>
 	/// These values are the message type strings on the wire, so they must match the server.
 	/// </summary>
-	public static string SartGame = "SartGame";
+	public static string StartGame = "SartGame";
 	public static string Message2 = "bbbb";
 	public static string Message3 = "cccc";
 	public static string Message4 = "dddd";
@@ -24,7 +24,7 @@ public class MessageTypeEum
 	public static readonly string Ball_openBall = "redHong_m103003"; //开拆
 
 	//公共消息
-	public static readonly string Ball_Fieldscak = "redHong_m103004"; //跑马灯
+	public static readonly string Ball_Withdrawal = "redHong_m103004"; //提现
 	public static readonly string Ball_getKnapsackOrders = "redHong_m103005";
 	public static readonly string system_getGameOptionValue = "system_getGameOptionValue";
 }

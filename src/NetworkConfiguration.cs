@@ -29,7 +29,7 @@ public class NetworkConfiguration
 	public void InstantiateBeans(MVCSContext context)
 	{
 		// Debug builds use the debug server; all others use release. SERVER_URL_TEST is never
-		// chosen here. Config/Application's ServerUrl then points either at this machine.
+		// chosen here. Config/Application's ServerUrl then replaces either choice.
 		string serverUrl = SERVER_URL_RELEASE;
 		if (Debug.isDebugBuild) {
 			serverUrl = SERVER_URL_DEBUG;
@@ -58,11 +58,11 @@ public class NetworkConfiguration
 
 
 		twoWayMessageMapping.AddMapping (MessageTypeEum.Ball_getMyEat, typeof(CsBallGetMyEat), typeof(ScBallGetMyEat));
-		twoWayMessageMapping.AddMapping (MessageTypeEum.Ball_getBallState, typeof(CsBallGetBallState), typeof(ScBallGetBalltate));
+		twoWayMessageMapping.AddMapping (MessageTypeEum.Ball_getBallState, typeof(CsBallGetBallState), typeof(ScBallGetBallState));
 		twoWayMessageMapping.AddMapping (MessageTypeEum.Ball_openBall, typeof(CsBall_openBall), typeof(ScBall_openBall));
 
 
-		twoWayMessageMapping.AddMapping (MessageTypeEum.Ball_Fieldscak, typeof(CsBallFieldscak), typeof(ScBallFieldscak));
+		twoWayMessageMapping.AddMapping (MessageTypeEum.Ball_Withdrawal, typeof(CsBallWithdrawal), typeof(ScBallWithdrawal));
 
 		twoWayMessageMapping.AddMapping (MessageTypeEum.Ball_getKnapsackOrders, typeof(CsKnapsackOrdersHistory), typeof(ScKnapsackOrdersHistory));
 		twoWayMessageMapping.AddMapping (MessageTypeEum.system_getGameOptionValue, typeof(CsSystem_VersionController), typeof(ScSystem_VersionController));

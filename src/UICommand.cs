@@ -102,7 +102,7 @@ public class UICommand : EventCommand
     {
         // The reply is handled by redPacketType; a type that is neither RemoveBall nor StayTime is
         // ignored.
-        ScBallGetBalltate _msg = (ScBallGetBalltate)a.data;
+        ScBallGetBallState _msg = (ScBallGetBallState)a.data;
         if (_msg.redPacketType == RedGiftState.RemoveBall) {
             // stateCode 0 means a packet was granted: store its token, open the red packet screen
             // and reset the combo count.
@@ -152,17 +152,17 @@ public class UICommand : EventCommand
             // Only a boxed int 1 means give up; null or any other value sends 0, which means
             // claim.
             if (a.data != null && (int)a.data == 1)
-                MessageSender.SengBall_openBall(model.redGiftToke_RemoveBall, 1);
+                MessageSender.SendBall_openBall(model.redGiftToke_RemoveBall, 1);
             else 
-                MessageSender.SengBall_openBall(model.redGiftToke_RemoveBall, 0);
+                MessageSender.SendBall_openBall(model.redGiftToke_RemoveBall, 0);
             return;
         }
         else if (model.redGiftState == RedGiftState.StayTime)
         {
             if (a.data != null && (int)a.data == 1)
-                MessageSender.SengBall_openBall(model.redGiftToke_StayTime, 1);
+                MessageSender.SendBall_openBall(model.redGiftToke_StayTime, 1);
             else
-                MessageSender.SengBall_openBall(model.redGiftToke_StayTime, 0);
+                MessageSender.SendBall_openBall(model.redGiftToke_StayTime, 0);
         }
     }
     /// <summary>
@@ -220,14 +220,14 @@ public class UICommand : EventCommand
     void UIController_Triangle_SendUserInfo(IEvent a) {
         // The as cast gives null for a payload of the wrong type, and null is passed on to the
         // sender.
-        MessageSender.Cs_Ball_Fieldscak(a.data as CsBallFieldscak);
+        MessageSender.Cs_Ball_Withdrawal(a.data as CsBallWithdrawal);
     }
     /// <summary>
     /// 提现成功,刷新余额在上层UI同时刷新三角UI数据状态
     /// </summary>
     /// <param name="a"></param>
     void UIController_Triangle_GetNowCoinBack(IEvent a) {
-        ScBallFieldscak _msg = (ScBallFieldscak)a.data;      
+        ScBallWithdrawal _msg = (ScBallWithdrawal)a.data;      
         // The whole wallet object is replaced, not just the balance.
         model.myEat.wallet = _msg.wallet;
         dispatcher.Dispatch(ApplicationCmd.Menu_ResetNowCoinText);
