@@ -8,11 +8,11 @@ public class Ball2kMetadataGmCommands
 
 	//def-mis 1
 	[ShellMethod("def-mis")]
-	public string ShowMissionDefs(int a)
+	public string ShowMissionDefs(int missionId)
 	{
 		// The mission def is formatted with the given id. If the lookup returns null, the second
 		// placeholder prints as empty.
-		return string.Format("Mission {0} ---- {1}.", a, GameDefManager.GetMissionDef(a));
+		return string.Format("Mission {0} ---- {1}.", missionId, GameDefManager.GetMissionDef(missionId));
 	}
 
 	//def-opt

@@ -29,18 +29,18 @@ public class Ball2kPlayerGmCommands
     }
 
     [ShellMethod("gem")]
-    public string modifyGem(int a)
+    public string modifyGem(int amount)
     {
         // This edits baseInfo directly and does not save here. A negative argument subtracts gems.
-        Model.baseInfo.Gem += a;
+        Model.baseInfo.Gem += amount;
         return string.Format("Gem changed:{0}", Model.baseInfo.Gem);
     }
 
 
     [ShellMethod("coin")]
-    public string modifyCoin(int a)
+    public string modifyCoin(int amount)
     {
-        Model.AddCoin(a, "");
+        Model.AddCoin(amount, "");
         return string.Format("Coin changed:{0}", Model.baseInfo.Coin);
     }
 
@@ -53,9 +53,9 @@ public class Ball2kPlayerGmCommands
 
 
     [ShellMethod]
-    public string mis(int a)
+    public string mis(int mission)
     {
-        Model.baseInfo.Mission = a;
+        Model.baseInfo.Mission = mission;
         return string.Format("Mission changed:{0}", Model.baseInfo.Mission);
     }
 
