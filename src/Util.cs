@@ -199,69 +199,69 @@ public class Util : MonoBehaviour {
 	/// <summary>
 	/// 获取预制体（缓存避免多次读取）
 	/// </summary>
-	public static GameObject GetObjPrefabs(string _skinName, string _meshPath)
+	public static GameObject GetObjPrefabs(string _name, string _path)
     {
         if (objPrefabsDic == null)
         {
 			objPrefabsDic = new Dictionary<string, GameObject>();
         }
-        GameObject _mesh;
-        objPrefabsDic.TryGetValue(_skinName, out _mesh);
-        if (_mesh == null)
+        GameObject _prefab;
+        objPrefabsDic.TryGetValue(_name, out _prefab);
+        if (_prefab == null)
         {
-            _mesh = Resources.Load<GameObject>(_meshPath);
-            objPrefabsDic[_skinName] = _mesh;
+            _prefab = Resources.Load<GameObject>(_path);
+            objPrefabsDic[_name] = _prefab;
         }
-        return _mesh;
+        return _prefab;
     }
 
-    public static Sprite GetSpritePrefabs(string _skinName, string _meshPath)
+    public static Sprite GetSpritePrefabs(string _name, string _path)
     {
         if (spritePrefabsDic == null)
         {
 			spritePrefabsDic = new Dictionary<string,Sprite>();
         }
-		Sprite _mesh;
-		spritePrefabsDic.TryGetValue(_skinName, out _mesh);
-        if (_mesh == null)
+		Sprite _sprite;
+		spritePrefabsDic.TryGetValue(_name, out _sprite);
+        if (_sprite == null)
         {
-			_mesh = Resources.Load<Sprite>(_meshPath);
-			spritePrefabsDic[_skinName] = _mesh;
+			_sprite = Resources.Load<Sprite>(_path);
+			spritePrefabsDic[_name] = _sprite;
         }
-        return _mesh;
+        return _sprite;
     }
 
-    public static Sprite GetPrefabSprite(string _skinName, string _meshPath)
+    public static Sprite GetPrefabSprite(string _name, string _path)
     {
         if (spritePrefabsDic == null)
         {
             spritePrefabsDic = new Dictionary<string, Sprite>();
         }
-        Sprite _mesh;
-        spritePrefabsDic.TryGetValue(_skinName, out _mesh);
-        if (_mesh == null)
+        Sprite _sprite;
+        spritePrefabsDic.TryGetValue(_name, out _sprite);
+        if (_sprite == null)
         {
             // Shares spritePrefabsDic with GetSpritePrefabs. A name cached by either method is
             // returned by the other without loading its own path.
-            _mesh = Resources.Load<GameObject>(_meshPath).GetComponent<SpriteRenderer>().sprite;
-            spritePrefabsDic[_skinName] = _mesh;
+            _sprite = Resources.Load<GameObject>(_path).GetComponent<SpriteRenderer>().sprite;
+            spritePrefabsDic[_name] = _sprite;
         }
-        return _mesh;
+        return _sprite;
     }
-	public static Texture2D GetTexture2DPrefabs(string _skinName, string _meshPath)
+	public static Texture2D GetTexture2DPrefabs(string _name, string _path)
     {
         if (texture2DPrefabsDic == null)
         {
             texture2DPrefabsDic = new Dictionary<string, Texture2D>();
         }
-        Texture2D _mesh;
-        texture2DPrefabsDic.TryGetValue(_skinName, out _mesh);
-        if (_mesh == null)
+        Texture2D _texture;
+        texture2DPrefabsDic.TryGetValue(_name, out _texture);
+        if (_texture == null)
         {
-            _mesh = Resources.Load<Texture2D>(_meshPath);
-            texture2DPrefabsDic[_skinName] = _mesh;
+            _texture = Resources.Load<Texture2D>(_path);
+            texture2DPrefabsDic[_name] = _texture;
         }
-        return _mesh;
+        return _texture;
     }
 
     //切换外发光圈
