@@ -13,12 +13,12 @@ public class Util : MonoBehaviour {
 	/// <summary>
 	/// 缩写金币数字
 	/// </summary>
-	public static string NumToString(int _int)
+	public static string NumToString(int _num)
     {
         // Shortens a non-negative amount to at most one decimal digit plus a K, M or G suffix,
         // e.g. 1234 -> "1.2K", 1000 -> "1K", 2500000 -> "2.5M", 999 -> "999". The second digit is
         // truncated, not rounded: 1999 -> "1.9K".
-        char[] _charArr = _int.ToString().ToCharArray();
+        char[] _charArr = _num.ToString().ToCharArray();
         string _str = "";
         if (_charArr.Length < 4)
         {
@@ -103,7 +103,7 @@ public class Util : MonoBehaviour {
 	/// <summary>
 	/// 秒--> 时分秒
 	/// </summary>
-	public static string GetTimeFormat(int _int)
+	public static string GetTimeFormat(int _totalSeconds)
     {
         int _s = 0; string _S = "";
         int _m = 0; string _M = "";
@@ -111,9 +111,9 @@ public class Util : MonoBehaviour {
 
         // Splits a count of seconds into zero-padded hours, minutes and seconds, e.g. 3725 ->
         // "01:02:05". Hours are not capped at 24, so 90000 -> "25:00:00".
-        _h = _int / 3600;
-        _m = (_int - _h * 3600) / 60;
-        _s = _int - _h * 3600 - _m * 60;
+        _h = _totalSeconds / 3600;
+        _m = (_totalSeconds - _h * 3600) / 60;
+        _s = _totalSeconds - _h * 3600 - _m * 60;
         if (_h < 10)
         {
             _H = "0" + _h.ToString();
@@ -147,11 +147,11 @@ public class Util : MonoBehaviour {
     /// <summary>
     /// 数字 --> 中文
     /// </summary>
-    public static string NumToChinese(int _int)
+    public static string NumToChinese(int _digit)
     {
         // Indexes the table directly, so only 0 to 9 are valid. Any other value throws
         // IndexOutOfRangeException.
-        return ChineseNum[_int];
+        return ChineseNum[_digit];
     }
 
     public static int SpecificDateNum()
