@@ -68,7 +68,7 @@ public static class CollectionUtils
 
         foreach (K k in c)
         {
-            result.Add(transformer((K)k));
+            result.Add(transformer(k));
         }
 
         return result;

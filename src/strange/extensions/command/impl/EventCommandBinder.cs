@@ -24,7 +24,7 @@ namespace strange.extensions.command.impl
 				injectionBinder.Bind<IEvent>().ToValue(data).ToInject(false);
 			}
 
-			ICommand command = injectionBinder.GetInstance<ICommand>() as ICommand;
+			ICommand command = injectionBinder.GetInstance<ICommand>();
 			if (command == null)
 			{
 				string msg = "A Command ";
