@@ -178,8 +178,7 @@ namespace Mmo.Shell
 
 		private bool HasNext()
 		{
-			bool has = cursorPosition < input.Length;
-			return has;
+			return cursorPosition < input.Length;
 		}
 	}
 }
