@@ -104,11 +104,11 @@ public static class CollectionUtils
     {
         System.Text.StringBuilder sb = new System.Text.StringBuilder();
         sb.Append("[");
-        foreach (DictionaryEntry k in dict)
+        foreach (DictionaryEntry entry in dict)
         {
             // Length over 1 means something follows "[", so the separator goes only between items.
             if (sb.Length > 1) sb.Append(gap);
-            sb.Append(k.Key).Append("=").Append(k.Value);
+            sb.Append(entry.Key).Append("=").Append(entry.Value);
         }
         sb.Append("]");
         return sb.ToString();

@@ -97,10 +97,10 @@ public class ObjectUtils
                 return obj.ToString();
             }
 
-            IEnumerable enumerator = obj as IEnumerable;
-            if (enumerator != null)
+            IEnumerable enumerable = obj as IEnumerable;
+            if (enumerable != null)
             {
-                return CollectionUtils.ToString(enumerator, ",");
+                return CollectionUtils.ToString(enumerable, ",");
             }
 
             return obj.ToString();

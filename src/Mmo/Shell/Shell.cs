@@ -108,15 +108,15 @@ namespace Mmo.Shell
 
 		private object[] ConvertCmdArgsToMethodArgType(MethodInfo method, Cmd cmd)
 		{
-			ParameterInfo[] parameterTypes = method.GetParameters();
-			object[] args = new object[parameterTypes.Length];
+			ParameterInfo[] parameters = method.GetParameters();
+			object[] args = new object[parameters.Length];
 
 			// Extra words are ignored. Missing arguments stay null, which Invoke turns into zero or
 			// default for value-type parameters; an unconvertible one is logged and rethrown, so the
 			// command is not run.
 			for (int i = 0; i < args.Length; i++)
 			{
-				var parameterInfo = parameterTypes[i];
+				var parameterInfo = parameters[i];
 				if (cmd.Arguments.Has(i))
 				{
 					try
