@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 public class TestContext : SignalsContext
 {
-    //Unity doesn't know about this constructor, but it will be called in MVCSContext().Start()
+    //Unity doesn't know about this constructor; TestRootView calls it in its Awake
     public TestContext(MonoBehaviour view) : base(view)
     {
     }
