@@ -1,97 +1,44 @@
+using System.Collections;
+using System.Collections.Generic;
+using System;
 using UnityEngine;
 
-public class Locale
+/// <summary>
+/// Messages are kept per locale, then per code.
+/// </summary>
+public class StaticMessageSource  
 {
-    /// <summary>
-    /// Regional tags use an underscore between language and region.
-    /// </summary>
-    public static readonly string SIMPLIFIED_CHINESE  = "zh_CN";
-    public static readonly string TRADITIONAL_CHINESE = "zh_TW";
-
-    public static readonly string CHINESE = "zh";
-    public static readonly string FRENCH  = "fr";
-    public static readonly string ENGLISH = "en";
-    public static readonly string JAPANESE = "ja";
-}
-
-public class LocaleContextHolder
-{
-    /// <summary>
-    /// This is used whenever no current locale with text has been set.
-    /// </summary>
-    private static string _DEFAULT_LOCALE = Locale.SIMPLIFIED_CHINESE;
+    private IDictionary<string, IDictionary<string, string>> allMessage = new Dictionary<string, IDictionary<string, string>>();
 
 
-    /// <summary>
-    /// Set default locale
-    /// </summary>
-    /// <param name="locale"></param>
-    public static void setDefaultLocale(string locale)
+    public void AddMessage(string key, string locale, string value)
     {
-        _DEFAULT_LOCALE = locale;
-    }
-
-
-    private class LocaleContext
-    {
-        private string _locale;
-        public string Locale { get { return _locale; } }
-
-        public LocaleContext(string locale)
+        if (!allMessage.ContainsKey(locale))
         {
-            _locale = locale;
+            IDictionary<string, string> mds = new SortedDictionary<string, string>();
+            allMessage[locale] =mds;
         }
+            
+        // Dictionary Add throws if this key was already added for the same locale.
+        allMessage[locale].Add(key, value);
     }
-       
 
-    private static LocaleContext _context;
 
-    /// <summary>
-    /// Falls back to the default unless a locale holding non-blank text was set through SetLocale.
-    /// </summary>
-    public static string GetLocale()
+    public string GetMessage(string code, object[] args, string locale)
     {
-        LocaleContext internalContext = _context;
-        if (internalContext != null && StringUtils.HasText(internalContext.Locale))
+        // When the locale or code is missing, a warning is logged and the code itself is returned,
+        // so callers always get a string.
+        var messageMap=allMessage.ContainsKey(locale) ? allMessage[locale] : null;
+        if (messageMap != null&& messageMap.ContainsKey(code))
         {
-            return internalContext.Locale;
+            // The args fill the {0}, {1}... placeholders; a placeholder index past args.Length
+            // throws FormatException.
+            return String.Format(messageMap[code], args);
         }
         else
         {
-            return _DEFAULT_LOCALE;
+            Debug.LogWarning(string.Format("[i18n] Not found message for locale:{0}, code:{1}", locale, code));
+            return code;
         }
-    }
-
-    public static void SetLocale(string locale)
-    {
-        // Null or blank input is ignored, so the previous locale stays in effect.
-        if (StringUtils.HasText(locale))
-        {
-            _context = new LocaleContext(locale);
-        }
-    }
-}
-
-public class MessageSourceAccessor
-{
-    private StaticMessageSource _messageSource;
-    private string _locale;
-
-    public MessageSourceAccessor(StaticMessageSource messageSource, string locale=null)
-    {
-        this._messageSource = messageSource;
-        this._locale = locale;
-    }
-        
-
-    public string GetMessage(string code, params object[] args)
-    {
-        // A locale passed to the constructor always wins over the shared current locale.
-        string locale = _locale;
-        if (locale == null)
-        {
-            locale = LocaleContextHolder.GetLocale();
-        }
-        return _messageSource.GetMessage(code, args, locale);
     }
 }

@@ -13,12 +13,12 @@ public class Util : MonoBehaviour {
 	/// <summary>
 	/// 缩写金币数字
 	/// </summary>
-	public static string NumToString(int _int)
+	public static string NumToString(int _num)
     {
         // Shortens a non-negative amount to at most one decimal digit plus a K, M or G suffix,
         // e.g. 1234 -> "1.2K", 1000 -> "1K", 2500000 -> "2.5M", 999 -> "999". The second digit is
         // truncated, not rounded: 1999 -> "1.9K".
-        char[] _charArr = _int.ToString().ToCharArray();
+        char[] _charArr = _num.ToString().ToCharArray();
         string _str = "";
         if (_charArr.Length < 4)
         {
@@ -103,7 +103,7 @@ public class Util : MonoBehaviour {
 	/// <summary>
 	/// 秒--> 时分秒
 	/// </summary>
-	public static string GetTimeFormat(int _int)
+	public static string GetTimeFormat(int _totalSeconds)
     {
         int _s = 0; string _S = "";
         int _m = 0; string _M = "";
@@ -111,9 +111,9 @@ public class Util : MonoBehaviour {
 
         // Splits a count of seconds into zero-padded hours, minutes and seconds, e.g. 3725 ->
         // "01:02:05". Hours are not capped at 24, so 90000 -> "25:00:00".
-        _h = _int / 3600;
-        _m = (_int - _h * 3600) / 60;
-        _s = _int - _h * 3600 - _m * 60;
+        _h = _totalSeconds / 3600;
+        _m = (_totalSeconds - _h * 3600) / 60;
+        _s = _totalSeconds - _h * 3600 - _m * 60;
         if (_h < 10)
         {
             _H = "0" + _h.ToString();
@@ -147,11 +147,11 @@ public class Util : MonoBehaviour {
     /// <summary>
     /// 数字 --> 中文
     /// </summary>
-    public static string NumToChinese(int _int)
+    public static string NumToChinese(int _digit)
     {
         // Indexes the table directly, so only 0 to 9 are valid. Any other value throws
         // IndexOutOfRangeException.
-        return ChineseNum[_int];
+        return ChineseNum[_digit];
     }
 
     public static int SpecificDateNum()
@@ -199,69 +199,69 @@ public class Util : MonoBehaviour {
 	/// <summary>
 	/// 获取预制体（缓存避免多次读取）
 	/// </summary>
-	public static GameObject GetObjPrefabs(string _skinName, string _meshPath)
+	public static GameObject GetObjPrefabs(string _name, string _path)
     {
         if (objPrefabsDic == null)
         {
 			objPrefabsDic = new Dictionary<string, GameObject>();
         }
-        GameObject _mesh;
-        objPrefabsDic.TryGetValue(_skinName, out _mesh);
-        if (_mesh == null)
+        GameObject _prefab;
+        objPrefabsDic.TryGetValue(_name, out _prefab);
+        if (_prefab == null)
         {
-            _mesh = Resources.Load<GameObject>(_meshPath);
-            objPrefabsDic[_skinName] = _mesh;
+            _prefab = Resources.Load<GameObject>(_path);
+            objPrefabsDic[_name] = _prefab;
         }
-        return _mesh;
+        return _prefab;
     }
 
-    public static Sprite GetSpritePrefabs(string _skinName, string _meshPath)
+    public static Sprite GetSpritePrefabs(string _name, string _path)
     {
         if (spritePrefabsDic == null)
         {
 			spritePrefabsDic = new Dictionary<string,Sprite>();
         }
-		Sprite _mesh;
-		spritePrefabsDic.TryGetValue(_skinName, out _mesh);
-        if (_mesh == null)
+		Sprite _sprite;
+		spritePrefabsDic.TryGetValue(_name, out _sprite);
+        if (_sprite == null)
         {
-			_mesh = Resources.Load<Sprite>(_meshPath);
-			spritePrefabsDic[_skinName] = _mesh;
+			_sprite = Resources.Load<Sprite>(_path);
+			spritePrefabsDic[_name] = _sprite;
         }
-        return _mesh;
+        return _sprite;
     }
 
-    public static Sprite GetPrefabSprite(string _skinName, string _meshPath)
+    public static Sprite GetPrefabSprite(string _name, string _path)
     {
         if (spritePrefabsDic == null)
         {
             spritePrefabsDic = new Dictionary<string, Sprite>();
         }
-        Sprite _mesh;
-        spritePrefabsDic.TryGetValue(_skinName, out _mesh);
-        if (_mesh == null)
+        Sprite _sprite;
+        spritePrefabsDic.TryGetValue(_name, out _sprite);
+        if (_sprite == null)
         {
             // Shares spritePrefabsDic with GetSpritePrefabs. A name cached by either method is
             // returned by the other without loading its own path.
-            _mesh = Resources.Load<GameObject>(_meshPath).GetComponent<SpriteRenderer>().sprite;
-            spritePrefabsDic[_skinName] = _mesh;
+            _sprite = Resources.Load<GameObject>(_path).GetComponent<SpriteRenderer>().sprite;
+            spritePrefabsDic[_name] = _sprite;
         }
-        return _mesh;
+        return _sprite;
     }
-	public static Texture2D GetTexture2DPrefabs(string _skinName, string _meshPath)
+	public static Texture2D GetTexture2DPrefabs(string _name, string _path)
     {
         if (texture2DPrefabsDic == null)
         {
             texture2DPrefabsDic = new Dictionary<string, Texture2D>();
         }
-        Texture2D _mesh;
-        texture2DPrefabsDic.TryGetValue(_skinName, out _mesh);
-        if (_mesh == null)
+        Texture2D _texture;
+        texture2DPrefabsDic.TryGetValue(_name, out _texture);
+        if (_texture == null)
         {
-            _mesh = Resources.Load<Texture2D>(_meshPath);
-            texture2DPrefabsDic[_skinName] = _mesh;
+            _texture = Resources.Load<Texture2D>(_path);
+            texture2DPrefabsDic[_name] = _texture;
         }
-        return _mesh;
+        return _texture;
     }
 
     //切换外发光圈
